@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DisableOnTOuch : MonoBehaviour {
+
+	void OnTriggerEnter(Collider obj){
+		if(obj.gameObject.tag == "Car"){
+			GetComponent<MeshRenderer>().enabled = false;
+		}
+	}
+}

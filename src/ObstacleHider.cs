@@ -1,0 +1,7 @@
+/*
+ * Declares a component with no members, so attaching it adds no behaviour.
+ */
+using UnityEngine;
+
+public class ObstacleHider : MonoBehaviour {
+}

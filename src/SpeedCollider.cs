@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SpeedCollider : MonoBehaviour
+{
+    public GameObject SpeedColliders;
+	
+	// Use this for initialization
+	void Start ()
+	{
+
+	    if (RALVENIXGameConstants.isMissionMode && SpeedColliders != null)
+	    {
+	        SpeedColliders.SetActive(false);
+	    }
+
+        
+    }
+
+    // Update is called once per frame
+    void Update ()
+	{
+		
+	}
+}
