@@ -101,7 +101,7 @@ public class CustomPlayerController : MonoBehaviour {
 		if(GameConstants.ComboPurchased)
 		return;	//to disable damages
 
-		if(RALVENIXGameConstants.curMode==RALVENIXGameConstants.Mode.TRAFFIC)
+		if(RALVENIXGameConstants.curMode==RALVENIXGameConstants.ChapterMode.TRAFFIC)
 		{
 			if(GameManager.gameManager.thisLevelNumber==1||GameManager.gameManager.thisLevelNumber==2)
 			{

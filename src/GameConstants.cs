@@ -9,6 +9,7 @@ public class GameConstants : MonoBehaviour
 	{
 		Licence_test,
 		Parking_garage,
+		Parking = Parking_garage,
 		Car_test,
 		City_test,
 		Snow,
@@ -28,6 +29,7 @@ public class GameConstants : MonoBehaviour
 	public static bool showtick = false;
 	public static string curentmode = string.Empty;
 	public Modes currentMode;
+	public FreeMode.modes freeMode;
 
 	public enum Scenes
 	{

@@ -120,12 +120,12 @@ public class LevelDataManager : MonoBehaviour
 			SceneManager.LoadScene("roadsigns");
 
 			// A season other than FOG or SNOW loads only the environment scene.
-			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonsMode.FOG)
+			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonType.FOG)
 			{
 				SceneManager.LoadScene("Fog_1_" + levelno , LoadSceneMode.Additive);
 			}
 
-			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonsMode.SNOW)
+			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonType.SNOW)
 			{
 				SceneManager.LoadScene("Snow_1_" + levelno ,LoadSceneMode.Additive);
 			}

@@ -151,10 +151,10 @@ public class LevelSelect : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 
 		if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.SEASONS) {
-			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonsMode.FOG) {
+			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonType.FOG) {
 				SceneManager.LoadScene ("roadsigns");
 			} 
-			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonsMode.SNOW) {
+			if (RALVENIXGameConstants.curSeason == RALVENIXGameConstants.SeasonType.SNOW) {
 				SceneManager.LoadScene ("roadsigns");
 			}
 		} else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.NIGHT) {
@@ -298,7 +298,7 @@ public class LevelSelect : MonoBehaviour {
 			P31Prefs.setBool("IsFogUnlocked", true);
 			RALVENIXGameConstants.gameState = GameStates.LEVEL_SELECT;
 
-			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonsMode.FOG;
+			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.FOG;
 
 			GAHelper.LogEvent ("Select Chapter Challenges", "Tapped");
 			SceneManager.LoadScene("LevelSelect_fog");
@@ -378,7 +378,7 @@ public class LevelSelect : MonoBehaviour {
 			P31Prefs.setBool("IsSnowUnlocked", true);
 			RALVENIXGameConstants.gameState = GameStates.LEVEL_SELECT;
 
-			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonsMode.SNOW;
+			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.SNOW;
 
 			GAHelper.LogEvent ("Select Chapter Challenges", "Tapped");
 			SceneManager.LoadScene ("LevelSelect_snow");

@@ -1,6 +1,6 @@
 /*
  * Runs a one-time headlight tutorial popup. Each UpdateText call advances a counter that rewrites
- * the prompt in both text fields, and UpdateNightTutorial shows panel1 on night drives and panel2
+ * the prompt in both text fields, and UpdateNightTutorial shows panel1 for left-hand drive and panel2
  * otherwise. Completion is stored in player prefs, so on later runs the object disables itself at
  * Start.
  */
@@ -46,7 +46,7 @@ public class NightTutorial : MonoBehaviour {
 	{
 		if(GameManager.gameManager != null)
 		{
-			if(GameManager.gameManager.currentDrive == CurrentDrive.Night) 
+			if(GameManager.gameManager.currentDrive == GameManager.allDrives.LEFT_HAND) 
 			{
 				panel1.SetActive(true);
 				panel2.SetActive(false);

@@ -1,0 +1,58 @@
+// One typed press: what a player's tap, key or the physics engine would deliver to the game.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Command
+{
+	public static void Run (string line)
+	{
+		string[] parts = line.Split (new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		switch (parts[0]) {
+		case "tick": Host.Tick (int.Parse (parts[1])); return;
+		case "key": Host.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), parts[1])); break;
+		case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+		case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
+		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;
+		}
+		Host.Wait (1f);
+	}
+
+	public static Type Find (string className)
+	{
+		Type t = AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (className)).FirstOrDefault (x => x != null);
+		if (t == null) throw new ArgumentException ("no class " + className);
+		return t;
+	}
+
+	public static MonoBehaviour Live (string className)
+	{
+		MonoBehaviour b = UnityEngine.Object.FindObjectOfType (Find (className)) as MonoBehaviour;
+		if (b == null) throw new ArgumentException ("no live " + className);
+		return b;
+	}
+
+	/// <summary>Calls a public method of the live component, as a button wired to it would.</summary>
+	public static object Call (string className, string method, string argument)
+	{
+		MonoBehaviour target = Live (className);
+		MethodInfo m = target.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault (x => x.Name == method && x.GetParameters ().Length == (argument == null ? 0 : 1));
+		if (m == null) throw new ArgumentException ("no method " + className + "." + method);
+		object[] args = argument == null ? new object[0] : new[] { Convert (argument, m.GetParameters ()[0].ParameterType) };
+		object result = m.Invoke (target, args);
+		if (result is IEnumerator) target.StartCoroutine ((IEnumerator)result);
+		return result;
+	}
+
+	static object Convert (string text, Type type)
+	{
+		if (type == typeof (string)) return text;
+		if (type.IsEnum) return Enum.Parse (type, text);
+		return System.Convert.ChangeType (text, type, CultureInfo.InvariantCulture);
+	}
+}

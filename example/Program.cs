@@ -1,0 +1,42 @@
+// Starts the game and reads typed presses from standard input, one a line:
+//   <Class> <Method> [argument]   calls that public method on the live component, as a tap on its button
+//   tick N                        runs N frames
+//   key Escape                    holds a key down for one frame
+//   enter|stay|exit|hit <Class>   delivers the player car's collider to that component, as physics would
+//   online | offline              switches the device's network
+//   alert <Button>                answers the native alert shown last
+// After each line it runs a second of frames and prints the loaded scenes.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+	public static int Main (string[] args)
+	{
+		Scenes.Boot ();
+		PrintScenes ();
+		string line;
+		while ((line = Console.ReadLine ()) != null) {
+			line = line.Trim ();
+			if (line.Length == 0 || line.StartsWith ("#")) continue;
+			Console.WriteLine ("> " + line);
+			try {
+				Command.Run (line);
+			} catch (Exception e) {
+				Console.WriteLine ("! " + (e.InnerException ?? e).Message);
+			}
+			PrintScenes ();
+		}
+		PlayerPrefs.Save ();
+		return 0;
+	}
+
+	static void PrintScenes ()
+	{
+		string[] names = Enumerable.Range (0, SceneManager.sceneCount).Select (i => SceneManager.GetSceneAt (i).name).ToArray ();
+		Console.WriteLine ("[scenes] " + string.Join (", ", names));
+	}
+}
