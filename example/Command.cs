@@ -16,6 +16,7 @@ public static class Command
 		case "key": Host.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), parts[1])); break;
 		case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
 		case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+		case "chapter": Scenes.OpenChapter ((RALVENIXGameConstants.ChapterMode)Enum.Parse (typeof (RALVENIXGameConstants.ChapterMode), parts[1])); break;
 		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
 		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;
 		}

@@ -4,6 +4,7 @@
 //   key Escape                    holds a key down for one frame
 //   enter|stay|exit|hit <Class>   delivers the player car's collider to that component, as physics would
 //   online | offline              switches the device's network
+//   chapter <MODE>                a chapter button of chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
 //   alert <Button>                answers the native alert shown last
 // After each line it runs a second of frames and prints the loaded scenes.
 using System;

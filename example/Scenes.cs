@@ -7,7 +7,19 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	public static readonly List<string> Build = new List<string> { "Main", "Intro", "ChapterSelect" };
+	public static readonly List<string> Build = BuildList ();
+
+	static List<string> BuildList ()
+	{
+		List<string> list = new List<string> { "Main", "Intro", "ChapterSelect", "LevelSelect", "LevelSelect_missions", "LevelSelect_night",
+			"LevelSelect_FreeMode", "LevelSelect_Seasons", "LevelSelect_fog", "LevelSelect_snow", "Loading", "DailyReward",
+			"roadsigns", "roadsigns_dusk", "roadsigns_night", "Level_free", "HUD", "Pause", "Settings", "Store", "Garage",
+			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers" };
+		for (int i = 1; i <= 50; i++) list.Add ("Level_1_" + i);
+		foreach (string chapter in new[] { "Mission_1_", "Night_1_", "Fog_1_", "Snow_1_" })
+			for (int i = 1; i <= 25; i++) list.Add (chapter + i);
+		return list;
+	}
 
 	/// <summary>Hands the engine stand-in its scene table and scene builder.</summary>
 	public static void Install ()
@@ -24,12 +36,31 @@ public static partial class Scenes
 		Host.Wait (1f);
 	}
 
+	/// <summary>A chapter button of the chapter-select scene (its handlers are not in src): the chapter's level select.</summary>
+	public static void OpenChapter (RALVENIXGameConstants.ChapterMode mode)
+	{
+		RALVENIXGameConstants.curMode = mode;
+		RALVENIXGameConstants.isMissionMode = mode == RALVENIXGameConstants.ChapterMode.CHALLENGES;
+		RALVENIXGameConstants.gameState = GameStates.LEVEL_SELECT;
+		string scene = "LevelSelect";
+		if (mode == RALVENIXGameConstants.ChapterMode.CHALLENGES) scene = "LevelSelect_missions";
+		else if (mode == RALVENIXGameConstants.ChapterMode.NIGHT) scene = "LevelSelect_night";
+		else if (mode == RALVENIXGameConstants.ChapterMode.FREE) scene = "LevelSelect_FreeMode";
+		else if (mode == RALVENIXGameConstants.ChapterMode.SEASONS) scene = "LevelSelect_Seasons";
+		SceneManager.LoadScene (scene);
+	}
+
 	static void Make (string scene)
 	{
 		switch (scene) {
 		case "Main": MainScene (); break;
 		case "Intro": Intro (); break;
 		case "ChapterSelect": ChapterSelect (); break;
+		case "Loading": Loading (); break;
+		case "DailyReward": DailyReward (); break;
+		default:
+			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
+			break;
 		}
 	}
 
@@ -39,6 +70,9 @@ public static partial class Scenes
 		MainController main = World.Obj ("MainController").With<MainController> ();
 		main.lockedBuild = true;
 		World.Obj ("DateMaster").With<DateMaster> ();
+		World.Obj ("LevelDataManager").With<LevelDataManager> ();
+		Loading loader = World.UI ("Loader").With<Loading> ();
+		loader.loadingPercent = World.Text ("Percent", World.UI ("Panel", loader.gameObject, false));
 	}
 
 	static void Intro ()

@@ -106,6 +106,9 @@ public class LevelSelect : MonoBehaviour {
 		else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.NIGHT) {
 			levelno =  levelNo.Replace ("Night_1_",  string.Empty).Trim();
 		}
+		else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.SEASONS) {
+			levelno =  levelNo.Replace ("Fog_1_",  string.Empty).Replace ("Snow_1_",  string.Empty).Trim();
+		}
 
 		print ("String replace " + levelno);
 

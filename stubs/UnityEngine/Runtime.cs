@@ -118,6 +118,7 @@ namespace UnityEngine
 		/// <summary>Clears every object, scene, timer and key: a fresh player start (PlayerPrefs stay on disk).</summary>
 		public static void Reset ()
 		{
+			foreach (GameObject g in allObjects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			allObjects.Clear (); coroutines.Clear (); invokes.Clear (); destroyQueue.Clear (); pendingAwake.Clear ();
 			deferDepth = 0; buildingScene = null;
 			Time.time = 0; Time.realtimeSinceStartup = 0; Time.levelLoadTime = 0; Time.timeScale = 1; Time.frameCount = 0;

@@ -116,8 +116,9 @@ namespace UnityEngine.SceneManagement
 			try {
 				Host.Build (() => { if (Host.SceneBuilder != null) Host.SceneBuilder (name); });
 			} finally { Host.buildingScene = null; }
-			foreach (MonoBehaviour b in Host.Behaviours ().ToList ())
-				if (b.awoken && !b.destroyed) Host.CallMessage (b, "OnLevelWasLoaded", s.buildIndex);
+			if (mode == LoadSceneMode.Single)
+				foreach (MonoBehaviour b in Host.Behaviours ().ToList ())
+					if (b.awoken && !b.destroyed) Host.CallMessage (b, "OnLevelWasLoaded", s.buildIndex);
 		}
 	}
 }
