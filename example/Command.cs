@@ -16,11 +16,46 @@ public static class Command
 		case "key": Host.PressKey ((KeyCode)Enum.Parse (typeof (KeyCode), parts[1])); break;
 		case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
 		case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+		case "enter": Touch ("OnTriggerEnter", parts); break;
+		case "stay": Touch ("OnTriggerStay", parts); break;
+		case "exit": Touch ("OnTriggerExit", parts); break;
+		case "hit": Touch ("OnCollisionEnter", parts); break;
+		case "drive": Car ().GetComponent<Rigidbody> ().velocity = Car ().transform.forward * (float.Parse (parts[1], CultureInfo.InvariantCulture) / 3.6f); Host.Tick (); break;
+		case "heading": Car ().transform.eulerAngles = new Vector3 (0, float.Parse (parts[1], CultureInfo.InvariantCulture), 0); break;
 		case "chapter": Scenes.OpenChapter ((RALVENIXGameConstants.ChapterMode)Enum.Parse (typeof (RALVENIXGameConstants.ChapterMode), parts[1])); break;
 		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
 		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;
 		}
 		Host.Wait (1f);
+	}
+
+	/// <summary>The player's car: the one the level's Game Manager drives.</summary>
+	public static GameObject Car ()
+	{
+		if (GameManager.gameManager == null || GameManager.gameManager.myCar == null) throw new ArgumentException ("no car in play");
+		return GameManager.gameManager.myCar.gameObject;
+	}
+
+	/// <summary>A component's object by its class, or an object by its name.</summary>
+	public static GameObject Thing (string name)
+	{
+		Type t = AppDomain.CurrentDomain.GetAssemblies ().Select (a => a.GetType (name)).FirstOrDefault (x => x != null && typeof (Component).IsAssignableFrom (x));
+		GameObject go = t != null ? (UnityEngine.Object.FindObjectOfType (t) as Component)?.gameObject : GameObject.Find (name);
+		if (go == null) throw new ArgumentException ("nothing live called " + name);
+		return go;
+	}
+
+	static Collider ColliderOf (GameObject go) { return go.GetComponent<Collider> () ?? go.AddComponent<BoxCollider> (); }
+
+	/// <summary>Physics: the two colliders meet (the car, or the object named third, with the one named second).</summary>
+	static void Touch (string message, string[] parts)
+	{
+		GameObject target = Thing (parts[1]);
+		GameObject source = parts.Length > 2 ? Thing (parts[2]) : Car ();
+		Collider a = ColliderOf (source), b = ColliderOf (target);
+		bool collision = message == "OnCollisionEnter";
+		Host.Deliver (target, message, collision ? (object)new Collision (a) : a);
+		Host.Deliver (source, message, collision ? (object)new Collision (b) : b);
 	}
 
 	public static Type Find (string className)

@@ -2,7 +2,9 @@
 //   <Class> <Method> [argument]   calls that public method on the live component, as a tap on its button
 //   tick N                        runs N frames
 //   key Escape                    holds a key down for one frame
-//   enter|stay|exit|hit <Class>   delivers the player car's collider to that component, as physics would
+//   enter|stay|exit|hit <Class|Object> [Class|Object]
+//                                 the player car (or the second named) meets that component or object, as physics would
+//   drive <km/h> | heading <deg>  the car's speed forward, or its heading (no physics is simulated)
 //   online | offline              switches the device's network
 //   chapter <MODE>                a chapter button of chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
 //   alert <Button>                answers the native alert shown last
@@ -39,5 +41,11 @@ public static class Program
 	{
 		string[] names = Enumerable.Range (0, SceneManager.sceneCount).Select (i => SceneManager.GetSceneAt (i).name).ToArray ();
 		Console.WriteLine ("[scenes] " + string.Join (", ", names));
+		GameManager level = GameManager.gameManager;
+		if (level != null)
+			Console.WriteLine ("[level] " + level.currentGameState + (GameManager.levelEnd ? (RALVENIXGameConstants.Level_win_lose ? ", won " + RALVENIXGameConstants.currentStarCount + " stars" : ", lost") : "")
+				+ ", lives " + level.currentDamage + ", coins " + ScoreManager.GetCoinBalance ()
+				+ (UIManager.ui != null && UIManager.ui.notificationPanel.activeSelf ? ", notice: " + UIManager.ui.notificationText.text : "")
+				+ (UIManager.ui != null && UIManager.ui.rewardPenaltyPanel.activeSelf ? ", " + UIManager.ui.rewardPenaltyText.text + " " + UIManager.ui.rewardPenaltyReason.text : ""));
 	}
 }

@@ -26,6 +26,7 @@ public static partial class Scenes
 	{
 		Host.BuildScenes = Build;
 		Host.SceneBuilder = Make;
+		Host.PrefabBuilder = Prefab;
 	}
 
 	/// <summary>Starts the game as the player would: build index 0, then one second of frames.</summary>
@@ -58,8 +59,11 @@ public static partial class Scenes
 		case "ChapterSelect": ChapterSelect (); break;
 		case "Loading": Loading (); break;
 		case "DailyReward": DailyReward (); break;
+		case "roadsigns": case "roadsigns_dusk": case "roadsigns_night": Environment (scene); break;
+		case "HUD": HUD (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
+			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
 			break;
 		}
 	}
@@ -71,6 +75,12 @@ public static partial class Scenes
 		main.lockedBuild = true;
 		World.Obj ("DateMaster").With<DateMaster> ();
 		World.Obj ("LevelDataManager").With<LevelDataManager> ();
+		World.Obj ("CarDynamicData").With<CarDynamicData> ();
+		World.Obj ("LoadDynamicData").With<LoadDynamicData> ();
+		AudioManager audio = World.Obj ("AudioManager").With<AudioManager> ();
+		audio.honkAudio = new AudioClip { name = "honk" };
+		audio.blipAudio = new AudioClip { name = "blip" };
+		audio.BGAudio = new[] { new AudioClip { name = "background" } };
 		Loading loader = World.UI ("Loader").With<Loading> ();
 		loader.loadingPercent = World.Text ("Percent", World.UI ("Panel", loader.gameObject, false));
 	}

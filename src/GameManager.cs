@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using Prime31;
 
-// The level's manager (on the object "Game Manager"): the player's car, lives, the parking spots, the clock,
+// The level's manager (on the object "Game Manager"): the player's car (the chosen car, spawned at the start), lives, the parking spots, the clock,
 // and the end of the level, won by parking in the last spot or lost when the state turns to GAMELOSE.
 public class GameManager : MonoBehaviour {
 
@@ -18,6 +18,7 @@ public class GameManager : MonoBehaviour {
 		public bool justin;
 	}
 
+	public Transform carSpawnPoint;
 	public VehicleControl myCar;
 	public Rigidbody myCarRigidbody;
 	public int currentDamage = 3;
@@ -55,6 +56,10 @@ public class GameManager : MonoBehaviour {
 		gameManager = this;
 		levelEnd = false;
 		currentDamage = maxDamage;
+		if (myCar == null && carSpawnPoint != null) {
+			GameObject car = Instantiate (Resources.Load ("CarsPrefab/" + PlayerPrefs.GetString ("CurrentCar", "Ford_Mustang")), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+			myCar = car.GetComponent<VehicleControl> ();
+		}
 		if (myCar != null && myCarRigidbody == null)
 			myCarRigidbody = myCar.GetComponent<Rigidbody> ();
 		if (RALVENIXGameConstants.CurrentControl == 2)

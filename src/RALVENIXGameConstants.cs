@@ -66,7 +66,7 @@ public static class RALVENIXGameConstants
 	#endregion
 
 	#region Car prices in coins
-	public static int Zotye_E200_coins = 0;
+	public static int Zotye_E200_coins = 500;
 	public static int Beetle_coins = 1500;
 	public static int Nissan_Murano_coins = 2000;
 	public static int Ford_Mustang_coins = 2500;

@@ -1,0 +1,231 @@
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LevelTests : GameTest
+{
+	// A returning player with a character, playing the given level of the chapter past its intro pages.
+	GameManager Play (string level, RALVENIXGameConstants.ChapterMode mode = RALVENIXGameConstants.ChapterMode.CAREER)
+	{
+		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
+		P31Prefs.setBool ("YouAreOld", true);
+		PlayerPrefs.SetInt ("currentDay", 30);
+		Scenes.Boot ();
+		Press ("chapter " + mode);
+		Press (level == null ? "LevelSelect OpenFreeDrive 1" : "LevelSelect StartLevel " + level);
+		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
+		return GameManager.gameManager;
+	}
+
+	[Fact]
+	public void ParkingAtRestWinsTheLevelOnce ()
+	{
+		GameManager level = Play ("Level_1_3");
+		Press ("drive 10");
+		Press ("stay ParkCheck");
+		Assert.False (GameManager.levelEnd);
+		Press ("drive 0");
+		Press ("stay ParkCheck");
+		Press ("stay ParkCheck");
+		Assert.True (GameManager.levelEnd);
+		Assert.True (RALVENIXGameConstants.Level_win_lose);
+		Assert.Equal (3, RALVENIXGameConstants.currentStarCount);
+		Assert.Equal (RALVENIXGameConstants.Star_3_CoinsReward, ScoreManager.GetCoinBalance ());
+		Assert.Equal (3, ScoreManager.GetStarsFor (3));
+		Assert.True (ScoreManager.IsLevelUnlocked (4));
+		Assert.Equal (4, RALVENIXGameConstants.LastUnlockedLevel);
+		Assert.Equal (1, RALVENIXGameConstants.GamePlayCounter);
+		Assert.True (UIManager.ui.levelEndPanel.activeSelf);
+		Assert.True (UIManager.ui.bGameWon);
+		NoErrors ();
+	}
+
+	[Fact]
+	public void StarsFollowTheLevelsStarTimes ()
+	{
+		GameManager level = Play ("Level_1_3");
+		int[] star2 = PlayerPrefsX.GetIntArray ("city_driving_star_2"), star3 = PlayerPrefsX.GetIntArray ("city_driving_star_3");
+		Assert.Equal (3, level.StarsForTime (star3[2]));
+		Assert.Equal (2, level.StarsForTime (star3[2] + 1));
+		Assert.Equal (1, level.StarsForTime (star2[2] + 1));
+		level.timer = star2[2] + 1;
+		Press ("stay ParkCheck");
+		Assert.Equal (1, RALVENIXGameConstants.currentStarCount);
+		Assert.Equal (RALVENIXGameConstants.Star_1_CoinsReward, ScoreManager.GetCoinBalance ());
+	}
+
+	[Fact]
+	public void AReverseOnlySpotTellsTheWrongHeading ()
+	{
+		GameManager level = Play ("Level_1_4");
+		MainParker spot = Live<MainParker> ();
+		spot.checks = 4;
+		spot.noVelo = true;
+		Press ("heading 180");
+		Press ("MainParker fullParked");
+		Assert.Equal ("HEY! YOU NEED TO PARK IN REVERSE ONLY.", UIManager.ui.notificationText.text);
+		Assert.False (GameManager.levelEnd);
+		Press ("heading 10");
+		Press ("MainParker fullParked");
+		Assert.True (GameManager.levelEnd);
+	}
+
+	[Fact]
+	public void ACheckpointChainLeadsToTheEndSpot ()
+	{
+		GameManager level = Play ("Level_1_2");
+		Press ("enter ParkCheck");
+		Assert.Equal (1, level.currentParkingNumber);
+		Assert.False (level.allParkings[0].activeSelf);
+		Assert.True (level.allParkings[1].activeSelf);
+		Press ("enter ParkCheck");
+		Assert.Equal (2, level.currentParkingNumber);
+		Assert.False (GameManager.levelEnd);
+		Press ("drive 30");
+		Press ("enter ParkCheck");
+		Assert.False (GameManager.levelEnd);
+		Press ("exit ParkCheck");
+		Press ("drive 0");
+		Press ("enter ParkCheck");
+		Assert.True (GameManager.levelEnd && RALVENIXGameConstants.Level_win_lose);
+	}
+
+	[Fact]
+	public void CollisionsCostLivesUntilTheLevelIsLost ()
+	{
+		GameManager level = Play ("Level_1_3");
+		Press ("hit Wall");
+		Assert.Equal (2, level.currentDamage);
+		Assert.False (UIManager.ui.lives[2].activeSelf);
+		Command.Run ("hit Wall");
+		Press ("hit Wall");
+		Assert.Equal (0, level.currentDamage);
+		Assert.True (GameManager.levelEnd);
+		Assert.False (RALVENIXGameConstants.Level_win_lose);
+		Assert.Equal (0, RALVENIXGameConstants.currentStarCount);
+		Assert.True (UIManager.ui.levelEndPanel.activeSelf);
+		Assert.False (ScoreManager.IsLevelUnlocked (4));
+		Assert.Equal (1, RALVENIXGameConstants.GamePlayCounter);
+	}
+
+	[Fact]
+	public void TheMegaPackTakesNoDamageAndHitsTooCloseCountOnce ()
+	{
+		GameManager level = Play ("Level_1_3");
+		Command.Car ().GetComponent<CustomPlayerController> ().SendMessage ("Start");
+		Host.Deliver (Command.Car (), "OnCollisionEnter", new Collision (GameObject.Find ("Wall").GetComponent<Collider> ()));
+		Host.Deliver (Command.Car (), "OnCollisionEnter", new Collision (GameObject.Find ("Wall").GetComponent<Collider> ()));
+		Assert.Equal (2, level.currentDamage);
+		GameConstants.ComboPurchased = true;
+		Press ("hit Wall");
+		Assert.Equal (2, level.currentDamage);
+		GameConstants.ComboPurchased = false;
+	}
+
+	[Fact]
+	public void TheAiReachingTheSpotFirstLosesTheLevel ()
+	{
+		GameManager level = Play ("Mission_1_1", RALVENIXGameConstants.ChapterMode.CHALLENGES);
+		Press ("enter ParkCheck AiCar");
+		Host.Wait (1f);
+		Assert.True (GameManager.levelEnd);
+		Assert.False (RALVENIXGameConstants.Level_win_lose);
+	}
+
+	[Fact]
+	public void FreeDriveSpawnsStarsToCollect ()
+	{
+		GameManager level = Play (null, RALVENIXGameConstants.ChapterMode.FREE);
+		Assert.True (level.isFreeMode);
+		foreach (GameObject marker in GameObject.FindGameObjectsWithTag ("Star"))
+			Host.Deliver (Live<StarSpawner> ().gameObject, "OnTriggerEnter", marker.GetComponent<Collider> () ?? marker.AddComponent<BoxCollider> ());
+		Host.Wait (GameConstants.StarsRespawnTime + 0.5f);
+		StarPickup star = Live<StarPickup> ();
+		Assert.NotNull (star);
+		Press ("enter StarPickup");
+		Assert.Equal (1, level.starCollectedInFreeDrive);
+		Assert.Equal (1, GameConstants.collectedStars);
+		Press ("enter Key");
+		Assert.Equal (1, PlayerPrefs.GetInt ("key1"));
+	}
+
+	[Fact]
+	public void TheNightTutorialStepsThroughTheHeadlights ()
+	{
+		Play ("Night_1_1", RALVENIXGameConstants.ChapterMode.NIGHT);
+		NightTutorial night = Live<NightTutorial> ();
+		Press ("NightTutorial UpdateText");
+		Assert.StartsWith ("GREAT!", night.instructionsText.text);
+		Assert.True (night.panel1.activeSelf);
+		Press ("NightTutorial UpdateText");
+		Assert.StartsWith ("WELL DONE!", night.instructionsText.text);
+		Host.Wait (4f);
+		Assert.False (night.gameObject.activeSelf);
+		night.gameObject.SetActive (true);
+		night.UpdateText ();
+		Assert.True (NightTutorial.nightTutorialDone);
+	}
+
+	[Fact]
+	public void TheTimeTrialRelaysItsCars ()
+	{
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		GameManager level = Play ("Mission_1_10", RALVENIXGameConstants.ChapterMode.CHALLENGES);
+		TimeTrail relay = Live<TimeTrail> ();
+		Assert.Same (relay.cars[0].GetComponent<VehicleControl> (), level.myCar);
+		Host.Wait (2f);
+		int remaining = (int)level.timeRemaining;
+		relay.carchanging (1);
+		Assert.Same (relay.cars[1].GetComponent<VehicleControl> (), level.myCar);
+		Assert.Equal (remaining + 30, level.maxTimeInSeconds);
+		Host.Wait (2.5f);
+		Assert.False (relay.cars[0].activeSelf);
+		Host.Wait (level.maxTimeInSeconds);
+		Assert.True (GameManager.levelEnd);
+		Assert.False (RALVENIXGameConstants.Level_win_lose);
+	}
+
+	[Fact]
+	public void IntroPagesStartTheCameraAndTheHud ()
+	{
+		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
+		Scenes.Boot ();
+		Press ("chapter CAREER");
+		Press ("LevelSelect StartLevel Level_1_1");
+		Assert.True (Live<InGameHUD> ().allPages[0].activeSelf);
+		Press ("InGameHUD NextPage");
+		Assert.False (Loaded ("HUD"));
+		Press ("InGameHUD NextPage");
+		Assert.True (Loaded ("HUD"));
+		Host.Wait (2f);
+		Assert.True (UIManager.ui.onScreenUIPanel.activeSelf);
+		Press ("chapter NIGHT");
+		Press ("LevelSelect StartLevel Night_1_3");
+		Host.Wait (1f);
+		Assert.True (Loaded ("HUD"));
+		Assert.True (InGameHUD.tutorialCompleted);
+	}
+
+	[Fact]
+	public void BlinkersControlsAndSkidSigns ()
+	{
+		GameManager level = Play ("Level_1_3");
+		Blinkers left = UnityEngine.Object.FindObjectsOfType<Blinkers> ().Single (b => b.myType == Blinkers.BlinkerType.Left);
+		left.StartBlinker ();
+		Assert.True (level.myCar.isLeftBlinkerOn);
+		Host.Wait (8.5f);
+		Assert.False (level.myCar.isLeftBlinkerOn);
+		Press ("ControlSelect SelectRHC");
+		Assert.Equal (GameManager.allDrives.RIGHT_HAND, level.currentDrive);
+		Assert.Equal (2, PlayerPrefs.GetInt ("drive"));
+		GameObject skid = World.Obj ("Skid");
+		skid.With<SkidSign> ();
+		Press ("drive 40");
+		Press ("stay Skid");
+		Assert.Equal (0.5f, level.myCar.carSetting.stiffness);
+		Press ("exit Skid");
+		Assert.Equal (3f, level.myCar.carSetting.stiffness);
+	}
+}
