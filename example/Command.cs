@@ -45,7 +45,7 @@ public static class Command
 		return go;
 	}
 
-	static Collider ColliderOf (GameObject go) { return go.GetComponent<Collider> () ?? go.AddComponent<BoxCollider> (); }
+	static Collider ColliderOf (GameObject go) { return go.GetComponent<Collider> () ?? go.GetComponentInChildren<Collider> () ?? go.AddComponent<BoxCollider> (); }
 
 	/// <summary>Physics: the two colliders meet (the car, or the object named third, with the one named second).</summary>
 	static void Touch (string message, string[] parts)

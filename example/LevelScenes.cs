@@ -15,9 +15,9 @@ public static partial class Scenes
 	/// <summary>A car as its prefab holds it: body, controller, colours, and the player's scripts.</summary>
 	public static GameObject Car (string name)
 	{
-		GameObject car = World.Obj (name, tag: "Car");
+		GameObject car = World.Obj (name);
 		car.With<Rigidbody> ();
-		car.With<BoxCollider> ();
+		World.Obj ("Body Collider", World.Obj ("Colliders", car), tag: "Car").With<BoxCollider> ();
 		VehicleControl control = car.With<VehicleControl> ();
 		control.leftBlinkerLights = World.Obj ("LeftBlinker", car, false);
 		control.rightBlinkerLights = World.Obj ("RightBlinker", car, false);
@@ -36,6 +36,7 @@ public static partial class Scenes
 	{
 		World.Obj ("RoadSigns");
 		World.Obj ("Sun").With<Light> ().intensity = scene == "roadsigns_night" ? 0.1f : scene == "roadsigns_dusk" ? 0.5f : 1f;
+		RoadCourse ();
 	}
 
 	/// <summary>A parking spot: MainParker with its four "park" triggers and the checkpoint arrow.</summary>

@@ -114,6 +114,8 @@ namespace UnityEngine
 				}
 				return transform;
 			}
+			foreach (RequireComponent r in type.GetCustomAttributes (typeof (RequireComponent), true))
+				if (GetComponent (r.type) == null) AddComponent (r.type);
 			Component c = (Component)Activator.CreateInstance (type, true);
 			c.gameObject = this;
 			c.name = name;

@@ -202,6 +202,6 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.All)] public class HeaderAttribute : Attribute { public HeaderAttribute (string header) { } }
 	[AttributeUsage (AttributeTargets.All)] public class TooltipAttribute : Attribute { public TooltipAttribute (string tooltip) { } }
 	[AttributeUsage (AttributeTargets.All)] public class RangeAttribute : Attribute { public RangeAttribute (float min, float max) { } }
-	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
+	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public Type type; public RequireComponent (Type t) { type = t; } }
 	[AttributeUsage (AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
 }
