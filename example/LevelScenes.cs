@@ -67,6 +67,7 @@ public static partial class Scenes
 
 		GameManager manager = World.Obj ("Game Manager").With<GameManager> ();
 		manager.gameObject.With<AudioSource> ();
+		manager.gameObject.With<ControlSFX> ();
 		manager.thisLevelNumber = number;
 		manager.nextLevelNumber = number + 1;
 		manager.isFreeMode = scene == "Level_free";

@@ -14,7 +14,7 @@ public static partial class Scenes
 		List<string> list = new List<string> { "Main", "Intro", "ChapterSelect", "LevelSelect", "LevelSelect_missions", "LevelSelect_night",
 			"LevelSelect_FreeMode", "LevelSelect_Seasons", "LevelSelect_fog", "LevelSelect_snow", "Loading", "DailyReward",
 			"roadsigns", "roadsigns_dusk", "roadsigns_night", "Level_free", "HUD", "Pause", "Settings", "Store", "Garage",
-			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers" };
+			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers", "GamePlay" };
 		for (int i = 1; i <= 50; i++) list.Add ("Level_1_" + i);
 		foreach (string chapter in new[] { "Mission_1_", "Night_1_", "Fog_1_", "Snow_1_" })
 			for (int i = 1; i <= 25; i++) list.Add (chapter + i);
@@ -61,6 +61,9 @@ public static partial class Scenes
 		case "DailyReward": DailyReward (); break;
 		case "roadsigns": case "roadsigns_dusk": case "roadsigns_night": Environment (scene); break;
 		case "HUD": HUD (); break;
+		case "Pause": Pause (); break;
+		case "Settings": Settings (); break;
+		case "GamePlay": GamePlay (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
 			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
@@ -81,6 +84,8 @@ public static partial class Scenes
 		audio.honkAudio = new AudioClip { name = "honk" };
 		audio.blipAudio = new AudioClip { name = "blip" };
 		audio.BGAudio = new[] { new AudioClip { name = "background" } };
+		audio.gameObject.With<AudioSource> ().clip = audio.BGAudio[0];
+		audio.gameObject.With<ControlMusic> ();
 		Loading loader = World.UI ("Loader").With<Loading> ();
 		loader.loadingPercent = World.Text ("Percent", World.UI ("Panel", loader.gameObject, false));
 	}

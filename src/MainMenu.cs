@@ -308,7 +308,7 @@ public class MainMenu : MonoBehaviour {
 			mainMenu.SetActive(true);
 		}
 		
-		AudioListener.volume = PlayerPrefs.GetInt ("Volume", 1);
+		AudioListener.volume = PlayerPrefs.GetFloat ("Volume", 1);
 	}
 
 	public void Update(){

@@ -465,7 +465,7 @@ public class Settings : MonoBehaviour
             AudioListener.volume = 1;
             audioButton.image.sprite = audioOnButton;
             GAHelper.LogEvent("Sound ON", "Tapped");
-            PlayerPrefs.SetInt("Volume", 1);
+            PlayerPrefs.SetFloat("Volume", 1);
             PlayerPrefs.Save();
         }
         else
@@ -473,7 +473,7 @@ public class Settings : MonoBehaviour
             AudioListener.volume = 0;
             audioButton.image.sprite = audioMuteButton;
             GAHelper.LogEvent("Sound OFF", "Tapped");
-            PlayerPrefs.SetInt("Volume", 0);
+            PlayerPrefs.SetFloat("Volume", 0);
             PlayerPrefs.Save();
         }
     }
