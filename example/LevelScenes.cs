@@ -28,6 +28,7 @@ public static partial class Scenes
 		cars.myMaterials = Enumerable.Range (0, 5).Select (i => new Material { name = name + " colour " + i }).ToArray ();
 		cars.myDecalMaterials = new Material[0];
 		cars.currentCamPos = Cars.allCamPos.normal;
+		cars.interior = World.Obj ("Interior", car, false);
 		car.With<CustomPlayerController> ();
 		return car;
 	}
@@ -183,6 +184,7 @@ public static partial class Scenes
 		ui.camButton2.gameObject.With<Animator> ();
 		ui.camButton2.gameObject.With<CamAutoStop> ();
 		ui.levelEndPanel = World.UI ("InterimCanvas", canvas, false);
+		Interim (ui);
 	}
 
 	// The on-screen controls, added over the level when the camera starts.

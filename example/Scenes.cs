@@ -64,6 +64,8 @@ public static partial class Scenes
 		case "Pause": Pause (); break;
 		case "Settings": Settings (); break;
 		case "GamePlay": GamePlay (); break;
+		case "CarUnlocked": CarUnlocked (); break;
+		case "GameOver": GameOver (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
 			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
@@ -77,6 +79,7 @@ public static partial class Scenes
 		MainController main = World.Obj ("MainController").With<MainController> ();
 		main.lockedBuild = true;
 		World.Obj ("DateMaster").With<DateMaster> ();
+		World.Obj ("GameConstants").With<GameConstants> ();
 		World.Obj ("LevelDataManager").With<LevelDataManager> ();
 		World.Obj ("CarDynamicData").With<CarDynamicData> ();
 		World.Obj ("LoadDynamicData").With<LoadDynamicData> ();

@@ -44,3 +44,45 @@ public static class World
 		return all;
 	}
 }
+
+public static class Wiring
+{
+	static readonly System.Type[] parts = { typeof (GameObject), typeof (Transform), typeof (RectTransform), typeof (Sprite), typeof (Material), typeof (AudioClip), typeof (Texture2D) };
+
+	/// <summary>Gives every unset public object field of the component a child object of that name, as the scene file wires it:
+	/// panels and popups start hidden, arrays get the lengths given (else 4).</summary>
+	public static T Wire<T> (this T component, params (string field, int length)[] lengths) where T : Component
+	{
+		foreach (System.Reflection.FieldInfo f in component.GetType ().GetFields ()) {
+			System.Type type = f.FieldType.IsArray ? f.FieldType.GetElementType () : f.FieldType;
+			if (!typeof (Object).IsAssignableFrom (type) || f.IsStatic) continue;
+			object value = f.GetValue (component);
+			if (f.FieldType.IsArray) {
+				if (value != null && ((System.Array)value).Length > 0) continue;
+				int n = 4;
+				foreach (var l in lengths) if (l.field == f.Name) n = l.length;
+				System.Array all = System.Array.CreateInstance (type, n);
+				for (int i = 0; i < n; i++) all.SetValue (Part (type, f.Name + " " + i, component.gameObject), i);
+				f.SetValue (component, all);
+			} else if (value == null || !(Object)value) {
+				object part = Part (type, f.Name, component.gameObject);
+				if (part != null) f.SetValue (component, part);
+			}
+		}
+		return component;
+	}
+
+	static object Part (System.Type type, string name, GameObject parent)
+	{
+		if (type == typeof (Sprite)) return new Sprite { name = name };
+		if (type == typeof (Material)) return new Material { name = name };
+		if (type == typeof (AudioClip)) return new AudioClip { name = name };
+		if (type == typeof (Texture2D)) return new Texture2D (8, 8) { name = name };
+		if (type == typeof (GameObject)) return World.UI (name, parent, false);
+		if (type == typeof (Transform) || type == typeof (RectTransform)) return World.UI (name, parent).transform;
+		if (!typeof (Component).IsAssignableFrom (type) || typeof (MonoBehaviour).IsAssignableFrom (type) && type.Namespace != "UnityEngine.UI") return null;
+		GameObject go = World.UI (name, parent);
+		if (type == typeof (Button)) go.With<Image> ();
+		return go.AddComponent (type);
+	}
+}

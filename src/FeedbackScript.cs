@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class FeedbackScript : MonoBehaviour {
 
-		string uploadurl = "http://s01.feedback-host.example/feedback/submit";
+		public string uploadurl = "http://s01.feedback-host.example/feedback/submit";
 
 		public static FeedbackScript feedbackScript;
 

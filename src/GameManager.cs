@@ -148,6 +148,7 @@ public class GameManager : MonoBehaviour {
 		levelEnd = true;
 		currentGameState = AllGameStates.OTHER;
 		RALVENIXGameConstants.Level_win_lose = won;
+		GameData.levelWon = won;
 		RALVENIXGameConstants.currentStarCount = won ? StarsForTime (timer) : 0;
 		RALVENIXGameConstants.GamePlayCounter++;
 		if (won && !isFreeMode) {

@@ -23,11 +23,24 @@ public abstract class GameTest : IDisposable
 		GameServicesHelper.SignInRequests = 0;
 		GameServicesHelper.AchievementRequests.Clear ();
 		MoPub.Banners.Clear ();
+		Scenes.ServerUrl = null;
+		Prime31.IAP.Billing = sku => false;
 		Scenes.Install ();
+	}
+
+	protected GameServer server;
+	/// <summary>Starts the game server's stand-in on this machine over a folder of the test's files.</summary>
+	protected GameServer StartServer ()
+	{
+		Directory.CreateDirectory (Path.Combine (saveFolder, "server"));
+		server = new GameServer (Path.Combine (saveFolder, "server"));
+		Scenes.ServerUrl = server.Url;
+		return server;
 	}
 
 	public void Dispose ()
 	{
+		if (server != null) server.Dispose ();
 		Host.Reset ();
 		if (Directory.Exists (saveFolder)) Directory.Delete (saveFolder, true);
 	}
