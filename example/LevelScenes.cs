@@ -9,6 +9,10 @@ public static partial class Scenes
 	static GameObject Prefab (string path)
 	{
 		if (path.StartsWith ("CarsPrefab/")) return Host.MakePrefab (() => Car (path.Substring ("CarsPrefab/".Length)));
+		// A car kept in an asset bundle: "<bundle>/<car>".
+		string[] parts = path.Split ('/');
+		if (parts.Length == 2 && CarDynamicData.carDynamicData != null && CarDynamicData.carDynamicData.SortedDynamicCars.Exists (c => c._CarName == parts[1]))
+			return Host.MakePrefab (() => Car (parts[1]));
 		return null;
 	}
 

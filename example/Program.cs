@@ -6,6 +6,7 @@
 //                                 the player car (or the second named) meets that component or object, as physics would
 //   drive <km/h> | heading <deg>  the car's speed forward, or its heading (no physics is simulated)
 //   online | offline              switches the device's network
+//   load <Scene> [add]            a scene file's button that loads a scene (alone, or added)
 //   chapter <MODE>                a chapter button of chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
 //   alert <Button>                answers the native alert shown last
 // After each line it runs a second of frames and prints the loaded scenes.
@@ -19,6 +20,8 @@ public static class Program
 {
 	public static int Main (string[] args)
 	{
+		GameServer server = Scenes.ServerFolder () == null ? null : new GameServer (Scenes.ServerFolder ());
+		if (server != null) Scenes.ServerUrl = server.Url;
 		Scenes.Boot ();
 		PrintScenes ();
 		string line;

@@ -29,6 +29,16 @@ public static partial class Scenes
 		Host.PrefabBuilder = Prefab;
 	}
 
+	/// <summary>The shipped folder of the game server's stand-in (stubs/Server), found from where the program runs.</summary>
+	public static string ServerFolder ()
+	{
+		foreach (string start in new[] { System.IO.Directory.GetCurrentDirectory (), System.AppContext.BaseDirectory })
+			for (System.IO.DirectoryInfo d = new System.IO.DirectoryInfo (start); d != null; d = d.Parent)
+				if (System.IO.Directory.Exists (System.IO.Path.Combine (d.FullName, "stubs", "Server")))
+					return System.IO.Path.Combine (d.FullName, "stubs", "Server");
+		return null;
+	}
+
 	/// <summary>Starts the game as the player would: build index 0, then one second of frames.</summary>
 	public static void Boot ()
 	{
@@ -66,6 +76,10 @@ public static partial class Scenes
 		case "GamePlay": GamePlay (); break;
 		case "CarUnlocked": CarUnlocked (); break;
 		case "GameOver": GameOver (); break;
+		case "Garage": Garage (); break;
+		case "Store": Store (); break;
+		case "Deals": Deals (); break;
+		case "DealsCarsView": DealsCarsView (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
 			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
@@ -79,7 +93,12 @@ public static partial class Scenes
 		MainController main = World.Obj ("MainController").With<MainController> ();
 		main.lockedBuild = true;
 		World.Obj ("DateMaster").With<DateMaster> ();
+		if (ServerUrl != null) RALVENIXGameConstants.dynamicDataLink = ServerUrl + "dynamic_data.json";
+		World.Obj ("RALVENIXDynamic").With<RALVENIXDynamic> ();
+		World.Obj ("DynamicAlsoPlay").With<DynamicAlsoPlay> ();
+		World.Obj ("DynamicAlsoPlayOld").With<DynamicAlsoPlayOld> ();
 		World.Obj ("GameConstants").With<GameConstants> ();
+		CarServices ();
 		World.Obj ("LevelDataManager").With<LevelDataManager> ();
 		World.Obj ("CarDynamicData").With<CarDynamicData> ();
 		World.Obj ("LoadDynamicData").With<LoadDynamicData> ();

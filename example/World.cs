@@ -82,7 +82,8 @@ public static class Wiring
 		if (type == typeof (Transform) || type == typeof (RectTransform)) return World.UI (name, parent).transform;
 		if (!typeof (Component).IsAssignableFrom (type) || typeof (MonoBehaviour).IsAssignableFrom (type) && type.Namespace != "UnityEngine.UI") return null;
 		GameObject go = World.UI (name, parent);
-		if (type == typeof (Button)) go.With<Image> ();
-		return go.AddComponent (type);
+		Component part = go.AddComponent (type);
+		if (type == typeof (Button)) { go.With<Image> (); World.Text ("Text", go); }
+		return part;
 	}
 }

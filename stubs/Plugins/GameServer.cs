@@ -1,5 +1,6 @@
 // Stand-in for the game's server (remote configuration, level data, car catalogue, feedback): a plain HTTP
 // server on this machine's loopback address that serves the files of one folder and keeps every form posted to it.
+// In the JSON files it serves, "{server}/" stands for its own address, so the links in them lead back to it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ public class GameServer : IDisposable
 			} else {
 				string file = Path.Combine (folder, path);
 				if (path.Contains ("..") || !File.Exists (file)) { c.Response.StatusCode = 404; body = Encoding.UTF8.GetBytes ("not found"); }
+				else if (file.EndsWith (".json")) body = Encoding.UTF8.GetBytes (File.ReadAllText (file).Replace ("{server}/", Url));
 				else body = File.ReadAllBytes (file);
 			}
 			c.Response.OutputStream.Write (body, 0, body.Length);

@@ -58,11 +58,13 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		static string lastEchoed;
 		static void Write (string text, LogType type)
 		{
 			Host.Log.Add (text);
 			if (type == LogType.Error || type == LogType.Exception) Host.Errors.Add (text);
-			if (Host.EchoLog) Console.WriteLine (text);
+			if (Host.EchoLog && text != lastEchoed) Console.WriteLine (text);
+			lastEchoed = text;
 			if (Application.logCallback != null) Application.logCallback (text, "", type);
 		}
 		public static void Log (object message) { Write (message == null ? "Null" : message.ToString (), LogType.Log); }

@@ -9,12 +9,24 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
+	static System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> initialStatics;
 	protected readonly string saveFolder = Path.Combine (Path.GetTempPath (), "game-test-" + Guid.NewGuid ().ToString ("N"));
 
 	protected GameTest ()
 	{
 		Application.persistentDataPath = saveFolder;
 		Host.Reset ();
+		// A fresh start of the program: the game's statics back to the values they started with.
+		if (initialStatics == null) {
+			initialStatics = new System.Collections.Generic.Dictionary<System.Reflection.FieldInfo, object> ();
+			foreach (Type t in typeof (RALVENIXGameConstants).Assembly.GetTypes ()) {
+				if (t.IsGenericTypeDefinition) continue;
+				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor (t.TypeHandle);
+				foreach (System.Reflection.FieldInfo f in t.GetFields (System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) initialStatics[f] = f.GetValue (null);
+			}
+		}
+		foreach (var f in initialStatics) f.Key.SetValue (null, f.Value is Array ? ((Array)f.Value).Clone () : f.Value);
 		Host.EchoLog = false;
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Prime31.EtceteraAndroid.Alerts.Clear ();
@@ -29,11 +41,16 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected GameServer server;
-	/// <summary>Starts the game server's stand-in on this machine over a folder of the test's files.</summary>
+	/// <summary>Starts the game server's stand-in on this machine over a copy of its shipped files.</summary>
 	protected GameServer StartServer ()
 	{
-		Directory.CreateDirectory (Path.Combine (saveFolder, "server"));
-		server = new GameServer (Path.Combine (saveFolder, "server"));
+		string folder = Path.Combine (saveFolder, "server");
+		foreach (string file in Directory.GetFiles (Scenes.ServerFolder (), "*", SearchOption.AllDirectories)) {
+			string copy = Path.Combine (folder, Path.GetRelativePath (Scenes.ServerFolder (), file));
+			Directory.CreateDirectory (Path.GetDirectoryName (copy));
+			File.Copy (file, copy);
+		}
+		server = new GameServer (folder);
 		Scenes.ServerUrl = server.Url;
 		return server;
 	}
