@@ -1,4 +1,5 @@
-// Starts the game and reads typed presses from standard input, one a line:
+// Starts the game (with --online, the device starts on the network, where the game server's stand-in
+// on this machine answers) and reads typed presses from standard input, one a line:
 //   <Class> <Method> [argument]   calls that public method on the live component, as a tap on its button
 //   tick N                        runs N frames
 //   key Escape                    holds a key down for one frame
@@ -22,6 +23,7 @@ public static class Program
 	{
 		GameServer server = Scenes.ServerFolder () == null ? null : new GameServer (Scenes.ServerFolder ());
 		if (server != null) Scenes.ServerUrl = server.Url;
+		if (Array.IndexOf (args, "--online") >= 0) Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Scenes.Boot ();
 		PrintScenes ();
 		string line;
