@@ -39,7 +39,10 @@ public static partial class Scenes
 
 	static void Environment (string scene)
 	{
-		World.Obj ("RoadSigns");
+		World.Obj ("RoadSigns").With<RoadSigns> ();
+		GameObject world = World.Obj ("World");
+		Traffic (world);
+		Props (world);
 		World.Obj ("Sun").With<Light> ().intensity = scene == "roadsigns_night" ? 0.1f : scene == "roadsigns_dusk" ? 0.5f : 1f;
 		RoadCourse ();
 	}
@@ -69,6 +72,7 @@ public static partial class Scenes
 		GameObject camera = World.Obj ("Main Camera", tag: "MainCamera");
 		camera.With<Camera> ();
 		camera.With<CarCameras> ();
+		camera.With<CamEffect> ().cam = camera;
 
 		GameManager manager = World.Obj ("Game Manager").With<GameManager> ();
 		manager.gameObject.With<AudioSource> ();
@@ -92,6 +96,7 @@ public static partial class Scenes
 				chain[i].isEndSpot = i == 2;
 				if (i < 2) chain[i].tickMark = World.Obj ("TickMark", chain[i].gameObject, false);
 				if (i < 2) chain[i].tickMark.With<TickmarkScript> ();
+				if (i < 2) chain[i].tickMark.With<PlayAnim> ().isCheckpoint = true;
 			}
 			manager.allParkings = chain.Select (c => c.gameObject).ToArray ();
 		} else {

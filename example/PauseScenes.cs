@@ -54,6 +54,7 @@ public static partial class Scenes
 		settings.tiltCongrolImage = World.Image ("TiltControls", settings.controlsPanel);
 		settings.sfxSlider = World.Slider ("SFX", settings.audioPanel, 6);
 		settings.musicSlider = World.Slider ("Music", settings.audioPanel, 6);
+		World.UI ("SharePanel", canvas, false).With<SharePanel> ();
 		Tutorials tutorials = settings.tutorialsPanel.With<Tutorials> ();
 		tutorials.tutorialPages = World.Many ("TutorialPage", settings.tutorialsPanel, 3);
 		tutorials.prevButton = World.Button ("Prev", settings.tutorialsPanel);

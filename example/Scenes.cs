@@ -99,6 +99,7 @@ public static partial class Scenes
 		World.Obj ("DynamicAlsoPlayOld").With<DynamicAlsoPlayOld> ();
 		World.Obj ("GameConstants").With<GameConstants> ();
 		CarServices ();
+		DeviceServices ();
 		World.Obj ("LevelDataManager").With<LevelDataManager> ();
 		World.Obj ("CarDynamicData").With<CarDynamicData> ();
 		World.Obj ("LoadDynamicData").With<LoadDynamicData> ();
@@ -115,6 +116,7 @@ public static partial class Scenes
 	static void Intro ()
 	{
 		GameObject canvas = World.UI ("Canvas");
+		World.Obj ("EventSystem").With<UnityEngine.EventSystems.EventSystem> ().gameObject.With<dpi> ();
 		Intro intro = World.Obj ("Intro").With<Intro> ();
 		intro.exitGamePanel = World.UI ("ExitGamePanel", canvas, false);
 		intro.CharacterSelectPanel = World.UI ("CharacterSelectPanel", canvas, false);
