@@ -22,7 +22,11 @@ public static class Command
 		case "hit": Touch ("OnCollisionEnter", parts); break;
 		case "drive": Car ().GetComponent<Rigidbody> ().velocity = Car ().transform.forward * (float.Parse (parts[1], CultureInfo.InvariantCulture) / 3.6f); Host.Tick (); break;
 		case "heading": Car ().transform.eulerAngles = new Vector3 (0, float.Parse (parts[1], CultureInfo.InvariantCulture), 0); break;
-		case "load": UnityEngine.SceneManagement.SceneManager.LoadScene (parts[1], parts.Length > 2 ? UnityEngine.SceneManagement.LoadSceneMode.Additive : UnityEngine.SceneManagement.LoadSceneMode.Single); break;
+		case "load":
+			bool add = line.EndsWith (" add");
+			string scene = line.Substring (5, line.Length - 5 - (add ? 4 : 0)).Trim ();
+			UnityEngine.SceneManagement.SceneManager.LoadScene (scene, add ? UnityEngine.SceneManagement.LoadSceneMode.Additive : UnityEngine.SceneManagement.LoadSceneMode.Single);
+			break;
 		case "chapter": Scenes.OpenChapter ((RALVENIXGameConstants.ChapterMode)Enum.Parse (typeof (RALVENIXGameConstants.ChapterMode), parts[1])); break;
 		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
 		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;

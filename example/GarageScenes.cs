@@ -5,9 +5,11 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+	static LevelPackManager packManager;
+
 	static void CarServices ()
 	{
-		LevelPackManager packs = World.Obj ("LevelPackManager").With<LevelPackManager> ();
+		LevelPackManager packs = packManager = World.Obj ("LevelPackManager").With<LevelPackManager> ();
 		if (ServerUrl != null) packs.packsURL = ServerUrl + "packs/";
 		World.Obj ("AssetBundleManagerNew").With<AssetBundleManagerNew> ();
 		World.Obj ("AppsFlyer").With<RALVENIXAppsFlyer> ();

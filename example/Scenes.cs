@@ -14,7 +14,8 @@ public static partial class Scenes
 		List<string> list = new List<string> { "Main", "Intro", "ChapterSelect", "LevelSelect", "LevelSelect_missions", "LevelSelect_night",
 			"LevelSelect_FreeMode", "LevelSelect_Seasons", "LevelSelect_fog", "LevelSelect_snow", "Loading", "DailyReward",
 			"roadsigns", "roadsigns_dusk", "roadsigns_night", "Level_free", "HUD", "Pause", "Settings", "Store", "Garage",
-			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers", "GamePlay" };
+			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers", "GamePlay",
+			"Chapters", "Parking Levels", "Racing Levels", "Time Trial", "Car Select Menu" };
 		for (int i = 1; i <= 50; i++) list.Add ("Level_1_" + i);
 		foreach (string chapter in new[] { "Mission_1_", "Night_1_", "Fog_1_", "Snow_1_" })
 			for (int i = 1; i <= 25; i++) list.Add (chapter + i);
@@ -80,6 +81,9 @@ public static partial class Scenes
 		case "Store": Store (); break;
 		case "Deals": Deals (); break;
 		case "DealsCarsView": DealsCarsView (); break;
+		case "Chapters": OlderChapters (); break;
+		case "Parking Levels": case "Racing Levels": case "Time Trial": OlderLevels (scene); break;
+		case "Car Select Menu": OlderGarage (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
 			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
@@ -100,6 +104,7 @@ public static partial class Scenes
 		World.Obj ("GameConstants").With<GameConstants> ();
 		CarServices ();
 		DeviceServices ();
+		OlderMainMenu ();
 		World.Obj ("LevelDataManager").With<LevelDataManager> ();
 		World.Obj ("CarDynamicData").With<CarDynamicData> ();
 		World.Obj ("LoadDynamicData").With<LoadDynamicData> ();

@@ -55,7 +55,7 @@ public static class Wiring
 	{
 		foreach (System.Reflection.FieldInfo f in component.GetType ().GetFields ()) {
 			System.Type type = f.FieldType.IsArray ? f.FieldType.GetElementType () : f.FieldType;
-			if (!typeof (Object).IsAssignableFrom (type) || f.IsStatic) continue;
+			if (!typeof (Object).IsAssignableFrom (type) || f.IsStatic || f.IsDefined (typeof (HideInInspector), false)) continue;
 			object value = f.GetValue (component);
 			if (f.FieldType.IsArray) {
 				if (value != null && ((System.Array)value).Length > 0) continue;

@@ -79,13 +79,12 @@ namespace UnityEngine.SceneManagement
 			pending.Add (() => { Load (name, mode); if (op != null) op.Complete (); });
 		}
 
+		/// <summary>Does the loads asked for before this point; a load asked for while a scene loads waits for the next frame.</summary>
 		internal static void ProcessPending ()
 		{
-			while (pending.Count > 0) {
-				Action a = pending[0];
-				pending.RemoveAt (0);
-				a ();
-			}
+			List<Action> now = pending.ToList ();
+			pending.RemoveRange (0, now.Count);
+			foreach (Action a in now) a ();
 		}
 
 		static void Unload (Scene s)

@@ -1,0 +1,107 @@
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// The older front end: build index 0's main menu lives for the frame before MainController moves on to "Intro".
+public class OlderFrontEndTests : GameTest
+{
+	MainMenu Menu ()
+	{
+		SceneManager.LoadScene (0);
+		Host.Tick ();
+		return MainMenu.menu;
+	}
+
+	static void Tap (string component, string method, string argument = null) { Command.Call (component, method, argument); }
+
+	[Fact]
+	public void TheOlderMenuOpensItsChaptersByTheirUnlocks ()
+	{
+		MainMenu menu = Menu ();
+		Tap ("MainMenu", "OpenDrivingTest");
+		Assert.True (menu.drivingTest.activeSelf);
+		Assert.Equal (GameConstants.Modes.Licence_test, GameConstants.constants.currentMode);
+		Tap ("MainMenu", "BackFromLevelselection");
+		Assert.True (menu.modeselctionscreen.activeSelf && !menu.drivingTest.activeSelf);
+		Tap ("MainMenu", "OpenBasementParking");
+		Assert.False (menu.basementParking.activeSelf);
+		PlayerPrefs.SetInt ("unlockbase", 1);
+		Tap ("MainMenu", "OpenBasementParking");
+		Assert.True (menu.basementParking.activeSelf);
+		Assert.Equal (GameConstants.Scenes.LEVEL_SELECT, GameConstants.constants.currentScene);
+		Tap ("MainMenu", "Garage", "modes");
+		Assert.True (menu.carSelect.enabled);
+		Assert.Equal ("modes", GameConstants.fromScreen);
+	}
+
+	[Fact]
+	public void ACityChapterNeedsItsPackDownloadedOnline ()
+	{
+		MainMenu menu = Menu ();
+		Tap ("MainMenu", "opencity");
+		Assert.True (menu.downloadConfirmationPopUp.activeSelf);
+		Tap ("MainMenu", "StartDownload");
+		Assert.Equal ("Please check your network", EtceteraAndroid.Alerts.Single ().Split ('|')[0]);
+		Tap ("MainMenu", "MoreGames");
+		Assert.Equal (2, EtceteraAndroid.Alerts.Count);
+	}
+
+	[Fact]
+	public void TappingToContinueAsksForTheInstructorTheFirstTime ()
+	{
+		MainMenu menu = Menu ();
+		Tap ("MainMenu", "TapToContinue");
+		Assert.True (menu.selectInstructorPopUp.activeSelf);
+		Assert.Equal (1, PlayerPrefs.GetInt ("First Time 1"));
+		Host.Tick ();
+		Assert.Contains ("add Garage", SceneManager.History);
+	}
+
+	[Fact]
+	public void OlderLevelButtonsShowTheirStarsAndAddTheLoadingScreen ()
+	{
+		PlayerPrefs.SetInt ("Level2", 4);
+		PlayerPrefs.SetInt ("Level3", 1);
+		Scenes.Boot ();
+		Press ("load Chapters");
+		Press ("Chapters Parking");
+		Assert.True (Loaded ("Parking Levels"));
+		SelectLevelButtons[] buttons = UnityEngine.Object.FindObjectsOfType<SelectLevelButtons> ();
+		SelectLevelButtons Button (int n) { return buttons.Single (b => b.name == n.ToString ()); }
+		Assert.Same (Button (2).star, Button (2).star3.sprite);
+		Assert.False (Button (4).GetComponent<Button> ().interactable);
+		Assert.True (Button (4).locksprite.activeSelf);
+		Button (3).GetComponent<Button> ().Press ();
+		Host.Tick ();
+		Assert.True (Loaded ("Loading"));
+	}
+
+	[Fact]
+	public void TheIntroductionLeadsToTheChapters ()
+	{
+		Scenes.Boot ();
+		Press ("load Chapters");
+		Host.Wait (2.5f);
+		Assert.Equal ("load Chapters", SceneManager.History.Last ());
+		Press ("Chapters TimeTrial");
+		Assert.True (Loaded ("Time Trial"));
+	}
+
+	[Fact]
+	public void TheOlderGarageStepsThroughItsCars ()
+	{
+		Scenes.Boot ();
+		Press ("load Car Select Menu");
+		string Shown () { return UnityEngine.Object.FindObjectsOfType<Cars> ().Single ().carName; }
+		Assert.Equal ("Zotye_E200", Shown ());
+		Press ("GarageManager PreviousCar");
+		Assert.Equal ("Zotye_E200", Shown ());
+		Press ("GarageManager NextCar");
+		Assert.Equal ("Beetle", Shown ());
+		Press ("GarageManager PreviousCar");
+		Assert.Equal ("Zotye_E200", Shown ());
+	}
+}
