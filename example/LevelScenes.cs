@@ -79,7 +79,8 @@ public static partial class Scenes
 		manager.gameObject.With<ControlSFX> ();
 		manager.thisLevelNumber = number;
 		manager.nextLevelNumber = number + 1;
-		manager.isFreeMode = scene == "Level_free";
+		manager.isFreeMode = scene == "Level_free" || scene.StartsWith ("free");
+		if (scene.StartsWith ("free")) World.Obj ("free");
 		GameObject start = World.Obj ("CarStart");
 		World.Obj ("Wall").With<BoxCollider> ().transform.position = new Vector3 (5, 0, 20);
 		if (scene == "Mission_1_10") {

@@ -57,6 +57,15 @@ public static partial class Scenes
 		unlocks.minMaxStarForCars = new[] { new Vector3 (10, 20, 0) };
 	}
 
+	// A city of the older free roam (from the city pack): gates that stream the next part in and out.
+	static void OlderCity ()
+	{
+		GameObject city = World.Obj ("City");
+		CityGate gate = Zone ("TunnelGate", city).With<CityGate> ();
+		gate.levelToLoad = "HS_TunnelPart";
+		Zone ("RoadSignsGate", city).With<SeamlessLevelManager> ().createRoadSigns = true;
+	}
+
 	static void OlderChapters ()
 	{
 		World.Obj ("Chapters").With<Chapters> ();

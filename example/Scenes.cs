@@ -15,7 +15,7 @@ public static partial class Scenes
 			"LevelSelect_FreeMode", "LevelSelect_Seasons", "LevelSelect_fog", "LevelSelect_snow", "Loading", "DailyReward",
 			"roadsigns", "roadsigns_dusk", "roadsigns_night", "Level_free", "HUD", "Pause", "Settings", "Store", "Garage",
 			"Deals", "DealsCarsView", "CarUnlocked", "GameOver", "Offers", "GamePlay",
-			"Chapters", "Parking Levels", "Racing Levels", "Time Trial", "Car Select Menu" };
+			"Chapters", "Parking Levels", "Racing Levels", "Time Trial", "Car Select Menu", "Loader" };
 		for (int i = 1; i <= 50; i++) list.Add ("Level_1_" + i);
 		foreach (string chapter in new[] { "Mission_1_", "Night_1_", "Fog_1_", "Snow_1_" })
 			for (int i = 1; i <= 25; i++) list.Add (chapter + i);
@@ -28,6 +28,9 @@ public static partial class Scenes
 		Host.BuildScenes = Build;
 		Host.SceneBuilder = Make;
 		Host.PrefabBuilder = Prefab;
+		Host.BundleScenes["city"] = new[] { "cityday", "citynight", "free", "free night", "freeRoadSigns", "HS_TunnelPart" };
+		Host.BundleScenes["snow"] = new[] { "citysnowday", "free snow" };
+		Host.BundleScenes["rain"] = new[] { "citydayrain", "free rain" };
 	}
 
 	/// <summary>The shipped folder of the game server's stand-in (stubs/Server), found from where the program runs.</summary>
@@ -84,9 +87,12 @@ public static partial class Scenes
 		case "Chapters": OlderChapters (); break;
 		case "Parking Levels": case "Racing Levels": case "Time Trial": OlderLevels (scene); break;
 		case "Car Select Menu": OlderGarage (); break;
+		case "cityday": case "citynight": case "citysnowday": case "citydayrain": OlderCity (); break;
+		case "HS_TunnelPart": World.Obj ("HS_Tunnel_Part"); break;
+		case "Loader": World.UI ("Loader"); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
-			else if (scene == "Level_free" || scene.Contains ("_1_")) Level (scene);
+			else if (scene == "Level_free" || scene.Contains ("_1_") || scene.StartsWith ("free")) Level (scene);
 			break;
 		}
 	}

@@ -107,6 +107,8 @@ namespace UnityEngine
 		public static Action<string> SceneBuilder;
 		/// <summary>Scene names in build order (build index = position).</summary>
 		public static List<string> BuildScenes = new List<string> ();
+		/// <summary>The scenes each asset bundle holds, by the bundle's name: loadable while that bundle is loaded.</summary>
+		public static Dictionary<string, string[]> BundleScenes = new Dictionary<string, string[]> ();
 		/// <summary>Makes the prefab that Resources.Load asks for by path, or returns null.</summary>
 		public static Func<string, GameObject> PrefabBuilder;
 		/// <summary>Every message logged, and the errors (exceptions in scripts and Debug.LogError).</summary>
@@ -127,6 +129,7 @@ namespace UnityEngine
 			dontDestroyScene = new Scene ("DontDestroyOnLoad", -1);
 			Log.Clear (); Errors.Clear ();
 			Application.Reset ();
+			AssetBundle.loaded.Clear ();
 			AudioListener.volume = 1;
 		}
 

@@ -75,7 +75,7 @@ namespace UnityEngine.SceneManagement
 
 		static void Queue (string name, LoadSceneMode mode, AsyncOperation op)
 		{
-			if (!Host.BuildScenes.Contains (name)) { NotInBuild (name); return; }
+			if (!Host.BuildScenes.Contains (name) && !AssetBundle.loaded.Any (b => Host.BundleScenes.ContainsKey (b.name) && Host.BundleScenes[b.name].Contains (name))) { NotInBuild (name); return; }
 			pending.Add (() => { Load (name, mode); if (op != null) op.Complete (); });
 		}
 

@@ -105,3 +105,28 @@ public class OlderFrontEndTests : GameTest
 		Assert.Equal ("Zotye_E200", Shown ());
 	}
 }
+
+public class OlderCityTests : GameTest
+{
+	[Fact]
+	public void TheCityPackBringsItsScenesAndTheGatesStreamTheCity ()
+	{
+		StartServer ();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
+		Scenes.Boot ();
+		Press ("load cityday");
+		Assert.False (Loaded ("cityday"));
+		Assert.Contains (Host.Errors, e => e.Contains ("'cityday' couldn't be loaded"));
+		LevelPackManager.Instance.LoadBundleFromCacheInv (0);
+		Host.Tick ();
+		Assert.Equal (LevelPackManager.Instance.IS_LOADED_IN_MEMORY, LevelPackManager.Instance.GetPackStatus (0));
+		Press ("load cityday");
+		Press ("load free add");
+		Assert.True (Loaded ("cityday") && Loaded ("free") && Loaded ("HS_TunnelPart"));
+		Assert.True (GameManager.gameManager.isFreeMode);
+		Press ("enter TunnelGate");
+		Press ("enter RoadSignsGate");
+		Assert.True (Loaded ("roadsigns"));
+	}
+}
