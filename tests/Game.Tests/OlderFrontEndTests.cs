@@ -130,3 +130,45 @@ public class OlderCityTests : GameTest
 		Assert.True (Loaded ("roadsigns"));
 	}
 }
+
+public class OlderFreeRoamTests : GameTest
+{
+	[Fact]
+	public void FreeRoamAsksToDownloadTheCityPackFirst ()
+	{
+		StartServer ();
+		SceneManager.LoadScene (0);
+		Host.Tick ();
+		FreeMode free = UnityEngine.Object.FindObjectOfType<FreeMode> ();
+		free.Modes = FreeMode.modes.day;
+		free.SelectMode ();
+		DownloadManager downloads = UnityEngine.Object.FindObjectOfType<DownloadManager> ();
+		Assert.True (downloads.downloadConfirmationPopUp.activeSelf);
+		Assert.Equal ("day", downloads.freeModeName);
+		downloads.StartDownload ();
+		Assert.Single (EtceteraAndroid.Alerts);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		downloads.StartDownload ();
+		Assert.True (downloads.downloadingPanelPopup.activeSelf);
+		Host.Tick ();
+		Assert.Equal (LevelPackManager.Instance.IS_LOADED_IN_MEMORY, LevelPackManager.Instance.GetPackStatus (0));
+		Assert.True (downloads.downloadCompletePopup.activeSelf);
+	}
+}
+
+public class DebugKeyTests : GameTest
+{
+	[Fact]
+	public void DebugKeysMoveTheCarToItsSpotAndSetTheTrafficRange ()
+	{
+		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
+		PlayerPrefs.SetInt ("currentDay", 30);
+		Scenes.Boot ();
+		Press ("chapter CAREER");
+		Press ("LevelSelect StartLevel Level_1_3");
+		Press ("key O");
+		Assert.Equal (GameManager.gameManager.currentParkingspot.transform.position, GameManager.gameManager.myCar.transform.position);
+		Press ("key S");
+		Assert.Equal (80, GameObject.Find ("TrafficSpawner").GetComponent<TSTrafficSpawner> ().MaxDistance);
+	}
+}
