@@ -11,14 +11,7 @@ public class AfterLevelTests : GameTest
 {
 	void Finish (bool win, int coins = 0, string level = "Level_1_3")
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, coins);
-		Scenes.Boot ();
-		Press ("chapter CAREER");
-		Press ("LevelSelect StartLevel " + level);
-		Press ("InGameHUD StartGame");
+		Play ("CAREER", "LevelSelect StartLevel " + level, coins);
 		if (win) Press ("stay ParkCheck");
 		else GameManager.gameManager.currentGameState = GameManager.AllGameStates.GAMELOSE;
 		Host.Wait (3.5f);

@@ -62,6 +62,26 @@ public abstract class GameTest : IDisposable
 		if (Directory.Exists (saveFolder)) Directory.Delete (saveFolder, true);
 	}
 
+	/// <summary>A returning player with a character, the daily rewards had, and the coins given, at the chapter's level select.</summary>
+	protected static void AtLevelSelect (string chapter = "CAREER", int coins = 0)
+	{
+		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
+		Prime31.P31Prefs.setBool ("YouAreOld", true);
+		PlayerPrefs.SetInt ("currentDay", 30);
+		Prime31.P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, coins);
+		Scenes.Boot ();
+		Press ("chapter " + chapter);
+	}
+
+	/// <summary>The same player past the intro pages of a level started from the level select.</summary>
+	protected static GameManager Play (string chapter = "CAREER", string start = "LevelSelect StartLevel Level_1_3", int coins = 0)
+	{
+		AtLevelSelect (chapter, coins);
+		Press (start);
+		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
+		return GameManager.gameManager;
+	}
+
 	protected static T Live<T> () where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T> (); }
 	protected static void Press (string line) { Command.Run (line); }
 	protected static bool Loaded (string scene) { return SceneManager.GetSceneByName (scene).isLoaded; }

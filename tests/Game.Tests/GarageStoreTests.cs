@@ -10,12 +10,7 @@ public class GarageStoreTests : GameTest
 {
 	void Start (int coins = 0)
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, coins);
-		Scenes.Boot ();
-		Press ("chapter CAREER");
+		AtLevelSelect ("CAREER", coins);
 	}
 
 	BaseGarage Garage (string car = "Ford_Mustang", int coins = 0)

@@ -6,23 +6,11 @@ using Xunit;
 
 public class LevelTests : GameTest
 {
-	// A returning player with a character, playing the given level of the chapter past its intro pages.
-	GameManager Play (string level, RALVENIXGameConstants.ChapterMode mode = RALVENIXGameConstants.ChapterMode.CAREER)
-	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		Scenes.Boot ();
-		Press ("chapter " + mode);
-		Press (level == null ? "LevelSelect OpenFreeDrive 1" : "LevelSelect StartLevel " + level);
-		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
-		return GameManager.gameManager;
-	}
 
 	[Fact]
 	public void ParkingAtRestWinsTheLevelOnce ()
 	{
-		GameManager level = Play ("Level_1_3");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_3");
 		Press ("drive 10");
 		Press ("stay ParkCheck");
 		Assert.False (GameManager.levelEnd);
@@ -45,7 +33,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void StarsFollowTheLevelsStarTimes ()
 	{
-		GameManager level = Play ("Level_1_3");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_3");
 		int[] star2 = PlayerPrefsX.GetIntArray ("city_driving_star_2"), star3 = PlayerPrefsX.GetIntArray ("city_driving_star_3");
 		Assert.Equal (3, level.StarsForTime (star3[2]));
 		Assert.Equal (2, level.StarsForTime (star3[2] + 1));
@@ -59,7 +47,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void AReverseOnlySpotTellsTheWrongHeading ()
 	{
-		GameManager level = Play ("Level_1_4");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_4");
 		MainParker spot = Live<MainParker> ();
 		spot.checks = 4;
 		spot.noVelo = true;
@@ -75,7 +63,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void ACheckpointChainLeadsToTheEndSpot ()
 	{
-		GameManager level = Play ("Level_1_2");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_2");
 		Press ("enter ParkCheck");
 		Assert.Equal (1, level.currentParkingNumber);
 		Assert.False (level.allParkings[0].activeSelf);
@@ -95,7 +83,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void CollisionsCostLivesUntilTheLevelIsLost ()
 	{
-		GameManager level = Play ("Level_1_3");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_3");
 		Press ("hit Wall");
 		Assert.Equal (2, level.currentDamage);
 		Assert.False (UIManager.ui.lives[2].activeSelf);
@@ -113,7 +101,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TheMegaPackTakesNoDamageAndHitsTooCloseCountOnce ()
 	{
-		GameManager level = Play ("Level_1_3");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_3");
 		Command.Car ().GetComponent<CustomPlayerController> ().SendMessage ("Start");
 		Host.Deliver (Command.Car (), "OnCollisionEnter", new Collision (GameObject.Find ("Wall").GetComponent<Collider> ()));
 		Host.Deliver (Command.Car (), "OnCollisionEnter", new Collision (GameObject.Find ("Wall").GetComponent<Collider> ()));
@@ -127,7 +115,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TheAiReachingTheSpotFirstLosesTheLevel ()
 	{
-		GameManager level = Play ("Mission_1_1", RALVENIXGameConstants.ChapterMode.CHALLENGES);
+		GameManager level = Play ("CHALLENGES", "LevelSelect StartLevel Mission_1_1");
 		Press ("enter ParkCheck AiCar");
 		Host.Wait (1f);
 		Assert.True (GameManager.levelEnd);
@@ -137,7 +125,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void FreeDriveSpawnsStarsToCollect ()
 	{
-		GameManager level = Play (null, RALVENIXGameConstants.ChapterMode.FREE);
+		GameManager level = Play ("FREE", "LevelSelect OpenFreeDrive 1");
 		Assert.True (level.isFreeMode);
 		foreach (GameObject marker in GameObject.FindGameObjectsWithTag ("Star"))
 			Host.Deliver (Live<StarSpawner> ().gameObject, "OnTriggerEnter", marker.GetComponent<Collider> () ?? marker.AddComponent<BoxCollider> ());
@@ -154,7 +142,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TheNightTutorialStepsThroughTheHeadlights ()
 	{
-		Play ("Night_1_1", RALVENIXGameConstants.ChapterMode.NIGHT);
+		Play ("NIGHT", "LevelSelect StartLevel Night_1_1");
 		NightTutorial night = Live<NightTutorial> ();
 		Press ("NightTutorial UpdateText");
 		Assert.StartsWith ("GREAT!", night.instructionsText.text);
@@ -172,7 +160,7 @@ public class LevelTests : GameTest
 	public void TheTimeTrialRelaysItsCars ()
 	{
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		GameManager level = Play ("Mission_1_10", RALVENIXGameConstants.ChapterMode.CHALLENGES);
+		GameManager level = Play ("CHALLENGES", "LevelSelect StartLevel Mission_1_10");
 		TimeTrail relay = Live<TimeTrail> ();
 		Assert.Same (relay.cars[0].GetComponent<VehicleControl> (), level.myCar);
 		Host.Wait (2f);
@@ -211,7 +199,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void BlinkersControlsAndSkidSigns ()
 	{
-		GameManager level = Play ("Level_1_3");
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_3");
 		Blinkers left = UnityEngine.Object.FindObjectsOfType<Blinkers> ().Single (b => b.myType == Blinkers.BlinkerType.Left);
 		left.StartBlinker ();
 		Assert.True (level.myCar.isLeftBlinkerOn);

@@ -7,17 +7,6 @@ using Xunit;
 
 public class PauseSettingsTests : GameTest
 {
-	GameManager Level (string chapter = "CAREER", string start = "LevelSelect StartLevel Level_1_3")
-	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		Scenes.Boot ();
-		Press ("chapter " + chapter);
-		Press (start);
-		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
-		return GameManager.gameManager;
-	}
 
 	[Fact]
 	public void PausingMutesTheLevelAndShowsTheSavedSettings ()
@@ -25,7 +14,7 @@ public class PauseSettingsTests : GameTest
 		RALVENIXGameConstants.sfx = 3;
 		PlayerPrefs.SetString ("CurrentCar", "Beetle");
 		PlayerPrefs.SetFloat ("sensitivityBeetle", 2.9f);
-		GameManager level = Level ();
+		GameManager level = Play ();
 		Press ("UIManager PauseGame");
 		Pause pause = Live<Pause> ();
 		Assert.Equal (0, Time.timeScale);
@@ -45,7 +34,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void ResumingShowsTheInGameBannerOnDayRoads ()
 	{
-		Level ();
+		Play ();
 		MoPub.createBanner (RALVENIXGameConstants.mopubBannerPhoneID, MoPubAdPosition.TopCenter);
 		MoPub.showBanner (RALVENIXGameConstants.mopubBannerPhoneID, false);
 		Press ("UIManager PauseGame");
@@ -56,7 +45,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void FreeDrivePausesWithItsOwnPanelAndRestartsTheFreeDrive ()
 	{
-		GameManager level = Level ("FREE", "LevelSelect OpenFreeDrive 2");
+		GameManager level = Play ("FREE", "LevelSelect OpenFreeDrive 2");
 		Press ("UIManager PauseGame");
 		Assert.True (Live<Pause> ().pausePanelFreeDrive.activeSelf);
 		Press ("Pause Restart");
@@ -68,7 +57,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void QuittingGoesHomeOrToTheChaptersLevelSelect ()
 	{
-		Level ();
+		Play ();
 		Press ("UIManager PauseGame");
 		Press ("Pause Home");
 		Assert.True (Live<Pause> ().reallyWantToQuitPanel.activeSelf);
@@ -78,7 +67,7 @@ public class PauseSettingsTests : GameTest
 		Press ("Pause Yes");
 		Assert.True (Loaded ("ChapterSelect"));
 		Assert.Equal (1, Time.timeScale);
-		Level ("CHALLENGES", "LevelSelect StartLevel Mission_1_2");
+		Play ("CHALLENGES", "LevelSelect StartLevel Mission_1_2");
 		Press ("UIManager PauseGame");
 		Press ("Pause LevelSelect");
 		Press ("Pause Yes");
@@ -86,9 +75,9 @@ public class PauseSettingsTests : GameTest
 	}
 
 	[Fact]
-	public void RestartingReplaysTheLevel ()
+	public void RestartingReplaysThePlay ()
 	{
-		Level ();
+		Play ();
 		Press ("UIManager PauseGame");
 		Press ("Pause Restart");
 		Assert.True (Live<Pause> ().reallyWantToRestartPanel.activeSelf);
@@ -103,7 +92,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void EscapePausesAndResumesAndClosesTheConfirmFirst ()
 	{
-		Level ();
+		Play ();
 		Press ("key Escape");
 		Assert.True (Loaded ("Pause"));
 		Assert.True (UIManager.IsEscapePause);
@@ -118,7 +107,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void SlidersSetEveryAudioSourceToASixth ()
 	{
-		GameManager level = Level ();
+		GameManager level = Play ();
 		Press ("UIManager PauseGame");
 		Live<Pause> ().sfxSlider.value = 3;
 		Press ("Pause UpdateSFX");
@@ -141,7 +130,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void SettingsFromPauseGoBackToPause ()
 	{
-		Level ();
+		Play ();
 		Press ("UIManager PauseGame");
 		Press ("Pause OpenSettings");
 		Assert.True (Loaded ("Settings"));
@@ -155,7 +144,7 @@ public class PauseSettingsTests : GameTest
 	[Fact]
 	public void ControlChoicesSetTheDrive ()
 	{
-		GameManager level = Level ();
+		GameManager level = Play ();
 		Press ("UIManager PauseGame");
 		Press ("Pause OpenSettings");
 		Press ("Settings SelectAccelerometer");

@@ -7,15 +7,7 @@ public class RoadRuleTests : GameTest
 {
 	GameManager Drive (int coins = 100, bool free = false)
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, coins);
-		Scenes.Boot ();
-		Press (free ? "chapter FREE" : "chapter CAREER");
-		Press (free ? "LevelSelect OpenFreeDrive 1" : "LevelSelect StartLevel Level_1_3");
-		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
-		return GameManager.gameManager;
+		return free ? Play ("FREE", "LevelSelect OpenFreeDrive 1", coins) : Play ("CAREER", "LevelSelect StartLevel Level_1_3", coins);
 	}
 
 	int Coins { get { return ScoreManager.GetCoinBalance (); } }

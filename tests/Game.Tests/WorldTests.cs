@@ -7,14 +7,7 @@ public class WorldTests : GameTest
 {
 	GameManager Drive (string chapter = "CAREER", string level = "Level_1_3")
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		PlayerPrefs.SetInt ("currentDay", 30);
-		Scenes.Boot ();
-		Press ("chapter " + chapter);
-		Press ("LevelSelect StartLevel " + level);
-		if (Live<InGameHUD> () != null) Press ("InGameHUD StartGame");
-		return GameManager.gameManager;
+		return Play (chapter, "LevelSelect StartLevel " + level);
 	}
 
 	static GameObject Find (string name) { return GameObject.Find (name); }
