@@ -18,15 +18,19 @@ public static partial class Scenes
 		pages.panels[0].SetActive (true);
 		pages.Wire ();
 		pages.levelPackManager = packManager;
+		LevelButtons (pages.panels[0], firstLevel);
+		return pages;
+	}
+
+	static void LevelButtons (GameObject page, int firstLevel)
+	{
 		for (int i = 0; i < 4; i++) {
-			GameObject button = World.UI ((firstLevel + i).ToString (), pages.panels[0]);
+			GameObject button = World.UI ((firstLevel + i).ToString (), page);
 			button.With<Image> ();
 			button.With<Button> ();
 			button.With<Animator> ();
-			SelectLevelButtons level = button.With<SelectLevelButtons> ().Wire ();
-			level.myButtonNumber = firstLevel + i;
+			button.With<SelectLevelButtons> ().Wire ();
 		}
-		return pages;
 	}
 
 	static void OlderMainMenu ()
@@ -72,10 +76,10 @@ public static partial class Scenes
 		World.Obj ("Introduction").With<Introduction> ();
 	}
 
-	// A chapter scene of the older flow: its level pages.
+	// A chapter scene of the older flow: its level buttons.
 	static void OlderLevels (string scene)
 	{
-		LevelPages (scene, World.UI ("Canvas"), 1).gameObject.SetActive (true);
+		LevelButtons (World.UI (scene, World.UI ("Canvas")), 1);
 	}
 
 	static void OlderGarage ()

@@ -59,13 +59,18 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static string lastEchoed;
+		static bool inCallback;
 		static void Write (string text, LogType type)
 		{
 			Host.Log.Add (text);
 			if (type == LogType.Error || type == LogType.Exception) Host.Errors.Add (text);
 			if (Host.EchoLog && text != lastEchoed) Console.WriteLine (text);
 			lastEchoed = text;
-			if (Application.logCallback != null) Application.logCallback (text, "", type);
+			// As the player does, a message logged by the log callback itself is not handed to it again.
+			if (Application.logCallback != null && !inCallback) {
+				inCallback = true;
+				try { Application.logCallback (text, "", type); } finally { inCallback = false; }
+			}
 		}
 		public static void Log (object message) { Write (message == null ? "Null" : message.ToString (), LogType.Log); }
 		public static void Log (object message, Object context) { Log (message); }

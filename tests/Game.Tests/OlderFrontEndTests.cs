@@ -172,3 +172,24 @@ public class DebugKeyTests : GameTest
 		Assert.Equal (80, GameObject.Find ("TrafficSpawner").GetComponent<TSTrafficSpawner> ().MaxDistance);
 	}
 }
+
+public class OlderDownloadTests : GameTest
+{
+	[Fact]
+	public void AStalledDownloadIsCancelledAndAMissingSceneAlertsFromTheLevelPages ()
+	{
+		SceneManager.LoadScene (0);
+		Host.Tick ();
+		MainMenu menu = MainMenu.menu;
+		Command.Call ("MainMenu", "opencity", null);
+		LevelPackManager.previousProgress = LevelPackManager.Instance.DloadProgress (0);
+		Host.CallMessage (menu, "CheckProgress");
+		Assert.Equal ("Please check your network", EtceteraAndroid.Alerts.Last ().Split ('|')[0]);
+		Command.Call ("MainMenu", "OpenDrivingTest", null);
+		SceneManager.LoadScene ("cityday");
+		Assert.StartsWith ("Oops!", EtceteraAndroid.Alerts.Last ());
+		EtceteraAndroidManager.RaiseAlertButtonClicked ("Reset");
+		Host.Tick ();
+		Assert.Contains ("add Garage", SceneManager.History);
+	}
+}
