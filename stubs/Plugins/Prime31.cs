@@ -71,6 +71,7 @@ namespace Prime31
 		public string productId;
 		public string price;
 		public string title;
+		public override string ToString () { return productId + " " + price; }
 	}
 
 	public static class IAP
