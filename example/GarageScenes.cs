@@ -10,7 +10,12 @@ public static partial class Scenes
 	static void CarServices ()
 	{
 		LevelPackManager packs = packManager = World.Obj ("LevelPackManager").With<LevelPackManager> ();
-		if (ServerUrl != null) packs.packsURL = ServerUrl + "packs/";
+		if (ServerUrl != null) {
+			packs.packsURL = ServerUrl + "packs/";
+			AssetBundleManagerNew.snowUrl = ServerUrl + "packs/snow";
+			AssetBundleManagerNew.rainUrl = ServerUrl + "packs/rain";
+			AssetBundleManagerNew.carsUrl = ServerUrl + "packs/cars";
+		}
 		World.Obj ("AssetBundleManagerNew").With<AssetBundleManagerNew> ();
 		World.Obj ("AppsFlyer").With<RALVENIXAppsFlyer> ();
 		World.Obj ("Invoker").With<Invoker> ().levelPackMan = packs;

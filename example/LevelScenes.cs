@@ -9,6 +9,13 @@ public static partial class Scenes
 	static GameObject Prefab (string path)
 	{
 		if (path.StartsWith ("CarsPrefab/")) return Host.MakePrefab (() => Car (path.Substring ("CarsPrefab/".Length)));
+		// The car pack's "all cars": the cars stacked in one container.
+		if (path == "cars/all cars") return Host.MakePrefab (() => {
+			AllCarsContainer all = World.Obj ("all cars").With<AllCarsContainer> ();
+			all.allCars = new[] { "Beetle", "Shark", "Raptor" }.Select (c => { GameObject car = Car (c); car.transform.parent = all.transform; return car; }).ToArray ();
+			all.allCars[0].transform.position = new Vector3 (3, 0, 3);
+			return all.gameObject;
+		});
 		// A car kept in an asset bundle: "<bundle>/<car>".
 		string[] parts = path.Split ('/');
 		if (parts.Length == 2 && CarDynamicData.carDynamicData != null && CarDynamicData.carDynamicData.SortedDynamicCars.Exists (c => c._CarName == parts[1]))
@@ -73,6 +80,11 @@ public static partial class Scenes
 		camera.With<Camera> ();
 		camera.With<CarCameras> ();
 		camera.With<CamEffect> ().cam = camera;
+		camera.With<BoxCollider> ().isTrigger = true;
+		camera.With<CameraDuck> ();
+		camera.With<Chaser> ();
+		DisplayPointer pointer = World.Obj ("Pointer", camera).With<DisplayPointer> ();
+		pointer.pointingArrows = World.Obj ("PointingArrows", pointer.gameObject);
 
 		GameManager manager = World.Obj ("Game Manager").With<GameManager> ();
 		manager.gameObject.With<AudioSource> ();
@@ -100,6 +112,14 @@ public static partial class Scenes
 				if (i < 2) chain[i].tickMark.With<PlayAnim> ().isCheckpoint = true;
 			}
 			manager.allParkings = chain.Select (c => c.gameObject).ToArray ();
+			World.Obj ("CheckpointArrow", camera);
+			GameObject checkpoints = World.Obj ("Checkpoints");
+			checkpoints.With<Checkpointer> ();
+			for (int i = 0; i < 3; i++) {
+				GameObject point = Zone (i.ToString (), checkpoints);
+				point.transform.position = chain[i].transform.position;
+				point.With<CheckpointCollision> ();
+			}
 		} else {
 			MainParker spot = ParkingSpot ("ParkingSpot", 0, new Vector3 (0, 0, 60));
 			if (scene == "Level_1_4") {

@@ -90,6 +90,7 @@ public static partial class Scenes
 		case "cityday": case "citynight": case "citysnowday": case "citydayrain": OlderCity (); break;
 		case "HS_TunnelPart": World.Obj ("HS_Tunnel_Part"); break;
 		case "Loader": World.UI ("Loader"); break;
+		case "Offers": World.UI ("OffersCanvas").With<EarnFreeStars> ().Wire (); break;
 		default:
 			if (scene.StartsWith ("LevelSelect")) LevelSelect (scene);
 			else if (scene == "Level_free" || scene.Contains ("_1_") || scene.StartsWith ("free")) Level (scene);

@@ -253,4 +253,23 @@ public class GarageStoreTests : GameTest
 		Assert.True (Loaded ("Garage"));
 		Assert.True (BaseGarage.DealsFromGarage == false);
 	}
+
+	[Fact]
+	public void TheOlderBundleManagerDownloadsTheSeasonAndCarPacks ()
+	{
+		StartServer ();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Scenes.Boot ();
+		AssetBundleManagerNew.instance.DownloadAssets (AssetBundleManagerNew.snowUrl, 1);
+		Host.Tick ();
+		Assert.Equal (1, PlayerPrefs.GetInt ("snowDownloaded"));
+		Assert.Equal ("snow", AssetBundleManagerNew.getAssetBundle (AssetBundleManagerNew.snowUrl, 1).name);
+		AssetBundleManagerNew.instance.DownloadCarAssets (AssetBundleManagerNew.carsUrl, 1);
+		Host.Tick (2);
+		Assert.True (AssetBundleManagerNew.isCarPackDownloaded);
+		AllCarsContainer all = AllCarsContainer.instance;
+		Assert.Equal (all.allCars[0].transform.position.x, all.allCars[2].transform.position.x);
+		AssetBundleManagerNew.Unload (AssetBundleManagerNew.snowUrl, 1, false);
+		Assert.Null (AssetBundleManagerNew.getAssetBundle (AssetBundleManagerNew.snowUrl, 1));
+	}
 }

@@ -216,4 +216,44 @@ public class LevelTests : GameTest
 		Press ("exit Skid");
 		Assert.Equal (3f, level.myCar.carSetting.stiffness);
 	}
+
+	[Fact]
+	public void TheCameraDucksUnderObstaclesAndTheArrowsPointTheWay ()
+	{
+		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_2");
+		CarCameras cam = Camera.main.GetComponent<CarCameras> ();
+		GameObject camera = Camera.main.gameObject;
+		GameObject beam = World.Obj ("Beam", tag: "Obstacle");
+		Host.Deliver (camera, "OnTriggerEnter", beam.With<BoxCollider> ());
+		Assert.Equal (6f, cam.distance);
+		Collider wall = World.Obj ("TunnelWall", tag: "wall").With<BoxCollider> ();
+		Host.Deliver (camera, "OnTriggerEnter", wall);
+		Assert.True (cam.stopCameraUpdate);
+		Host.Deliver (camera, "OnTriggerExit", wall);
+		Assert.False (cam.stopCameraUpdate);
+		Press ("enter 0");
+		Assert.True (GameObject.Find ("CheckpointArrow") != null);
+		Live<DisplayPointer> ().EnablePointer (level.currentParkingspot.transform);
+		Assert.True (Live<DisplayPointer> ().pointingArrows.activeSelf);
+		Host.Wait (5.5f);
+		Assert.False (Live<DisplayPointer> ().pointingArrows.activeSelf);
+	}
+
+	[Fact]
+	public void TheOffersScreenNeedsTheInternetAndClosesItself ()
+	{
+		Play ("FREE", "LevelSelect OpenFreeDrive 1");
+		Press ("load Offers add");
+		Press ("EarnFreeStars ShowAd");
+		Press ("EarnFreeStars ShowOffers");
+		Assert.Equal (2, EtceteraAndroid.Alerts.Count);
+		Press ("online");
+		Press ("EarnFreeStars ShowAd");
+		Assert.Equal (1, PlayerPrefs.GetInt ("numOfAdsWatched"));
+		Press ("EarnFreeStars ShowThankYou 5");
+		Assert.Equal ("You have earned 5 stars!", Live<EarnFreeStars> ().starsText.text);
+		Press ("key Escape");
+		Press ("Pause Resume");
+		Assert.False (Loaded ("Offers"));
+	}
 }
