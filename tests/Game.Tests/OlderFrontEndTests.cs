@@ -193,3 +193,34 @@ public class OlderDownloadTests : GameTest
 		Assert.Contains ("add Garage", SceneManager.History);
 	}
 }
+
+public class OlderMenuButtonTests : GameTest
+{
+	[Fact]
+	public void EveryOlderMenuButtonWorksInItsFrame ()
+	{
+		SceneManager.LoadScene (0);
+		Host.Tick ();
+		MainMenu menu = MainMenu.menu;
+		foreach (string button in new[] { "ShowPermissionPopup", "ContinueOnInstructorSelect", "RequestPermission", "OpenFreeDrive", "OpencarTest",
+			"opencity1", "opencity2", "opencity3", "openSnow", "openRain", "openRoadSigns", "BackOnLevelSelect", "NextOnCarSelect", "UpdateAllStars",
+			"UpdateInstructorText", "GameCenter", "CancelDownloadPopup", "CancelDownloadConfirm", "CloseDownloadConfirmationPopUp",
+			"CloseDownloadCancelConfirmationPopUp", "CloseDownloadCompletePopup", "AssetBundleDownloadSucceed", "ClearCash", "ExitGame" })
+			Command.Call ("MainMenu", button, null);
+		Assert.Empty (Host.Errors);
+		Assert.True (menu.permissionPopup.activeSelf == false && menu.howdyPopUp.activeSelf);
+		Assert.Equal (GameConstants.totalStars.ToString (), menu.modeselctionscreen.GetComponent<ModeselectionScript> ().starsText.text);
+		Assert.True (menu.downloadCompletePopup.activeSelf);
+		Assert.True (Application.QuitRequested);
+		Command.Call ("MainMenu", "OpenDrivingTest", null);
+		LevelSelection pages = menu.drivingTest.GetComponent<LevelSelection> ();
+		Command.Call ("LevelSelection", "NextPanel", null);
+		Assert.True (pages.panels[1].activeSelf && !pages.panels[0].activeSelf);
+		Command.Call ("LevelSelection", "PrevPanel", null);
+		Assert.True (pages.panels[0].activeSelf);
+		Command.Call ("LevelSelection", "OpenSettings", null);
+		Host.Tick ();
+		Assert.True (Loaded ("Settings"));
+		Assert.Equal ("levels", GameConstants.fromScreen);
+	}
+}
