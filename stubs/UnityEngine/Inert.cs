@@ -43,8 +43,6 @@ namespace UnityEngine
 		public Material[] sharedMaterials { get { return _materials; } set { _materials = value; } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class LineRenderer : Renderer { }
 
 	public class Texture : Object
 	{
@@ -131,8 +129,6 @@ namespace UnityEngine
 		public void Play (string stateName, int layer, float normalizedTime) { state = stateName; }
 		public void SetBool (string name, bool value) { bools[name] = value; }
 		public bool GetBool (string name) { bool v; return bools.TryGetValue (name, out v) && v; }
-		public void SetTrigger (string name) { bools[name] = true; }
-		public void SetFloat (string name, float value) { }
 		public void StopPlayback () { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layerIndex) { return new AnimatorStateInfo { nameHash = StringToHash ("Base." + state) }; }
 	}
@@ -150,7 +146,6 @@ namespace UnityEngine
 	}
 
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -160,7 +155,6 @@ namespace UnityEngine
 		public RigidbodyConstraints constraints;
 		/// <summary>No physics: the force is added to the velocity over one frame.</summary>
 		public void AddForce (Vector3 force) { velocity = velocity + force * (Time.fixedDeltaTime / (mass <= 0 ? 1 : mass)); }
-		public void AddForce (Vector3 force, ForceMode mode) { AddForce (force); }
 	}
 
 	public class Collider : Component
@@ -170,8 +164,6 @@ namespace UnityEngine
 	}
 	public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
 	public class SphereCollider : Collider { public float radius = 0.5f; }
-	public class MeshCollider : Collider { }
-	public class WheelCollider : Collider { public float radius = 0.4f, rpm, motorTorque, brakeTorque, steerAngle; }
 
 	public class Collision
 	{
@@ -192,7 +184,6 @@ namespace UnityEngine
 	}
 	public class Light : Behaviour { public float intensity = 1, range = 10; public Color color = Color.white; }
 	public class Canvas : Behaviour { public int sortingOrder; }
-	public class Projector : Behaviour { }
 
 	/// <summary>The local cache of downloaded asset bundles, kept in memory by URL and version.</summary>
 	public static class Caching

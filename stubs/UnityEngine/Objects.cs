@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj) { Host.QueueDestroy (obj, 0); }
 		public static void Destroy (Object obj, float t) { Host.QueueDestroy (obj, t); }
-		public static void DestroyImmediate (Object obj) { Host.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -154,7 +153,6 @@ namespace UnityEngine
 			}
 			return Host.Live ().FirstOrDefault (g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
 		public static GameObject FindGameObjectWithTag (string tag) { return Host.Live ().FirstOrDefault (g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag (string tag) { return Host.Live ().Where (g => g.tag == tag && g.activeInHierarchy).ToArray (); }
 	}

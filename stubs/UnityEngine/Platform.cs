@@ -154,15 +154,11 @@ namespace UnityEngine
 			return prefab;
 		}
 		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
-		public static AsyncOperation UnloadUnusedAssets () { AsyncOperation op = new AsyncOperation (); op.Complete (); return op; }
 	}
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static float dpi = 320;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
 	}
 
 	public static class SystemInfo

@@ -28,13 +28,11 @@ namespace UnityEngine
 			foreach (Coroutine c in Host.coroutines.Where (c => c.owner == this && c.methodName == methodName)) c.done = true;
 		}
 		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines () { foreach (Coroutine c in Host.coroutines.Where (c => c.owner == this)) c.done = true; }
 
 		public void Invoke (string methodName, float time) { Host.invokes.Add (new Host.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.invokes.Add (new Host.Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate }); }
 		public void CancelInvoke (string methodName) { Host.invokes.RemoveAll (i => i.owner == this && i.method == methodName); }
 		public void CancelInvoke () { Host.invokes.RemoveAll (i => i.owner == this); }
-		public bool IsInvoking (string methodName) { return Host.invokes.Any (i => i.owner == this && i.method == methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -54,7 +52,6 @@ namespace UnityEngine
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public static class Time
 	{
@@ -79,7 +76,6 @@ namespace UnityEngine
 		internal static bool[] mouse = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
 		public static Vector3 mousePosition;
 		public static int touchCount;
-		public static Vector3 acceleration;
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return up.Contains (key); }
 		public static bool GetKey (KeyCode key) { return down.Contains (key); }
@@ -87,7 +83,6 @@ namespace UnityEngine
 		public static bool GetMouseButton (int button) { return mouse[button]; }
 		public static bool GetMouseButtonDown (int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp (int button) { return mouseUp[button]; }
-		public static float GetAxis (string axisName) { return 0; }
 	}
 
 	/// <summary>The host's side of the engine stand-in: what Unity's player does around the scripts.</summary>

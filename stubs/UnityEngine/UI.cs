@@ -94,15 +94,4 @@ namespace UnityEngine.UI
 		public void RefreshShownValue () { }
 	}
 
-	public class ScrollRect : MonoBehaviour
-	{
-		public RectTransform content;
-		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition, verticalNormalizedPosition;
-	}
-
-	public class GridLayoutGroup : MonoBehaviour { }
-	public class HorizontalLayoutGroup : MonoBehaviour { }
-	public class CanvasScaler : MonoBehaviour { }
-	public class Outline : MonoBehaviour { }
 }
