@@ -11,8 +11,6 @@ public static class MoPub
 	public static void createBanner (string adUnitId, MoPubAdPosition position) { Banners[adUnitId ?? ""] = true; Debug.Log ("[ads] banner " + adUnitId + " at " + position); }
 	public static void showBanner (string adUnitId, bool shouldShow) { if (Banners.ContainsKey (adUnitId ?? "")) Banners[adUnitId ?? ""] = shouldShow; }
 	public static void destroyBanner (string adUnitId) { Banners.Remove (adUnitId ?? ""); }
-	public static void requestInterstitialAd (string adUnitId) { Debug.Log ("[ads] interstitial requested " + adUnitId); }
 	public static void showInterstitialAd (string adUnitId) { Debug.Log ("[ads] interstitial " + adUnitId); }
-	public static void requestRewardedVideo (string adUnitId) { Debug.Log ("[ads] rewarded video requested " + adUnitId); }
 	public static void showRewardedVideo (string adUnitId) { Debug.Log ("[ads] rewarded video " + adUnitId); }
 }

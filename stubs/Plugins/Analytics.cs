@@ -15,6 +15,4 @@ public static class GAHelper
 public static class AppsFlyer
 {
 	public static void createValidateInAppListener (string gameObjectName, string callbackName, string failedCallbackName) { Debug.Log ("[appsflyer] listener " + gameObjectName); }
-	public static void setAppsFlyerKey (string key) { }
-	public static void trackAppLaunch () { }
 }

@@ -5,6 +5,4 @@ public static class DisplayMetricsAndroid
 	public static int HeightPixels = 720;
 	public static float XDPI = 320;
 	public static float YDPI = 320;
-	public static float Density = 2;
-	public static int DensityDPI = 320;
 }

@@ -11,7 +11,6 @@ namespace SWS
 		public bool moving;
 		public void ChangeSpeed (float value) { speed = value; }
 		public void StartMove () { moving = true; }
-		public void Stop () { moving = false; }
 	}
 
 	public class bezierMove : MonoBehaviour

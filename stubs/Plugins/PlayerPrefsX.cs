@@ -22,8 +22,6 @@ public static class PlayerPrefsX
 	public static string[] GetStringArray (string key) { return Items (key); }
 	public static bool SetIntArray (string key, int[] value) { Store (key, value.Select (v => v.ToString (CultureInfo.InvariantCulture)).ToArray ()); return true; }
 	public static int[] GetIntArray (string key) { return Items (key).Select (s => int.Parse (s, CultureInfo.InvariantCulture)).ToArray (); }
-	public static bool SetFloatArray (string key, float[] value) { Store (key, value.Select (v => v.ToString ("R", CultureInfo.InvariantCulture)).ToArray ()); return true; }
-	public static float[] GetFloatArray (string key) { return Items (key).Select (s => float.Parse (s, CultureInfo.InvariantCulture)).ToArray (); }
 	public static bool SetBoolArray (string key, bool[] value) { Store (key, value.Select (v => v ? "1" : "0").ToArray ()); return true; }
 	public static bool[] GetBoolArray (string key) { return Items (key).Select (s => s == "1").ToArray (); }
 }

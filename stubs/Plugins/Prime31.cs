@@ -15,10 +15,7 @@ namespace Prime31
 		public static bool getBool (string key) { return PlayerPrefs.GetInt (key, 0) == 1; }
 		public static void setBool (string key, bool value) { PlayerPrefs.SetInt (key, value ? 1 : 0); }
 		public static int getInt (string key, int defaultValue) { return PlayerPrefs.GetInt (key, defaultValue); }
-		public static int getInt (string key) { return PlayerPrefs.GetInt (key, 0); }
 		public static void setInt (string key, int value) { PlayerPrefs.SetInt (key, value); }
-		public static string getString (string key) { return PlayerPrefs.GetString (key, ""); }
-		public static void setString (string key, string value) { PlayerPrefs.SetString (key, value); }
 	}
 
 	public static class EtceteraAndroid
@@ -70,7 +67,6 @@ namespace Prime31
 	{
 		public string productId;
 		public string price;
-		public string title;
 		public override string ToString () { return productId + " " + price; }
 	}
 
@@ -82,10 +78,9 @@ namespace Prime31
 		/// <summary>Answers a purchase: the stand-in store is unpaid, so every purchase fails.</summary>
 		public static Func<string, bool> Billing = sku => false;
 
-		public static void init (string androidPublicKey) { }
 		public static void requestProductData (string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
 		{
-			List<IAPProduct> list = androidSkus.Select (s => new IAPProduct { productId = s, title = s, price = Prices.ContainsKey (s) ? Prices[s] : "0.99" }).ToList ();
+			List<IAPProduct> list = androidSkus.Select (s => new IAPProduct { productId = s, price = Prices.ContainsKey (s) ? Prices[s] : "0.99" }).ToList ();
 			completionHandler (list);
 		}
 		public static void purchaseConsumableProduct (string productId, Action<bool, string> completionHandler) { Purchase (productId, completionHandler); }
@@ -97,14 +92,12 @@ namespace Prime31
 			Debug.Log ("[billing] " + sku + (paid ? " purchased" : " refused"));
 			completionHandler (paid, paid ? null : "Billing is unavailable: the purchase was not made.");
 		}
-		public static void restoreCompletedTransactions (Action<List<GooglePurchase>> completionHandler) { completionHandler (androidPurchasedItems.ToList ()); }
 	}
 
 	public static class GoogleIABManager
 	{
 		public static event Action billingSupportedEvent;
 		public static event Action<string> billingNotSupportedEvent;
-		internal static void Raise (bool supported) { if (supported) billingSupportedEvent?.Invoke (); else billingNotSupportedEvent?.Invoke ("billing not supported"); }
 	}
 
 	public static class Utils
@@ -120,5 +113,4 @@ namespace Prime31
 public static class FlurryAnalytics
 {
 	public static void startSession (string apiKey, bool enableCrashReporting) { Debug.Log ("[flurry] session"); }
-	public static void logEvent (string eventName) { Debug.Log ("[flurry] " + eventName); }
 }

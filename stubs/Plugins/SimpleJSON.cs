@@ -55,13 +55,6 @@ namespace SimpleJSON
 		public int AsInt { get { double d; return double.TryParse (Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0; } }
 		public float AsFloat { get { float f; return float.TryParse (Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f; } }
 		public bool AsBool { get { bool b; if (bool.TryParse (Value, out b)) return b; return AsInt != 0; } }
-		public IEnumerable<JSONNode> Children {
-			get {
-				if (exists && element.ValueKind == JsonValueKind.Array) return element.EnumerateArray ().Select (e => new JSONNode (e)).ToList ();
-				if (exists && element.ValueKind == JsonValueKind.Object) return element.EnumerateObject ().Select (p => new JSONNode (p.Value)).ToList ();
-				return new JSONNode[0];
-			}
-		}
 
 		public static implicit operator string (JSONNode d) { return ReferenceEquals (d, null) || !d.exists ? null : d.Value; }
 		public static bool operator == (JSONNode a, object b)
