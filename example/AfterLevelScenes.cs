@@ -53,8 +53,8 @@ public static partial class Scenes
 		GameOver over = World.UI ("GameOver", canvas).With<GameOver> ();
 		over.FeedbackPanel = Feedback (canvas);
 		over.Wire ();
-		over.noAdsButton.SetActive (!RALVENIXGameConstants.NoAdsPurchased);
-		over.ComboButton.SetActive (!RALVENIXGameConstants.ComboPurchased);
+		over.noAdsButton.SetActive (true);
+		over.ComboButton.SetActive (true);
 	}
 
 	/// <summary>CarProperties as its inspector lists the cars: the catalogue's cars in garage order.</summary>

@@ -27,12 +27,16 @@ public static class Command
 			string scene = line.Substring (5, line.Length - 5 - (add ? 4 : 0)).Trim ();
 			UnityEngine.SceneManagement.SceneManager.LoadScene (scene, add ? UnityEngine.SceneManagement.LoadSceneMode.Additive : UnityEngine.SceneManagement.LoadSceneMode.Single);
 			break;
-		case "chapter": Scenes.OpenChapter ((RALVENIXGameConstants.ChapterMode)Enum.Parse (typeof (RALVENIXGameConstants.ChapterMode), parts[1])); break;
+		case "chapter": Call ("ChapterSelect", ChapterButtons[parts[1]], null); break;
 		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
 		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;
 		}
 		Host.Wait (1f);
 	}
+
+	/// <summary>Chapter select's button for each chapter.</summary>
+	static readonly System.Collections.Generic.Dictionary<string, string> ChapterButtons = new System.Collections.Generic.Dictionary<string, string> {
+		{ "CAREER", "OpenCareer" }, { "CHALLENGES", "OpenChallenges" }, { "NIGHT", "OpenNight" }, { "FREE", "OpenFreeDrive" }, { "SEASONS", "OpenSeasons" } };
 
 	/// <summary>The player's car: the one the level's Game Manager drives.</summary>
 	public static GameObject Car ()

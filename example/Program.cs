@@ -8,7 +8,7 @@
 //   drive <km/h> | heading <deg>  the car's speed forward, or its heading (no physics is simulated)
 //   online | offline              switches the device's network
 //   load <Scene> [add]            a scene file's button that loads a scene (alone, or added)
-//   chapter <MODE>                a chapter button of chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
+//   chapter <MODE>                taps that chapter's button on chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
 //   alert <Button>                answers the native alert shown last
 // After each line it runs a second of frames and prints the loaded scenes.
 using System;

@@ -51,20 +51,6 @@ public static partial class Scenes
 		Host.Wait (1f);
 	}
 
-	/// <summary>A chapter button of the chapter-select scene (its handlers are not in src): the chapter's level select.</summary>
-	public static void OpenChapter (RALVENIXGameConstants.ChapterMode mode)
-	{
-		RALVENIXGameConstants.curMode = mode;
-		RALVENIXGameConstants.isMissionMode = mode == RALVENIXGameConstants.ChapterMode.CHALLENGES;
-		RALVENIXGameConstants.gameState = GameStates.LEVEL_SELECT;
-		string scene = "LevelSelect";
-		if (mode == RALVENIXGameConstants.ChapterMode.CHALLENGES) scene = "LevelSelect_missions";
-		else if (mode == RALVENIXGameConstants.ChapterMode.NIGHT) scene = "LevelSelect_night";
-		else if (mode == RALVENIXGameConstants.ChapterMode.FREE) scene = "LevelSelect_FreeMode";
-		else if (mode == RALVENIXGameConstants.ChapterMode.SEASONS) scene = "LevelSelect_Seasons";
-		SceneManager.LoadScene (scene);
-	}
-
 	static void Make (string scene)
 	{
 		switch (scene) {
@@ -146,5 +132,7 @@ public static partial class Scenes
 		chapters.FreeDriveUnLockedPopUp = World.UI ("FreeDriveUnLockedPopUp", canvas, false);
 		chapters.CongratsPopUp = World.UI ("CongratsPopUp", canvas, false);
 		chapters.permissionPopup = World.UI ("PermissionPopup", canvas, false);
+		chapters.freeDriveRequiredCoinsText = World.Text ("Required", chapters.FreeDriveUnLockedPopUp);
+		chapters.freeDriveTotalCoinsText = World.Text ("Total", chapters.FreeDriveLockedPopUp);
 	}
 }

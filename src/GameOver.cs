@@ -13,4 +13,10 @@ public class GameOver : MonoBehaviour {
 	{
 		_inst = this;
 	}
+
+	void Start ()
+	{
+		noAdsButton.SetActive (!RALVENIXGameConstants.NoAdsPurchased);
+		ComboButton.SetActive (!RALVENIXGameConstants.ComboPurchased);
+	}
 }

@@ -1131,6 +1131,7 @@ public class InterimScreen : MonoBehaviour {
         GAHelper.LogEvent("Select Daily Reward", "Source", "Interim Screen");
         MoPub.showBanner(DeviceSize.isPhone() ? RALVENIXGameConstants.mopubBannerPhoneID : RALVENIXGameConstants.mopubBannerTabID, false);
         RALVENIXGameConstants.isRewardedScreenOpen = true;
+        RALVENIXGameConstants.DailyRewardOpen = true;
         if (UnityEngine.Object.FindObjectOfType<DailyRewardsInterface>() == null)
         {
             RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift = true;
@@ -1230,6 +1231,7 @@ public class InterimScreen : MonoBehaviour {
             RALVENIXGameConstants.curMode = RALVENIXGameConstants.ChapterMode.CHALLENGES;
             RALVENIXGameConstants.gameState = GameStates.LEVEL_SELECT;
             RALVENIXGameConstants.ChallengesUnlocked = true;
+            RALVENIXGameConstants.isMissionMode = true;
             Prime31.P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, (ScoreManager.GetCoinBalance() - RALVENIXGameConstants.UnlockChallenges_Coins));
             SceneManager.LoadScene("LevelSelect_missions");
         }

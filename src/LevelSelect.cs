@@ -46,6 +46,7 @@ public class LevelSelect : MonoBehaviour {
 
 
 		if (PlayerPrefs.GetInt ("currentDay") < 30) {
+			RALVENIXGameConstants.DailyRewardOpen = true;
 			SceneManager.LoadScene ("DailyReward", LoadSceneMode.Additive);
 		}
 
@@ -234,10 +235,14 @@ public class LevelSelect : MonoBehaviour {
 			break;
 		case 4:
 			GAHelper.LogEvent ("Select Fog", "Tapped");
+			RALVENIXGameConstants.curMode = RALVENIXGameConstants.ChapterMode.SEASONS;
+			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.FOG;
 			SceneManager.LoadScene ("LevelSelect_fog");
 			break;
 		case 5:
 			GAHelper.LogEvent ("Select Fog", "Tapped");
+			RALVENIXGameConstants.curMode = RALVENIXGameConstants.ChapterMode.SEASONS;
+			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.SNOW;
 			SceneManager.LoadScene ("LevelSelect_snow");
 			break;
 		}
@@ -333,6 +338,7 @@ public class LevelSelect : MonoBehaviour {
 
 	public void FogCongratsTryNow()
 	{
+		RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.FOG;
 		SceneManager.LoadScene ("LevelSelect_fog");
 	}
 
@@ -413,6 +419,7 @@ public class LevelSelect : MonoBehaviour {
 
 	public void SnowCongratsTryNow()
 	{
+		RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.SNOW;
 		SceneManager.LoadScene ("LevelSelect_snow");
 	}
 

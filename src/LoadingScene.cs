@@ -16,6 +16,12 @@ public class LoadingScene : MonoBehaviour {
 	void Update () {
 		
 	}
+	void OnEnable () {
+		Application.RegisterLogCallback (HandleLog);
+	}
+	void OnDisable () {
+		Application.RegisterLogCallback (null);
+	}
 	void OnLevelWasLoaded(int level){
 		Invoke ("Destruct", 3f);
 	}

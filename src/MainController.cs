@@ -18,6 +18,8 @@ public class MainController : MonoBehaviour {
     {
         Time.timeScale = 1;
 
+        NiobiumStudios.DailyRewardsInterface.onClaimPrize = RALVENIXGameConstants.ClaimDailyReward;
+
         P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE, 0));
 
 		P31Prefs.setBool ("IsFreeDriveUnlocked", P31Prefs.getBool ("IsFreeDriveUnlocked"));

@@ -447,8 +447,10 @@ public static class RALVENIXGameConstants
 		get { int[] coins = PlayerPrefsX.GetIntArray ("ReviveCoins"); return coins.Length == 0 ? new int[] { 100, 200, 300 } : coins; }
 	}
 	public static string[] dailyRewards {
-		get { string[] rewards = PlayerPrefsX.GetStringArray ("DailyRewards"); return rewards.Length == 0 ? new string[30] : rewards; }
+		get { string[] rewards = PlayerPrefsX.GetStringArray ("DailyRewards"); return rewards.Length == 0 ? (string[])defaultDailyRewards.Clone () : rewards; }
 	}
+	static readonly string[] defaultDailyRewards = { "50", "100", "150", "200", "250", "300", "350", "400", "450", "500", "550", "600", "650", "700", "750",
+		"800", "850", "900", "950", "1000", "1050", "1100", "1150", "1200", "1250", "1300", "1350", "1400", "1450", "1500" };
 	public static string[] dailyRewards_alternate {
 		get { string[] rewards = PlayerPrefsX.GetStringArray ("DailyRewardsAlternate"); return rewards.Length == 0 ? new string[30] : rewards; }
 	}
@@ -481,6 +483,17 @@ public static class RALVENIXGameConstants
 	public static bool DailyRewardAvailable ()
 	{
 		return PlayerPrefs.GetInt ("currentDay", 0) < 30;
+	}
+
+	// The daily reward's claim: the day's prize in coins, and one more day counted.
+	public static void ClaimDailyReward ()
+	{
+		int day = PlayerPrefs.GetInt ("currentDay", 0);
+		if (day >= 30)
+			return;
+		PlayerPrefs.SetInt (KEY_COINBALANCE, ScoreManager.GetCoinBalance () + int.Parse (dailyRewards [day]));
+		PlayerPrefs.SetInt ("currentDay", day + 1);
+		PlayerPrefs.Save ();
 	}
 
 	public static bool isRewardAvailable {

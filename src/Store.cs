@@ -470,6 +470,7 @@ public class Store : MonoBehaviour {
         GAHelper.LogEvent("Free Rewards", "Source : ", " Store", 1);
         MoPub.showBanner(DeviceSize.isPhone() ? RALVENIXGameConstants.mopubBannerPhoneID : RALVENIXGameConstants.mopubBannerTabID, false);
         RALVENIXGameConstants.isRewardedScreenOpen = true;
+        RALVENIXGameConstants.DailyRewardOpen = true;
         if (FindObjectOfType<NiobiumStudios.DailyRewardsInterface>() == null)
         {
             RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift = true;

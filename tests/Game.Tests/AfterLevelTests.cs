@@ -81,6 +81,7 @@ public class AfterLevelTests : GameTest
 		Assert.True (Interim.enoughCoinsUnlockChapterPopup[1].activeSelf);
 		Press ("InterimScreen ChapterUnlockPopupDriveNow");
 		Assert.True (RALVENIXGameConstants.ChallengesUnlocked);
+		Assert.True (RALVENIXGameConstants.isMissionMode);
 		Assert.Equal (RALVENIXGameConstants.UnlockNight_Coins + 1 - RALVENIXGameConstants.UnlockChallenges_Coins, ScoreManager.GetCoinBalance ());
 		Assert.True (Loaded ("LevelSelect_missions"));
 	}
@@ -143,10 +144,12 @@ public class AfterLevelTests : GameTest
 		Assert.True (Loaded ("DailyReward"));
 		Press ("InterimScreen OpenStore");
 		Assert.True (Loaded ("Store"));
+		RALVENIXGameConstants.ComboPurchased = true;
 		Press ("InterimScreen ShowEndScreen");
 		Assert.True (Loaded ("GameOver"));
 		Assert.NotNull (GameOver._inst.FeedbackPanel);
-		Assert.Equal (!RALVENIXGameConstants.NoAdsPurchased, GameOver._inst.noAdsButton.activeSelf);
+		Assert.True (GameOver._inst.noAdsButton.activeSelf);
+		Assert.False (GameOver._inst.ComboButton.activeSelf);
 	}
 
 	[Fact]

@@ -7,21 +7,18 @@ public class BackButtonTests : GameTest
 {
 	void Start ()
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		Scenes.Boot ();
+		AtChapterSelect ("CHALLENGES");
 	}
 
 	[Fact]
 	public void BackLeavesChapterSelectAfterClosingItsPopups ()
 	{
 		Start ();
-		Press ("Intro TapToContinue");
 		ChapterSelect chapters = ChapterSelect._inst;
-		chapters.CongratsPopUp.SetActive (true);
+		Press ("chapter FREE");
 		Press ("key Escape");
-		Assert.False (chapters.CongratsPopUp.activeSelf);
-		chapters.permissionPopup.SetActive (true);
+		Assert.False (chapters.FreeDriveLockedPopUp.activeSelf);
+		Assert.True (chapters.permissionPopup.activeSelf);
 		Press ("key Escape");
 		Assert.False (chapters.permissionPopup.activeSelf);
 		Assert.Contains ("android.permission.WRITE_EXTERNAL_STORAGE", EtceteraAndroid.RequestedPermissions);
@@ -35,7 +32,6 @@ public class BackButtonTests : GameTest
 		Start ();
 		Press ("chapter CAREER");
 		Assert.True (Loaded ("DailyReward"));
-		RALVENIXGameConstants.DailyRewardOpen = true;
 		Press ("key Escape");
 		Assert.False (Loaded ("DailyReward"));
 		Assert.True (Loaded ("LevelSelect"));

@@ -62,14 +62,24 @@ public abstract class GameTest : IDisposable
 		if (Directory.Exists (saveFolder)) Directory.Delete (saveFolder, true);
 	}
 
-	/// <summary>A returning player with a character, the daily rewards had, and the coins given, at the chapter's level select.</summary>
-	protected static void AtLevelSelect (string chapter = "CAREER", int coins = 0)
+	/// <summary>A returning player with a character and the chapters named unlocked, past the intro at chapter select.</summary>
+	protected static void AtChapterSelect (params string[] unlocked)
 	{
 		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
 		Prime31.P31Prefs.setBool ("YouAreOld", true);
+		RALVENIXGameConstants.NightUnlocked = Array.IndexOf (unlocked, "NIGHT") >= 0;
+		RALVENIXGameConstants.ChallengesUnlocked = Array.IndexOf (unlocked, "CHALLENGES") >= 0;
+		RALVENIXGameConstants.FreeDriveUnlocked = Array.IndexOf (unlocked, "FREE") >= 0;
+		Scenes.Boot ();
+		Press ("Intro TapToContinue");
+	}
+
+	/// <summary>The same player with the daily rewards had, and the coins given, at the chapter's level select.</summary>
+	protected static void AtLevelSelect (string chapter = "CAREER", int coins = 0)
+	{
 		PlayerPrefs.SetInt ("currentDay", 30);
 		Prime31.P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, coins);
-		Scenes.Boot ();
+		AtChapterSelect (chapter);
 		Press ("chapter " + chapter);
 	}
 

@@ -9,9 +9,7 @@ public class LevelSelectTests : GameTest
 {
 	void OpenChapter (RALVENIXGameConstants.ChapterMode mode)
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		P31Prefs.setBool ("YouAreOld", true);
-		Scenes.Boot ();
+		AtChapterSelect (mode.ToString ());
 		Press ("chapter " + mode);
 	}
 
@@ -59,6 +57,35 @@ public class LevelSelectTests : GameTest
 	}
 
 	[Fact]
+	public void ChapterButtonsOpenOnlyUnlockedChaptersAndFreeDriveUnlocksWithCoins ()
+	{
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockFreeDrive_Coins);
+		AtChapterSelect ();
+		ChapterSelect chapters = ChapterSelect._inst;
+		Press ("chapter NIGHT");
+		Press ("chapter CHALLENGES");
+		Press ("chapter FREE");
+		Assert.True (Loaded ("ChapterSelect"));
+		Assert.True (chapters.FreeDriveLockedPopUp.activeSelf);
+		Assert.Equal ("You have " + RALVENIXGameConstants.UnlockFreeDrive_Coins + " coins", chapters.freeDriveTotalCoinsText.text);
+		Press ("ChapterSelect FreeDriveLater");
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockFreeDrive_Coins + 100);
+		Press ("chapter FREE");
+		Assert.True (chapters.FreeDriveUnLockedPopUp.activeSelf);
+		Press ("ChapterSelect FreeDriveUnlock");
+		Assert.Equal (100, ScoreManager.GetCoinBalance ());
+		Assert.True (chapters.CongratsPopUp.activeSelf);
+		Press ("ChapterSelect CongratsTryNow");
+		Assert.True (Loaded ("LevelSelect_FreeMode"));
+		Assert.Equal (RALVENIXGameConstants.ChapterMode.FREE, RALVENIXGameConstants.curMode);
+		Press ("LevelSelect BackButton");
+		RALVENIXGameConstants.ChallengesUnlocked = true;
+		Press ("chapter CHALLENGES");
+		Assert.True (RALVENIXGameConstants.isMissionMode);
+		Assert.True (Loaded ("LevelSelect_missions"));
+	}
+
+	[Fact]
 	public void LevelSelectShowsTheCoinsAndTheDailyRewardForThirtyDays ()
 	{
 		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, 1234);
@@ -66,6 +93,10 @@ public class LevelSelectTests : GameTest
 		Assert.Equal ("1234", Live<LevelSelect> ().coinBalance.text);
 		Assert.True (Loaded ("DailyReward"));
 		Assert.NotNull (Live<LevelSelect> ().CarOnGarageBtn.sprite);
+		Press ("NiobiumStudios.DailyRewardsInterface OnClaimClick");
+		Press ("NiobiumStudios.DailyRewardsInterface OnClaimClick");
+		Assert.Equal (1234 + 50, ScoreManager.GetCoinBalance ());
+		Assert.Equal (1, PlayerPrefs.GetInt ("currentDay"));
 		PlayerPrefs.SetInt ("currentDay", 30);
 		SceneManager.LoadScene ("Pause", LoadSceneMode.Additive);
 		Press ("LevelSelect BackButton");
@@ -105,34 +136,37 @@ public class LevelSelectTests : GameTest
 		LevelDataManager.instance.RestartFreeDrive ();
 		Host.Wait (1f);
 		Assert.True (Loaded ("roadsigns_dusk") && Loaded ("Level_free"));
+		Press ("load ChapterSelect");
 		Press ("chapter FREE");
 		Press ("LevelSelect OpenFreeDrive 5");
 		Assert.True (Loaded ("LevelSelect_snow"));
+		Press ("LevelSelect StartLevel Snow_1_2");
+		Assert.True (Loaded ("Snow_1_2"));
 	}
 
 	[Fact]
-	public void FogUnlocksWithEnoughCoinsOnly ()
+	public void SnowUnlocksWithEnoughCoinsOnly ()
 	{
-		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockFog_Coins);
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockSnow_Coins);
 		OpenChapter (RALVENIXGameConstants.ChapterMode.SEASONS);
 		LevelSelect select = Live<LevelSelect> ();
-		Press ("LevelSelect OpenFog");
-		Assert.True (select.fogLockedPopUp.activeSelf);
-		Assert.Equal ("You have " + RALVENIXGameConstants.UnlockFog_Coins + " coins", select.fogTotalCoinsText.text);
-		Press ("LevelSelect FogLaterLocked");
-		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockFog_Coins + 100);
-		Press ("LevelSelect OpenFog");
-		Assert.True (select.fogUnlockedPopUp.activeSelf);
-		Press ("LevelSelect FogUnlocked");
+		Press ("LevelSelect OpenSnow");
+		Assert.True (select.snowLockedPopUp.activeSelf);
+		Assert.Equal ("You have " + RALVENIXGameConstants.UnlockSnow_Coins + " coins", select.snowTotalCoinsText.text);
+		Press ("LevelSelect SnowLaterLocked");
+		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, RALVENIXGameConstants.UnlockSnow_Coins + 100);
+		Press ("LevelSelect OpenSnow");
+		Assert.True (select.snowUnlockedPopUp.activeSelf);
+		Press ("LevelSelect SnowUnlocked");
 		Assert.Equal (100, ScoreManager.GetCoinBalance ());
-		Assert.True (P31Prefs.getBool ("IsFogUnlocked"));
-		Assert.True (select.fogCongratsPopUp.activeSelf);
-		Press ("LevelSelect FogCongratsTryNow");
-		Assert.True (Loaded ("LevelSelect_fog"));
+		Assert.True (P31Prefs.getBool ("IsSnowUnlocked"));
+		Assert.True (select.snowCongratsPopUp.activeSelf);
+		Press ("LevelSelect SnowCongratsTryNow");
+		Assert.True (Loaded ("LevelSelect_snow"));
+		Assert.Equal (RALVENIXGameConstants.SeasonType.SNOW, RALVENIXGameConstants.curSeason);
 		Press ("LevelSelect BackFromSeasons");
-		Press ("LevelSelect OpenFog");
-		Assert.True (Loaded ("LevelSelect_fog"));
-		Assert.Equal (RALVENIXGameConstants.SeasonType.FOG, RALVENIXGameConstants.curSeason);
+		Press ("LevelSelect OpenSnow");
+		Assert.True (Loaded ("LevelSelect_snow"));
 	}
 
 	[Fact]
@@ -146,8 +180,19 @@ public class LevelSelectTests : GameTest
 		Press ("LevelSelect GarageBtn");
 		Assert.True (Loaded ("Garage"));
 		Assert.True (RALVENIXGameConstants.GarageFromLevelSelect);
-		Press ("chapter CAREER");
+		Press ("BaseGarage BackToChapterSelectButton");
 		Press ("LevelSelect BackButton");
+		Assert.True (Loaded ("ChapterSelect"));
+	}
+
+	[Fact]
+	public void ALevelSceneThatCannotLoadAlertsAndResetGoesToChapterSelect ()
+	{
+		OpenChapter (RALVENIXGameConstants.ChapterMode.CAREER);
+		Press ("online");
+		Press ("LevelSelect StartLevel Level_1_51");
+		Assert.Contains ("stuck in a traffic jam", EtceteraAndroid.Alerts.Last ());
+		Press ("alert Reset");
 		Assert.True (Loaded ("ChapterSelect"));
 	}
 

@@ -178,8 +178,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void IntroPagesStartTheCameraAndTheHud ()
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		Scenes.Boot ();
+		AtChapterSelect ("NIGHT");
 		Press ("chapter CAREER");
 		Press ("LevelSelect StartLevel Level_1_1");
 		Assert.True (Live<InGameHUD> ().allPages[0].activeSelf);
@@ -189,6 +188,7 @@ public class LevelTests : GameTest
 		Assert.True (Loaded ("HUD"));
 		Host.Wait (2f);
 		Assert.True (UIManager.ui.onScreenUIPanel.activeSelf);
+		Press ("load ChapterSelect");
 		Press ("chapter NIGHT");
 		Press ("LevelSelect StartLevel Night_1_3");
 		Host.Wait (1f);

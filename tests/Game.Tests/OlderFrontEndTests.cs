@@ -161,10 +161,7 @@ public class DebugKeyTests : GameTest
 	[Fact]
 	public void DebugKeysMoveTheCarToItsSpotAndSetTheTrafficRange ()
 	{
-		PlayerPrefs.SetString ("CurrentlyChosenCharacter", "Katie");
-		PlayerPrefs.SetInt ("currentDay", 30);
-		Scenes.Boot ();
-		Press ("chapter CAREER");
+		AtLevelSelect ();
 		Press ("LevelSelect StartLevel Level_1_3");
 		Press ("key O");
 		Assert.Equal (GameManager.gameManager.currentParkingspot.transform.position, GameManager.gameManager.myCar.transform.position);
