@@ -81,12 +81,19 @@ public static class Command
 		return b;
 	}
 
-	/// <summary>Calls a public method of the live component, as a button wired to it would.</summary>
+	static MethodInfo Method (MonoBehaviour target, string method, string argument)
+	{
+		return target.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance)
+			.FirstOrDefault (x => x.Name == method && x.GetParameters ().Length == (argument == null ? 0 : 1));
+	}
+
+	/// <summary>Calls a public method of the live component (named by its class, or by the button's object), as a button wired to it would.</summary>
 	public static object Call (string className, string method, string argument)
 	{
-		MonoBehaviour target = Live (className);
-		MethodInfo m = target.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance)
-			.FirstOrDefault (x => x.Name == method && x.GetParameters ().Length == (argument == null ? 0 : 1));
+		bool isClass = AppDomain.CurrentDomain.GetAssemblies ().Any (a => a.GetType (className) != null);
+		MonoBehaviour target = isClass ? Live (className)
+			: UnityEngine.Object.FindObjectsOfType<MonoBehaviour> ().FirstOrDefault (b => b.gameObject.name == className && Method (b, method, argument) != null);
+		MethodInfo m = target == null ? null : Method (target, method, argument);
 		if (m == null) throw new ArgumentException ("no method " + className + "." + method);
 		object[] args = argument == null ? new object[0] : new[] { Convert (argument, m.GetParameters ()[0].ParameterType) };
 		object result = m.Invoke (target, args);

@@ -169,6 +169,7 @@ public static partial class Scenes
 		manager.isTimetrial = true;
 		TimeTrail relay = World.Obj ("TimeTrail").With<TimeTrail> ();
 		relay.cars = new[] { Car ("RelayCar 0"), Car ("RelayCar 1") };
+		manager.myCar = relay.cars[0].GetComponent<VehicleControl> ();
 		relay.timers = new[] { 40, 30 };
 		relay.cam = cam;
 		relay.tag = World.Obj ("CameraTag").With<Tag> ();
@@ -213,6 +214,10 @@ public static partial class Scenes
 		ui.camButton2 = World.Button ("CameraButton", ui.onScreenUIPanel);
 		ui.camButton2.gameObject.With<Animator> ();
 		ui.camButton2.gameObject.With<CamAutoStop> ();
+		ControlSelect controls = World.UI ("ControlSelect", ui.onScreenUIPanel).With<ControlSelect> ();
+		controls.LHC = World.Button ("LeftHand", controls.gameObject);
+		controls.RHC = World.Button ("RightHand", controls.gameObject);
+		ui.controlSelectPopup = controls.gameObject;
 		ui.levelEndPanel = World.UI ("InterimCanvas", canvas, false);
 		Interim (ui);
 	}
@@ -238,8 +243,5 @@ public static partial class Scenes
 			driving.isAcce = pedal == "Accelerator";
 			driving.isBrake = pedal == "Brake";
 		}
-		ControlSelect controls = World.UI ("ControlSelect", canvas, PlayerPrefs.GetInt ("First Time") != 1).With<ControlSelect> ();
-		controls.LHC = World.Button ("LeftHand", controls.gameObject);
-		controls.RHC = World.Button ("RightHand", controls.gameObject);
 	}
 }

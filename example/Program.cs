@@ -1,6 +1,7 @@
 // Starts the game (with --online, the device starts on the network, where the game server's stand-in
 // on this machine answers) and reads typed presses from standard input, one a line:
 //   <Class> <Method> [argument]   calls that public method on the live component, as a tap on its button
+//   <Object> <Method> [argument]  the same on the named object's component that has that method
 //   tick N                        runs N frames
 //   key Escape                    holds a key down for one frame
 //   enter|stay|exit|hit <Class|Object> [Class|Object]

@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour {
 		if (RALVENIXGameConstants.CurrentControl == 2)
 			currentDrive = allDrives.ACCELEROMETER;
 		else
-			currentDrive = PlayerPrefs.GetInt ("drive", 1) == 2 ? allDrives.RIGHT_HAND : allDrives.LEFT_HAND;
+			currentDrive = PlayerPrefs.GetInt ("drive", 2) == 2 ? allDrives.RIGHT_HAND : allDrives.LEFT_HAND;
 		currentDriveLocal = currentDrive;
 		CompanionSelect.justin = RALVENIXGameConstants.CurrentlyChosenCharacter == "Owen" || RALVENIXGameConstants.CurrentlyChosenCharacter == "Lucas";
 		if (allParkings != null && allParkings.Length > 0) {
@@ -151,6 +151,7 @@ public class GameManager : MonoBehaviour {
 		GameData.levelWon = won;
 		RALVENIXGameConstants.currentStarCount = won ? StarsForTime (timer) : 0;
 		RALVENIXGameConstants.GamePlayCounter++;
+		PlayerPrefs.SetInt ("First Time", 1);
 		if (won && !isFreeMode) {
 			int reward = RALVENIXGameConstants.currentStarCount == 3 ? RALVENIXGameConstants.Star_3_CoinsReward
 				: RALVENIXGameConstants.currentStarCount == 2 ? RALVENIXGameConstants.Star_2_CoinsReward : RALVENIXGameConstants.Star_1_CoinsReward;

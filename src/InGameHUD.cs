@@ -110,6 +110,7 @@ public class InGameHUD : MonoBehaviour
 
 			gameObject.SetActive(false);
 			RALVENIXGameConstants.levelStartTime = System.DateTime.Now;
+			GameManager.gameManager.timer = 0;
 			Debug.Log("Timing - Timer start");
 
 		}
@@ -135,6 +136,7 @@ public class InGameHUD : MonoBehaviour
 
 
 		RALVENIXGameConstants.levelStartTime = System.DateTime.Now;
+		GameManager.gameManager.timer = 0;
 		Debug.Log("Timing - Timer start");
 		Destroy(gameObject);
 		gameObject.SetActive(false);

@@ -30,6 +30,7 @@ public class UIManager : MonoBehaviour {
 	public Button brakeButton;
 	public Button camButton2;
 
+	public GameObject controlSelectPopup;
 	public GameObject onScreenUIPanel;
 	public GameObject levelEndPanel;
 	public bool bGameWon;
@@ -52,11 +53,12 @@ public class UIManager : MonoBehaviour {
 		UpdateDamage ();
 		UpdateDrive ();
 		UpdateCharacter ();
+		controlSelectPopup.SetActive (PlayerPrefs.GetInt ("First Time") != 1);
 	}
 
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.Escape) && !GameManager.levelEnd && !SceneManager.GetSceneByName ("Pause").isLoaded) {
+		if (Input.GetKeyDown (KeyCode.Escape) && !GameManager.levelEnd && !SceneManager.GetSceneByName ("Pause").isLoaded && onScreenUIPanel.activeSelf) {
 			IsEscapePause = true;
 			PauseGame ();
 		}
@@ -123,6 +125,16 @@ public class UIManager : MonoBehaviour {
 	public void UpdateStars ()
 	{
 		starsText.text = GameConstants.collectedStars.ToString ();
+	}
+
+	// The headlight button: off, on, high beam, and off again; the night tutorial follows each tap.
+	public void SwitchHeadlights ()
+	{
+		VehicleControl car = GameManager.gameManager.myCar;
+		car.isUpperHeadlight = (car.isUpperHeadlight + 1) % 3;
+		NightTutorial tutorial = FindObjectOfType<NightTutorial> ();
+		if (tutorial != null)
+			tutorial.UpdateText ();
 	}
 
 	public void BlinkHeadlightsButton ()

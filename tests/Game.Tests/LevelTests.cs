@@ -45,6 +45,35 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void TheStarClockStartsWithPlay ()
+	{
+		AtLevelSelect ();
+		Press ("LevelSelect StartLevel Level_1_3");
+		Host.Wait (80f);
+		Press ("InGameHUD StartGame");
+		Press ("drive 0");
+		Press ("stay ParkCheck");
+		Assert.Equal (3, RALVENIXGameConstants.currentStarCount);
+	}
+
+	[Fact]
+	public void TheFirstRunHintsShowUntilTheFirstLevelIsOver ()
+	{
+		Play ();
+		Host.Wait (2f);
+		Assert.True (UIManager.ui.controlSelectPopup.activeInHierarchy);
+		Assert.Null (UnityEngine.Object.FindObjectsOfType<DrivingButtons> ().FirstOrDefault (b => b.isBrake));
+		Press ("stay ParkCheck");
+		Press ("load ChapterSelect");
+		Press ("chapter CAREER");
+		Press ("LevelSelect StartLevel Level_1_4");
+		Press ("InGameHUD StartGame");
+		Host.Wait (2f);
+		Assert.False (UIManager.ui.controlSelectPopup.activeInHierarchy);
+		Assert.NotNull (UnityEngine.Object.FindObjectsOfType<DrivingButtons> ().FirstOrDefault (b => b.isBrake));
+	}
+
+	[Fact]
 	public void AReverseOnlySpotTellsTheWrongHeading ()
 	{
 		GameManager level = Play ("CAREER", "LevelSelect StartLevel Level_1_4");
@@ -142,15 +171,21 @@ public class LevelTests : GameTest
 	[Fact]
 	public void TheNightTutorialStepsThroughTheHeadlights ()
 	{
-		Play ("NIGHT", "LevelSelect StartLevel Night_1_1");
+		GameManager level = Play ("NIGHT", "LevelSelect StartLevel Night_1_1", 1000);
 		NightTutorial night = Live<NightTutorial> ();
-		Press ("NightTutorial UpdateText");
+		Press ("UIManager SwitchHeadlights");
 		Assert.StartsWith ("GREAT!", night.instructionsText.text);
-		Assert.True (night.panel1.activeSelf);
-		Press ("NightTutorial UpdateText");
+		Assert.True (night.panel2.activeSelf);
+		Press ("UIManager SwitchHeadlights");
 		Assert.StartsWith ("WELL DONE!", night.instructionsText.text);
+		Assert.Equal (2, level.myCar.isUpperHeadlight);
+		Press ("enter NoOvertakingRoad");
+		Assert.DoesNotContain ("HEADLIGHTS", UIManager.ui.notificationText.text);
 		Host.Wait (4f);
 		Assert.False (night.gameObject.activeSelf);
+		Press ("UIManager SwitchHeadlights");
+		Press ("enter NoUTurnRoad");
+		Assert.Equal ("SWITCH ON YOUR HEADLIGHTS TO AVOID ACCIDENTS!", UIManager.ui.notificationText.text);
 		night.gameObject.SetActive (true);
 		night.UpdateText ();
 		Assert.True (NightTutorial.nightTutorialDone);
@@ -173,6 +208,7 @@ public class LevelTests : GameTest
 		Host.Wait (level.maxTimeInSeconds);
 		Assert.True (GameManager.levelEnd);
 		Assert.False (RALVENIXGameConstants.Level_win_lose);
+		Assert.DoesNotContain (Host.Errors, e => e.Contains ("CamFollw"));
 	}
 
 	[Fact]

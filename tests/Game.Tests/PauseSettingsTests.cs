@@ -93,6 +93,7 @@ public class PauseSettingsTests : GameTest
 	public void EscapePausesAndResumesAndClosesTheConfirmFirst ()
 	{
 		Play ();
+		Host.Wait (2f);
 		Press ("key Escape");
 		Assert.True (Loaded ("Pause"));
 		Assert.True (UIManager.IsEscapePause);
@@ -136,9 +137,11 @@ public class PauseSettingsTests : GameTest
 		Assert.True (Loaded ("Settings"));
 		Assert.False (Loaded ("Pause"));
 		Assert.True (RALVENIXGameConstants.SettingsOpen);
-		Press ("Settings GoBack");
+		Press ("key Escape");
 		Assert.False (Loaded ("Settings"));
-		Assert.True (Loaded ("Pause"));
+		Assert.Single (Enumerable.Range (0, SceneManager.sceneCount), i => SceneManager.GetSceneAt (i).name == "Pause");
+		Press ("Pause Resume");
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
