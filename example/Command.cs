@@ -28,6 +28,8 @@ public static class Command
 			UnityEngine.SceneManagement.SceneManager.LoadScene (scene, add ? UnityEngine.SceneManagement.LoadSceneMode.Additive : UnityEngine.SceneManagement.LoadSceneMode.Single);
 			break;
 		case "chapter": Call ("ChapterSelect", ChapterButtons[parts[1]], null); break;
+		case "type": Named<UnityEngine.UI.InputField> (parts[1]).text = parts.Length > 2 ? parts[2] : ""; break;
+		case "pick": Named<UnityEngine.UI.Dropdown> (parts[1]).value = int.Parse (parts[2]); break;
 		case "alert": Prime31.EtceteraAndroidManager.RaiseAlertButtonClicked (parts.Length > 2 ? parts[1] + " " + parts[2] : parts[1]); break;
 		default: Call (parts[0], parts.Length > 1 ? parts[1] : null, parts.Length > 2 ? parts[2] : null); break;
 		}
@@ -52,6 +54,14 @@ public static class Command
 		GameObject go = t != null ? (UnityEngine.Object.FindObjectOfType (t) as Component)?.gameObject : GameObject.Find (name);
 		if (go == null) throw new ArgumentException ("nothing live called " + name);
 		return go;
+	}
+
+	/// <summary>The live component of that kind on the object of that name.</summary>
+	static T Named<T> (string name) where T : Component
+	{
+		T c = UnityEngine.Object.FindObjectsOfType<T> ().FirstOrDefault (x => x.gameObject.name == name);
+		if (c == null) throw new ArgumentException ("no live " + typeof (T).Name + " called " + name);
+		return c;
 	}
 
 	static Collider ColliderOf (GameObject go) { return go.GetComponent<Collider> () ?? go.GetComponentInChildren<Collider> () ?? go.AddComponent<BoxCollider> (); }

@@ -22,7 +22,17 @@ public static partial class Scenes
 		World.Obj ("CarsPrefabContainer").With<CarsPrefabContainer> ();
 		World.Obj ("CarsPrefabContainerBundle").With<CarsPrefabContainerBundle> ().lockedBuild = true;
 		ParkedCarsContainer parked = World.Obj ("ParkedCarsContainer").With<ParkedCarsContainer> ();
-		parked.allCars = new[] { Host.MakePrefab (() => Car ("Beetle")), Host.MakePrefab (() => Car ("Nissan_Murano")) };
+		parked.allCars = new[] { Host.MakePrefab (() => ParkedCar ("Beetle")), Host.MakePrefab (() => ParkedCar ("Nissan_Murano")) };
+	}
+
+	/// <summary>A parked car as its prefab holds it: a body and a collider, none of the player's scripts.</summary>
+	static GameObject ParkedCar (string name)
+	{
+		GameObject car = World.Obj (name);
+		car.With<Rigidbody> ().isKinematic = true;
+		car.With<BoxCollider> ();
+		World.Obj ("Body", car).With<MeshRenderer> ();
+		return car;
 	}
 
 	static Camera ShowroomCamera ()
@@ -56,12 +66,16 @@ public static partial class Scenes
 	{
 		GameObject canvas = World.UI ("StoreCanvas");
 		Store store = World.UI ("Store", canvas).With<Store> ().Wire ();
+		store.giftButton.SetActive (true);
+		store.dailyRewardButton.SetActive (true);
+		store.dealsButton.SetActive (true);
 		CarCatalogue ();
 	}
 
 	static void Deals ()
 	{
-		World.UI ("DealsCanvas").With<Deals> ();
+		Deals deals = World.UI ("DealsCanvas").With<Deals> ();
+		deals.packOf4CarsPrice = World.Text ("PackOf4CarsPrice", deals.gameObject);
 	}
 
 	static void DealsCarsView ()

@@ -73,7 +73,6 @@ public static partial class Scenes
 	static void OlderChapters ()
 	{
 		World.Obj ("Chapters").With<Chapters> ();
-		World.Obj ("Introduction").With<Introduction> ();
 	}
 
 	// A chapter scene of the older flow: its level buttons.

@@ -10,6 +10,8 @@
 //   online | offline              switches the device's network
 //   load <Scene> [add]            a scene file's button that loads a scene (alone, or added)
 //   chapter <MODE>                taps that chapter's button on chapter select (CAREER, CHALLENGES, NIGHT, FREE, SEASONS)
+//   type <Object> <text>          types the text into the input field of that name
+//   pick <Object> <N>             picks entry N of the dropdown of that name
 //   alert <Button>                answers the native alert shown last
 // After each line it runs a second of frames and prints the loaded scenes.
 using System;

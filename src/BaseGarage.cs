@@ -723,14 +723,14 @@ public class BaseGarage : MonoBehaviour
         {
             if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IsCarUnlocked)
             {
-                SelectCurrentCar.GetComponentInChildren<Text>().text = "SELECTED";
+                SelectCurrentCar.GetComponentInChildren<Text>(true).text = "SELECTED";
                 SelectCurrentCar.GetComponent<Image>().sprite = WhiteSelected;
             }
         }
 
         else
         {
-            SelectCurrentCar.GetComponentInChildren<Text>().text = "DRIVE";
+            SelectCurrentCar.GetComponentInChildren<Text>(true).text = "DRIVE";
             SelectCurrentCar.GetComponent<Image>().sprite = YellowUnselected;
         }
         carnumb = RALVENIXGameConstants.Last_Current_Index + 1;

@@ -1,4 +1,5 @@
-// Stand-in for the MoPub ad SDK: no ads are shown; the banners asked for are recorded.
+// Stand-in for the MoPub ad SDK: no ads are shown, so no video is ever reported watched; the banners asked for are recorded.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,4 +14,10 @@ public static class MoPub
 	public static void destroyBanner (string adUnitId) { Banners.Remove (adUnitId ?? ""); }
 	public static void showInterstitialAd (string adUnitId) { Debug.Log ("[ads] interstitial " + adUnitId); }
 	public static void showRewardedVideo (string adUnitId) { Debug.Log ("[ads] rewarded video " + adUnitId); }
+}
+
+public static class MoPubManager
+{
+	/// <summary>A rewarded video watched to its end: ad unit, reward label and amount.</summary>
+	public static event Action<string, string, float> onRewardedVideoReceivedRewardEvent;
 }

@@ -37,7 +37,7 @@ public class GameServer : IDisposable
 			string path = c.Request.Url.AbsolutePath.TrimStart ('/');
 			byte[] body;
 			if (c.Request.HttpMethod == "POST") {
-				using (StreamReader r = new StreamReader (c.Request.InputStream)) lock (Posts) Posts.Add (path + "?" + r.ReadToEnd ());
+				using (StreamReader r = new StreamReader (c.Request.InputStream)) lock (Posts) { Posts.Add (path + "?" + r.ReadToEnd ()); Console.WriteLine ("[server] posted " + Posts[Posts.Count - 1]); }
 				body = Encoding.UTF8.GetBytes ("{\"status\":\"ok\"}");
 			} else {
 				string file = Path.Combine (folder, path);

@@ -168,6 +168,7 @@ namespace UnityEngine
 		public Component GetComponent (Type t) { return gameObject.GetComponent (t); }
 		public T[] GetComponents<T> () { return gameObject.GetComponents<T> (); }
 		public T GetComponentInChildren<T> () { return transform.GetComponentInChildren<T> (); }
+		public T GetComponentInChildren<T> (bool includeInactive) { return includeInactive ? gameObject.Subtree ().Select (g => g.GetComponent<T> ()).FirstOrDefault (c => c != null) : GetComponentInChildren<T> (); }
 		public T GetComponentInParent<T> () { return transform.GetComponentInParent<T> (); }
 		public T[] GetComponentsInChildren<T> () { return transform.GetComponentsInChildren<T> (); }
 		public void SendMessage (string methodName) { gameObject.SendMessage (methodName); }

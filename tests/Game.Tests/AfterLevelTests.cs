@@ -90,8 +90,11 @@ public class AfterLevelTests : GameTest
 	public void TheRateUsPopupComesOnTheFirstDaysAfterThreeStarredLevels ()
 	{
 		PlayerPrefs.SetString ("InstallDate", DateTime.Today.AddDays (-1).ToString ("yyyy-MM-dd", CultureInfo.InvariantCulture));
-		RALVENIXGameConstants.RateUs_3_StarCountDay_1 = 3;
-		Finish (false);
+		Finish (true);
+		Finish (true);
+		Assert.False (Interim.rateUsPanel.activeSelf);
+		Finish (true);
+		Assert.Equal (3, RALVENIXGameConstants.RateUs_3_StarCountDay_1);
 		Assert.True (Interim.rateUsPanel.activeSelf);
 		Assert.Equal (1, RALVENIXGameConstants.RateUsPopupCount);
 		Press ("InterimScreen RateGame");
@@ -160,13 +163,11 @@ public class AfterLevelTests : GameTest
 		Press ("online");
 		Press ("InterimScreen FeedbackButton");
 		FeedbackScript form = Live<FeedbackScript> ();
-		form.feedbackText.text = "   ";
-		Host.Tick ();
+		Press ("type feedbackText    ");
 		Assert.False (form.submitButton.interactable);
-		form.feedbackText.text = "More levels please";
-		form.age.value = 2;
-		form.gender.value = 1;
-		Host.Tick ();
+		Press ("type feedbackText More levels please");
+		Press ("pick age 2");
+		Press ("pick gender 1");
 		Assert.True (form.submitButton.interactable);
 		Press ("FeedbackScript feedback");
 		string post = server.Posts.Single ();

@@ -74,6 +74,7 @@ public class GarageStoreTests : GameTest
 		Assert.Equal ("Beetle", Shown);
 		Press ("BaseGarage _Next");
 		Assert.Equal ("Nissan_Murano", Shown);
+		Assert.Equal ("3", garage.CarNumber.text);
 		Assert.True (garage.CoinsButton.gameObject.activeSelf);
 		Assert.Equal (RALVENIXGameConstants.Nissan_Murano_coins.ToString (), garage.CoinButtonText.text);
 		Press ("BaseGarage _Previous");
@@ -224,7 +225,9 @@ public class GarageStoreTests : GameTest
 		Press ("LevelSelect OpenStore");
 		Press ("online");
 		Press ("Store WatchVideoBtn");
-		Assert.True (RALVENIXGameConstants.isRewardFromStore);
+		Assert.Equal (0, ScoreManager.GetCoinBalance ());
+		((System.Action<string, string, float>)typeof (MoPubManager).GetField ("onRewardedVideoReceivedRewardEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue (null)) ("video", "coins", 1);
+		Assert.Equal (RALVENIXGameConstants.RewardVideo_Coins, ScoreManager.GetCoinBalance ());
 		Press ("Store ShowFreeGift");
 		Assert.True (RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift);
 		Press ("Store OpenDeals");
@@ -244,14 +247,32 @@ public class GarageStoreTests : GameTest
 		Garage ();
 		Press ("BaseGarage OpenPoliceCarPack");
 		Assert.Equal (3, Deals.LastOpenPack);
-		Deals.CarViewin3D = "Lamborghini_PoliceCar";
-		Press ("load DealsCarsView");
+		Press ("Deals ViewCarIn3D Lamborghini_PoliceCar");
 		Assert.Equal ("Lamborghini_PoliceCar", Shown);
 		Press ("DealsCarView BackToDeals");
 		Assert.True (Loaded ("Deals"));
 		Press ("Deals BackFromDeals");
 		Assert.True (Loaded ("Garage"));
 		Assert.True (BaseGarage.DealsFromGarage == false);
+	}
+
+	[Fact]
+	public void TheFourCarDealNeedsTheInternetAndIsGrantedOnlyWhenPaid ()
+	{
+		Start ();
+		Press ("LevelSelect OpenStore");
+		Press ("Store OpenDeals");
+		Press ("Deals BuyPackOf4Cars");
+		Assert.Single (EtceteraAndroid.Alerts);
+		Press ("online");
+		Press ("Deals BuyPackOf4Cars");
+		Assert.False (RALVENIXGameConstants.Deal1Purchased);
+		MoPub.createBanner (RALVENIXGameConstants.mopubBannerPhoneID, MoPubAdPosition.BottomCenter);
+		IAP.Billing = sku => true;
+		Press ("Deals BuyPackOf4Cars");
+		Assert.True (RALVENIXGameConstants.Deal1Purchased);
+		Assert.True (P31Prefs.getBool ("CarIsUnlock_Gaz_Tiger"));
+		Assert.Empty (MoPub.Banners);
 	}
 
 	[Fact]
