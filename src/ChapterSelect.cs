@@ -16,6 +16,8 @@ public class ChapterSelect : MonoBehaviour {
 	public Text freeDriveRequiredCoinsText;
 	public Text freeDriveTotalCoinsText;
 
+	static readonly string[] permissions = {"android.permission.ACCESS_COARSE_LOCATION","android.permission.WRITE_EXTERNAL_STORAGE"};
+
 	void Awake ()
 	{
 		_inst = this;
@@ -23,9 +25,7 @@ public class ChapterSelect : MonoBehaviour {
 
 	void Start ()
 	{
-		string deviceLocationPermission = "android.permission.ACCESS_COARSE_LOCATION";
-		string storage = "android.permission.WRITE_EXTERNAL_STORAGE";
-		if (!EtceteraAndroid.checkSelfPermission (deviceLocationPermission) || !EtceteraAndroid.checkSelfPermission (storage)) {
+		if (!EtceteraAndroid.checkSelfPermission (permissions [0]) || !EtceteraAndroid.checkSelfPermission (permissions [1])) {
 			if (!PlayerPrefs.HasKey ("LocationPermissionAsked") || !PlayerPrefs.HasKey ("StoragePermissionAsked")) {
 				PlayerPrefs.SetInt ("LocationPermissionAsked", 1);
 				PlayerPrefs.SetInt ("StoragePermissionAsked", 1);
@@ -102,7 +102,6 @@ public class ChapterSelect : MonoBehaviour {
 	public void RequestPermission ()
 	{
 		permissionPopup.SetActive (false);
-		string[] permissions = {"android.permission.ACCESS_COARSE_LOCATION","android.permission.WRITE_EXTERNAL_STORAGE"};
 		EtceteraAndroid.requestPermissions (permissions, 575757);
 	}
 }

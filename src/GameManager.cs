@@ -158,10 +158,13 @@ public class GameManager : MonoBehaviour {
 			P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, ScoreManager.GetCoinBalance () + reward);
 			totalCreditsEarned += reward;
 			ScoreManager.SaveLevelResult ((short)thisLevelNumber, RALVENIXGameConstants.currentStarCount);
-			if (RALVENIXGameConstants.currentStarCount == 3 && DateMaster.instance.returnDays () == 1)
-				RALVENIXGameConstants.RateUs_3_StarCountDay_1++;
-			else if (RALVENIXGameConstants.currentStarCount == 3 && DateMaster.instance.returnDays () == 2)
-				RALVENIXGameConstants.RateUs_3_StarCountDay_2++;
+			if (RALVENIXGameConstants.currentStarCount == 3) {
+				int day = DateMaster.instance.returnDays ();
+				if (day == 1)
+					RALVENIXGameConstants.RateUs_3_StarCountDay_1++;
+				else if (day == 2)
+					RALVENIXGameConstants.RateUs_3_StarCountDay_2++;
+			}
 			if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.CHALLENGES) {
 				RALVENIXGameConstants.LastUnlockedLevelMission = Math.Max (RALVENIXGameConstants.LastUnlockedLevelMission, thisLevelNumber + 1);
 			} else {
