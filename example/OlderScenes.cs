@@ -96,6 +96,7 @@ public static partial class Scenes
 		GameObject button = World.Button ("GarageButton", frame).gameObject;
 		button.With<GarageButtons> ().Wire ();
 		StarsRequired stars = World.UI ("StarsRequired", canvas).With<StarsRequired> ();
+		stars.myCarNumber = 1;
 		World.Text ("Stars", stars.gameObject);
 		World.UI ("PurchaseButtons", canvas).With<PurchaseButtons> ();
 		World.UI ("TitleBar", canvas).With<TitleBar> ().Wire ();

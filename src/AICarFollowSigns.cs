@@ -40,10 +40,9 @@ public class AICarFollowSigns : MonoBehaviour {
 			{
 				myCar = body.GetComponent<TSSimpleCar>();
 			}
+			else myCar = null;
 
 			StopCar = true;
-			// If the new Rigidbody has no TSSimpleCar, myCar still holds the car found at an
-			// earlier stop.
 			if(myCar!=null)
 			{
 				myCar.StopCarMovement();

@@ -85,7 +85,7 @@ public class AIController : MonoBehaviour {
 	}
 	private void AIControl()
 	{
-		headingDif = AICar.localEulerAngles.y - lastHeading;
+		headingDif = Mathf.DeltaAngle(lastHeading, AICar.localEulerAngles.y);
 		positionDif = (AICar.position - lastPosition).magnitude;		
 		if (Mathf.Abs(headingDif) >= 0.8f)
 		{

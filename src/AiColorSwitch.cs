@@ -22,7 +22,7 @@ public class AiColorSwitch : MonoBehaviour {
 
 	void OnEnable()
 	{
-		SwitchColor(UnityEngine.Random.Range(0,myMaterials.Length-1));
+		SwitchColor(UnityEngine.Random.Range(0,myMaterials.Length));
 
 		if (HeadLight != null) {
 			if(RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.NIGHT ||  RALVENIXGameConstants.CurFreeDriveMode == RALVENIXGameConstants.FreeDriveMode.NIGHT )

@@ -35,8 +35,9 @@ public class AssetBundleManagerNew : MonoBehaviour {
 	[HideInInspector]
 	public int downloadPercentage = 0;
 	/// <summary>
-	/// Holds the download in progress: Update reads its progress and StopDownload disposes it. Both
-	/// download coroutines share it, so a second download replaces the one being tracked.
+	/// Holds the download in progress: Update reads its progress, and StopDownload or a finished car
+	/// pack disposes it and clears the field. Both download coroutines share it, so a second
+	/// download replaces the one being tracked.
 	/// </summary>
 	WWW download = null;
 
@@ -110,6 +111,7 @@ public class AssetBundleManagerNew : MonoBehaviour {
 
 	public void StopDownload(){
 		download.Dispose();
+		download = null;
 	}
 
 
@@ -203,10 +205,11 @@ public class AssetBundleManagerNew : MonoBehaviour {
 		// Unload(false) frees the bundle but keeps the cars already instantiated from it.
 		bundle.Unload(false);
 		download.Dispose();
+		download = null;
 		
 		// put this asset bundle into local data structure...
 		AssetBundleRef abRef = new AssetBundleRef(url,version);
-		abRef.assetBundle = download.assetBundle;
+		abRef.assetBundle = bundle;
 		
 		dictAssetBundleRefs.Add(strKeyName,abRef); 
 		

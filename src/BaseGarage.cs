@@ -483,7 +483,7 @@ public class BaseGarage : MonoBehaviour
 
         Init();
         Destroy(CurrentVisibleCar);
-        if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName == "Monster_Bus")
+        if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName == "Monster_Bus" || LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName == "Food_Truck")
         {
             carSpawnPoint.position = new Vector3(carSpawnPoint.position.x, 2.75f, carSpawnPoint.position.z);
         }
@@ -509,7 +509,7 @@ public class BaseGarage : MonoBehaviour
                 InvokeRepeating("CheckProgress", 10f, 10f);
 
                 DownloadingPanel.SetActive(true);
-                tempCarCounter = 0;
+                tempCarCounter = 1;
                 progressToAdd = 0;
                 FillImage.fillAmount = 0f;
 
@@ -1553,7 +1553,7 @@ public class BaseGarage : MonoBehaviour
     }
     public void SliderColorApplication(Color SliderVal)
     {
-        SliderVal = ColorFromSlider;
+        ColorFromSlider = SliderVal;
         if (FindObjectOfType<Cars>() != null)
         {
             FindObjectOfType<Cars>().myMaterials[4].color = SliderVal;

@@ -1,7 +1,8 @@
 /*
  * One button of a paired left and right indicator. A tap toggles its highlight child and the
  * matching VehicleControl and Cars blinker, and turns the other button off. StopBlinker switches
- * the signal off and is also scheduled 8 seconds after each switch-on.
+ * the signal off and is also scheduled 8 seconds after each switch-on, replacing the stop that
+ * either button had scheduled before.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,6 +41,8 @@ public class Blinkers : MonoBehaviour {
 			otherBlinker.blinkerOn = false;
 			blinkerOn = false ;
 
+			CancelInvoke("StopBlinker");
+			otherBlinker.CancelInvoke("StopBlinker");
 			Invoke("StopBlinker",8);
 
 			if(myType == BlinkerType.Right) 
@@ -58,6 +61,7 @@ public class Blinkers : MonoBehaviour {
 			print("Blinker On else");
 			myChild.SetActive(false);
 			blinkerOn = true ;
+			c.StopBlinker();
 
 			if(myType == BlinkerType.Right) 
 			{

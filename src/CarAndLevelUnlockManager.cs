@@ -1,8 +1,8 @@
 /*
  * Persistent singleton that holds car unlock thresholds. At start it reads minimum and maximum
- * star counts for each car from PlayerPrefs into minMaxStarForCars. It also finds which threshold
- * in carStars lies just below or just above a given star count. The P and M keys run the
- * latest-unlocked-car lookups.
+ * star counts for each car from PlayerPrefs into minMaxStarForCars, and each minimum into carStars.
+ * It also finds which threshold in carStars lies just below or just above a given star count. The
+ * P and M keys run the latest-unlocked-car lookups.
  */
 using UnityEngine;
 
@@ -16,7 +16,8 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 	public Sprite[] allCarSprites;
 
 	/// <summary>
-	/// Thirty-two threshold slots that the two star searches below scan.
+	/// Thirty-two threshold slots that the two star searches below scan: each car's minimum stars,
+	/// filled at Start.
 	/// </summary>
 	int [] carStars = new int[32];
 	public Vector3[] minMaxStarForCars;
@@ -48,6 +49,7 @@ public class CarAndLevelUnlockManager : MonoBehaviour {
 				if(PlayerPrefs.HasKey (carStats[i].maxPlayerPrefs)) {
 					minMaxStarForCars[i].y = PlayerPrefs.GetInt("unlock_car_"+(i+2).ToString());
 				}
+				carStars[i] = (int)minMaxStarForCars[i].x;
 			}
 	}
 	

@@ -97,6 +97,7 @@ public class CarDynamicData : MonoBehaviour
         else 
 		{
             Debug.Log ("ERROR: " + rootwww.error);
+            rootjsonstring = "{}";
         } 
 		root_values = JSON.Parse(rootjsonstring);
 		RALVENIXGameConstants.CarsDynamicDataURL = root_values["result"]["extras"]["car_dynamic_data_url"];

@@ -27,7 +27,7 @@ public class Checkpointer : MonoBehaviour {
 
 
 	void PointAt() {
-		if (lookAtIndex < cp.Length) {
+		if (lookAtIndex < cp.Length && arrow != null) {
 			Quaternion rotation = Quaternion.LookRotation(cpPosition - arrow.position);
 			arrow.rotation = Quaternion.Slerp(arrow.rotation, rotation, 5f * Time.deltaTime);
 		}
@@ -35,6 +35,7 @@ public class Checkpointer : MonoBehaviour {
 
 	public void SetLast(int last) {
 		lookAtIndex = last + 1;
+		if (arrow == null) return;
 		if (lookAtIndex < cp.Length) {
 			cpPosition = cp[lookAtIndex].position;
 			arrow.gameObject.SetActive(true);

@@ -190,7 +190,7 @@ GetComponent<Rigidbody>().velocity = Vector3.zero;
 				}
 				if (PlayerPrefs.GetInt ("Level5", 0) < 1)
 				{
-					if(GameManager.gameManager.currentDamage == 3 || GameManager.gameManager.maxDamage == 4)
+					if(GameManager.gameManager.currentDamage == 3 && GameManager.gameManager.maxDamage == 4)
 					{
 						UIManager.ui.ShowNotificationPanel(msg1,false);			
 					}

@@ -48,26 +48,26 @@ public class DeviceSize : MonoBehaviour
     //To Find Actual Screen Aspect Ratio
     private void detectAspectRatio()
     {
-        // Every test runs and a later match overwrites an earlier one. For a 16:9 camera, 427:240
-        // also passes ((427 - 426.67) / 240 = 0.0014), so the result ends as ASPECT_427_240.
+        // The first match in this order wins. For a 16:9 camera, 427:240 would also pass ((427 -
+        // 426.67) / 240 = 0.0014), but 16:9 is tested first.
         // Reading Camera.main requires a camera tagged MainCamera when this runs.
         if (isAspectRatio(3, 2))
             m_curAspectRatio = ScreenAspect.ASPECT_3_2;
-        if (isAspectRatio(4, 3))
+        else if (isAspectRatio(4, 3))
             m_curAspectRatio = ScreenAspect.ASPECT_4_3;
-        if (isAspectRatio(5, 3))
+        else if (isAspectRatio(5, 3))
             m_curAspectRatio = ScreenAspect.ASPECT_5_3;
-        if (isAspectRatio(16, 9))
+        else if (isAspectRatio(16, 9))
             m_curAspectRatio = ScreenAspect.ASPECT_16_9;
-        if (isAspectRatio(16, 10))
+        else if (isAspectRatio(16, 10))
             m_curAspectRatio = ScreenAspect.ASPECT_16_10;
-        if (isAspectRatio(80, 47))
+        else if (isAspectRatio(80, 47))
             m_curAspectRatio = ScreenAspect.ASPECT_80_47;
-        if (isAspectRatio(128, 69))
+        else if (isAspectRatio(128, 69))
             m_curAspectRatio = ScreenAspect.ASPECT_128_69;
-        if (isAspectRatio(128, 75))
+        else if (isAspectRatio(128, 75))
             m_curAspectRatio = ScreenAspect.ASPECT_128_75;
-        if (isAspectRatio(427, 240))
+        else if (isAspectRatio(427, 240))
             m_curAspectRatio = ScreenAspect.ASPECT_427_240;
     }
 

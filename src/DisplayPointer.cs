@@ -22,6 +22,7 @@ public class DisplayPointer : MonoBehaviour {
 	public void EnablePointer(Transform obj){
 		pointingArrows.SetActive (true);
 		_object = obj;
+		StopCoroutine ("directToward");
 		StartCoroutine ("directToward");
 	}
 

@@ -51,12 +51,15 @@ public class DragMouseOrbit : MonoBehaviour {
 			_rotation.x = -_mouseOffset.y * _sensitivity;
 			
 			
-			Vector3 restultNewRotation = transform.eulerAngles;
+			Vector3 currentRotation = transform.eulerAngles;
+			// A pitch just below zero reads as nearly 360; as a negative angle it clamps to 0.
+			if (currentRotation.x > 180) currentRotation.x -= 360;
+			Vector3 restultNewRotation = currentRotation;
 			restultNewRotation += _rotation;
 			restultNewRotation.x = Mathf.Clamp(restultNewRotation.x, 0,30);
 			
 			
-			transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, restultNewRotation, smoothing * Time.deltaTime);
+			transform.eulerAngles = Vector3.Lerp(currentRotation, restultNewRotation, smoothing * Time.deltaTime);
 			
 			_mouseReference = Input.mousePosition;
 			

@@ -37,7 +37,7 @@ public class DrivingButtons : MonoBehaviour {
 		isPressed = true;
 		blinked = true;
 
-		if(PlayerPrefs.GetInt("First Time") == 1)
+		if(PlayerPrefs.GetInt("First Time") == 1 || !(isAcce || isBrake))
 		return;
 
 		myAnimator.enabled = false;

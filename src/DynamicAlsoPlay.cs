@@ -78,11 +78,11 @@ public class DynamicAlsoPlay : MonoBehaviour
 
         if (req.error == null)
         {
-            // MiniJSON yields Hashtables for JSON objects, so the body is expected to be an object
-            // whose "result" object holds a "more_games" object.
-            var reqData = (Hashtable)MiniJSON.jsonDecode(req.text);
-            Hashtable result = reqData["result"] as Hashtable;
-            var promo = result["more_games"] as Hashtable;
+            // MiniJSON yields Hashtables for JSON objects; a body that is not an object whose
+            // "result" object holds a "more_games" object leaves promo null.
+            var reqData = MiniJSON.jsonDecode(req.text) as Hashtable;
+            Hashtable result = reqData == null ? null : reqData["result"] as Hashtable;
+            var promo = result == null ? null : result["more_games"] as Hashtable;
 
             // Without a "more_games" object no slot is touched.
             if (promo != null)

@@ -90,11 +90,11 @@ public class DynamicAlsoPlayOld : MonoBehaviour
 
         if (req.error == null)
         {
-            // MiniJSON maps JSON objects to Hashtables, so the body must be an object with
-            // "result" holding "more_games".
-            var reqData = (Hashtable)MiniJSON.jsonDecode(req.text);
-            Hashtable result = reqData["result"] as Hashtable;
-            var promo = result["more_games"] as Hashtable;
+            // MiniJSON maps JSON objects to Hashtables; a body that is not an object with
+            // "result" holding "more_games" leaves promo null.
+            var reqData = MiniJSON.jsonDecode(req.text) as Hashtable;
+            Hashtable result = reqData == null ? null : reqData["result"] as Hashtable;
+            var promo = result == null ? null : result["more_games"] as Hashtable;
 
             // When "more_games" is absent the slot steps are all skipped and no flag is set.
             if (promo != null)

@@ -106,6 +106,9 @@ public Button submitButton;
 	{
 		if(Application.internetReachability != NetworkReachability.NotReachable){
 		sendfeedback(feedbackText.text,"driving_academy_android");
+		} else {
+			Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
+			return;
 		}
 		gameObject.SetActive(false);
 		string[] buttons = {"OK"};
@@ -221,7 +224,7 @@ public Button submitButton;
 		form.AddField("device", SystemInfo.deviceModel);
 		
 		WWW www = new WWW(uploadurl, form);
-		StartCoroutine(startupdating(www));
+		UIManager.ui.StartCoroutine(startupdating(www));
 		GAHelper.LogEvent("Feedback - Submit", "Gender", GetGender().ToString(), 1);
 		GAHelper.LogEvent("Feedback - Submit", "Age", GetAge().ToString(), 1);
 

@@ -184,7 +184,7 @@ public class FreeMode : MonoBehaviour
     IEnumerator StartLevelDelayed(string level, string _scenarios)
     {
         yield return new WaitForSeconds(0.1f);
-        Application.LoadLevelAsync(_scenarios);
+        yield return Application.LoadLevelAsync(_scenarios);
         Application.LoadLevelAdditive(level);
     }
 }

@@ -102,6 +102,7 @@ public class GameConstants : MonoBehaviour
 			constants = this;
 		} else if (constants != this) {
 			Destroy (gameObject);
+			return;
 		}
 		
 		tiltSensitivity = PlayerPrefs.GetFloat ("sensitivity", 1);
@@ -192,7 +193,7 @@ public class GameConstants : MonoBehaviour
 	public int _gamePlayCount {
 		get {			
 			int n = PlayerPrefs.GetInt ("gameplaycount");
-			gameplayCount += n;
+			gameplayCount = n;
 			PlayerPrefs.SetInt ("gameplaycount", gameplayCount);
 			return gameplayCount;
 		}

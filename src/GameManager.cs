@@ -164,6 +164,8 @@ public class GameManager : MonoBehaviour {
 					RALVENIXGameConstants.RateUs_3_StarCountDay_1++;
 				else if (day == 2)
 					RALVENIXGameConstants.RateUs_3_StarCountDay_2++;
+				else if (day == 3)
+					RALVENIXGameConstants.RateUs_3_StarCountDay_3++;
 			}
 			if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.CHALLENGES) {
 				RALVENIXGameConstants.LastUnlockedLevelMission = Math.Max (RALVENIXGameConstants.LastUnlockedLevelMission, thisLevelNumber + 1);

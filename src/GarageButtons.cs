@@ -81,7 +81,7 @@ public class GarageButtons : MonoBehaviour
 	Sprite GetSpriteFromResources(string name)
 	{
 		Texture2D sprite = Resources.Load(name) as Texture2D;
-		Sprite spriteToReturn = Sprite.Create(sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(sprite.width / 2, sprite.height / 2), 100.0f);
+		Sprite spriteToReturn = Sprite.Create(sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0.5f, 0.5f), 100.0f);
 		return spriteToReturn;
 	}
 

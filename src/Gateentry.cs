@@ -38,6 +38,7 @@ public class Gateentry : MonoBehaviour {
 				gateanim.Play ("openleft");
 			}
 		}	
+		atStartOpen = !atStartOpen;
 	}
 
 }

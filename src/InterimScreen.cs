@@ -202,7 +202,7 @@ public class InterimScreen : MonoBehaviour {
 
                 case (3):
                     // day 3
-                    if (RALVENIXGameConstants.RateUs_3_StarCountDay_2 >= 3 && !RALVENIXGameConstants.RateUs_3_StarPopupShownDay_3 && !RALVENIXGameConstants.RateUsDone)
+                    if (RALVENIXGameConstants.RateUs_3_StarCountDay_3 >= 3 && !RALVENIXGameConstants.RateUs_3_StarPopupShownDay_3 && !RALVENIXGameConstants.RateUsDone)
                     {
                         rateUsPanel.SetActive(true);
 

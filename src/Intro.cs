@@ -86,6 +86,7 @@ public class Intro : MonoBehaviour {
 
 	public void ExitGameNo()
 	{
+		RALVENIXGameConstants.isExitGamePopupActive = false;
 		exitGamePanel.SetActive (false);
 		MoPub.destroyBanner (DeviceSize.isPhone () ? RALVENIXGameConstants.mopubExitAdPhoneID : RALVENIXGameConstants.mopubExitAdTabID);
 	}

@@ -208,7 +208,7 @@ public class LevelDataManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.01f);
 
-		Application.LoadLevelAsync(_scenarios);
+		yield return Application.LoadLevelAsync(_scenarios);
 		// Here level is a build index, unlike StartSceneCo, which builds scene names from the
 		// number.
 		Application.LoadLevelAdditive(level);

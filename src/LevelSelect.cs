@@ -79,7 +79,7 @@ public class LevelSelect : MonoBehaviour {
 	Sprite GetSpriteFromResources(string name)
 	{
 		Texture2D spriteTexture = Resources.Load(name) as Texture2D;
-		Sprite s = Sprite.Create(spriteTexture, new Rect(0, 0, spriteTexture.width, spriteTexture.height), new Vector2 (spriteTexture.width / 2, spriteTexture.height / 2), 100.0f);
+		Sprite s = Sprite.Create(spriteTexture, new Rect(0, 0, spriteTexture.width, spriteTexture.height), new Vector2 (0.5f, 0.5f), 100.0f);
 		return s;
 	}
 
@@ -240,7 +240,7 @@ public class LevelSelect : MonoBehaviour {
 			SceneManager.LoadScene ("LevelSelect_fog");
 			break;
 		case 5:
-			GAHelper.LogEvent ("Select Fog", "Tapped");
+			GAHelper.LogEvent ("Select Snow", "Tapped");
 			RALVENIXGameConstants.curMode = RALVENIXGameConstants.ChapterMode.SEASONS;
 			RALVENIXGameConstants.curSeason = RALVENIXGameConstants.SeasonType.SNOW;
 			SceneManager.LoadScene ("LevelSelect_snow");

@@ -95,6 +95,7 @@ public class LevelSelection : MonoBehaviour
         if(output.Contains("couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded."))
         {
             Prime31.EtceteraAndroid.showAlert("Oops! We’re stuck in a traffic jam.","This can happen if there is insufficient space on your device, or there is an error with the downloads. \n Tap Reset to clear downloads and try again.", "Reset", "Not Now");
+            Prime31.EtceteraAndroidManager.alertButtonClickedEvent -= TakeUserToTheIntro;
             Prime31.EtceteraAndroidManager.alertButtonClickedEvent += TakeUserToTheIntro;
         }
         

@@ -21,6 +21,8 @@ public class LevelSelectionAnim : MonoBehaviour
     void OnEnable()
     {
         Time.timeScale = 1;
+        // A switch cut short when the screen was last hidden never reset the flag.
+        canSwitch = true;
         if (isBasement)
         {
             OpenPanel(PlayerPrefs.GetInt("status2", 0));
@@ -91,7 +93,7 @@ public class LevelSelectionAnim : MonoBehaviour
 
     public void Leftbutton()
     {
-        if (panelNum > 0)
+        if (panelNum > 0 && canSwitch)
         {
             panelNum--;
             OpenPanel(panelNum);
@@ -100,7 +102,7 @@ public class LevelSelectionAnim : MonoBehaviour
 
     public void RightBtn()
     {
-        if (panelNum < panels.Length - 1)
+        if (panelNum < panels.Length - 1 && canSwitch)
         {
             panelNum++;
             Debug.Log("next panel");

@@ -63,7 +63,7 @@ public class LevelStatus : MonoBehaviour {
 				if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.CAREER) {
 					if (CurrentLevelNumber > 4 && CurrentLevelNumber < 46) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (1925 - ((CurrentLevelNumber - 4) * 90), (-10) - 0, 0f);
-					} else if (CurrentLevelNumber < 4) {
+					} else if (CurrentLevelNumber <= 4) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (1925, (-10) - 0, 0f);
 					} else if (CurrentLevelNumber > 45) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (-1925, (-10) - 0, 0f);
@@ -71,7 +71,7 @@ public class LevelStatus : MonoBehaviour {
 				} else {
 					if (CurrentLevelNumber > 4 && CurrentLevelNumber < 46) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (812 - ((CurrentLevelNumber - 4) * 90), (-10) + 30, 0f);
-					} else if (CurrentLevelNumber < 4) {
+					} else if (CurrentLevelNumber <= 4) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (812, (-10) + 30, 0f);
 					} else if (CurrentLevelNumber > 45) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (-812, (-10) + 30, 0f);
@@ -81,7 +81,7 @@ public class LevelStatus : MonoBehaviour {
 						
 					if (CurrentLevelNumber > 4 && CurrentLevelNumber < 46) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (812 - ((CurrentLevelNumber - 4) * 90), (-10) + 20, 0f);
-					} else if (CurrentLevelNumber < 4) {
+					} else if (CurrentLevelNumber <= 4) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (812, (-10) + 20, 0f);
 					} else if (CurrentLevelNumber > 45) {
 						GameObject.Find ("LevelSelectContainer").GetComponent<RectTransform> ().anchoredPosition = new Vector3 (-812, (-10) + 20, 0f);

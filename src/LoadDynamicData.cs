@@ -74,6 +74,7 @@ public class LoadDynamicData : MonoBehaviour
         else 
 		{
             Debug.Log ("ERROR: " + rootwww.error);
+            rootjsonstring = "{}";
         } 
 		root_values = JSON.Parse(rootjsonstring);
 		string url_City_Driving = RALVENIXGameConstants.CityDrivingDynamicLevelDataURL;

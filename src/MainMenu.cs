@@ -360,8 +360,7 @@ public class MainMenu : MonoBehaviour {
 	public void TapToContinue()
 	{
 		Time.timeScale = 1;
-		if (Application.internetReachability != NetworkReachability.NotReachable) {
-		} else {
+		{
 			if (PlayerPrefs.GetInt ("First Time 1") != 1) {
 				if(GameConstants.instructor == -1)
 				{
@@ -1010,7 +1009,8 @@ public class MainMenu : MonoBehaviour {
 	{
 		if(percent == -1)
 		{
-			LevelPackManager.Instance.CancelDownload ((int)assetType);
+			CancelDownloadConfirm ();
+			return;
 		}
 		if (percentAnim <= 70) {
 			percentAnim+=0.4f;
@@ -1107,7 +1107,7 @@ public class MainMenu : MonoBehaviour {
 		Texture2D image = Resources.Load(name) as Texture2D;
 		if (image != null) {
 			print ("temp tex " + image.name);
-			Sprite sprite = Sprite.Create (image, new Rect (0.0f, 0.0f, image.width, image.height), new Vector2 (image.width / 2, image.height / 2), 100.0f);
+			Sprite sprite = Sprite.Create (image, new Rect (0.0f, 0.0f, image.width, image.height), new Vector2 (0.5f, 0.5f), 100.0f);
 			return sprite;
 		}
 		return null;

@@ -53,7 +53,7 @@ public class MainParker : MonoBehaviour {
 			ParkObj = GameObject.FindGameObjectsWithTag ("park");
 			ParkObj [0].transform.localPosition = new Vector3 (0f, 1f, 0f);
 			ParkObj [0].transform.localScale = new Vector3 (1f, 2f, 0.75f);
-			for(int i = 1 ; i <= 3; i++){
+			for(int i = 1 ; i <= 3 && i < ParkObj.Length; i++){
 				ParkObj[i].SetActive(false);
 				ParkObj [i].GetComponent<ParkCheck> ().enabled = false;
 			}

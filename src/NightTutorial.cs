@@ -84,7 +84,7 @@ public class NightTutorial : MonoBehaviour {
 	public Sprite GetSpriteFromResources(string name){
 		Texture2D texture = Resources.Load(name) as Texture2D;
 		Sprite newSprite =  Sprite.Create(texture, new Rect(0,0,texture.width,texture.height),
-			new Vector2(texture.width/2,texture.height/2),100.0f) as Sprite;
+			new Vector2(0.5f,0.5f),100.0f) as Sprite;
 		return newSprite;
 	}
 
@@ -94,8 +94,8 @@ public class NightTutorial : MonoBehaviour {
 		
 		textCounter ++ ;
 		// The stages run in order: the first call asks for high beam, the second praises the
-		// player and hides the object after 4 seconds, and only a third or later call hides it and
-		// stores the done flag.
+		// player and hides the object after 4 seconds, storing the done flag, and a third or later
+		// call hides it and stores the flag at once.
 		if(textCounter == 1)
 		{
 			instructionsText.text = "GREAT! NOW TAP AGAIN TO SHIFT TO HIGH BEAM LIGHTS." ;
@@ -117,5 +117,6 @@ public class NightTutorial : MonoBehaviour {
 
 	void HideNotification(){
 		gameObject.SetActive (false) ;
+		nightTutorialDone = true;
 	}
 }

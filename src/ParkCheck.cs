@@ -29,7 +29,7 @@ public class ParkCheck : MonoBehaviour {
 			if(mp.checks == 4 && !mp._checkpoint)
 			 {
 				StopCoroutine("CheckVelo");
-				StartCoroutine(CheckVelo(r));
+				StartCoroutine("CheckVelo", r);
 			}
 			
 		    else if(mp.checks == 1 && mp._checkpoint) {
@@ -67,7 +67,7 @@ public class ParkCheck : MonoBehaviour {
 				mp.noVelo = true;
 			}
 			yield return new WaitForSeconds(0.1f);
-			StartCoroutine(CheckVelo(r));
+			StartCoroutine("CheckVelo", r);
 		}
 	}
 

@@ -81,7 +81,7 @@ public class Pause : MonoBehaviour {
 	Sprite GetSpriteFromResources(string name){
 		Texture2D texture = Resources.Load(name) as Texture2D;
 		Sprite newSprite =  Sprite.Create(texture, new Rect(0,0,texture.width,texture.height),
-			new Vector2(texture.width/2,texture.height/2),100.0f) as Sprite;
+			new Vector2(0.5f,0.5f),100.0f) as Sprite;
 		return newSprite;
 	}
 
@@ -355,6 +355,9 @@ public class Pause : MonoBehaviour {
 	}
 
 	public void GoToGarageYes(){
+		// As in Yes, time runs again and the pause ends before the level is left.
+		Time.timeScale = 1;
+		inPause = false;
 		// Loads Garage in single mode, which replaces the level and this overlay.
 		SceneManager.LoadScene("Garage");
 	}

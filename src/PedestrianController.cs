@@ -37,8 +37,8 @@ public class PedestrianController : MonoBehaviour {
 
     private void UpdateSpeed(out float carSpeed)
     {
-        // Uses world-space z velocity, so the value ignores which way the body faces.
-        carSpeed = body.velocity.z;
+        // The velocity along the body's own forward axis, whichever way it faces.
+        carSpeed = transform.InverseTransformDirection(body.velocity).z;
     }
 
     private void OnAIUpdate(float steering, float brake, float throttle, bool isUpSideDown)

@@ -32,9 +32,9 @@ public class RALVENIXDynamic : MonoBehaviour {
             yield return req;
             if (req.error == null) {
 
-                Hashtable resp = (Hashtable)MiniJSON.jsonDecode (req.text);
+                Hashtable resp = MiniJSON.jsonDecode (req.text) as Hashtable;
 
-                Hashtable rsl = resp ["result"] as Hashtable;
+                Hashtable rsl = resp == null ? null : resp ["result"] as Hashtable;
 
                 if (rsl != null) {
                     int interstitial_timer = RALVENIXGameConstants.InterstitialTimer;
@@ -239,8 +239,8 @@ public class RALVENIXDynamic : MonoBehaviour {
                             int value = 0;
                             for (int i = 0; i < 7; i++) {
                                 isSuccess = int.TryParse (storeOrder [RALVENIXGameConstants.originalStoreOrder [i]].ToString ().Trim (), out value);
-                                
-                                PlayerPrefs.SetInt (RALVENIXGameConstants.originalStoreOrder [i], value);
+                                if (isSuccess)
+                                    PlayerPrefs.SetInt (RALVENIXGameConstants.originalStoreOrder [i], value);
                             }
                         }
 
@@ -259,7 +259,8 @@ public class RALVENIXDynamic : MonoBehaviour {
 
                         //Store the intermscreen car price range.
                         int value1 = 2000;
-                        int.TryParse (ext ["interim_price_range"].ToString ().Trim (), out value1);
+                        if (!int.TryParse (ext ["interim_price_range"].ToString ().Trim (), out value1))
+                            value1 = 2000;
                         RALVENIXGameConstants.InterimScreenCarPriceRange = value1;
 
                         //to get the revive coins 

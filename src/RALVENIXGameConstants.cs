@@ -300,6 +300,10 @@ public static class RALVENIXGameConstants
 		get { return PlayerPrefs.GetInt ("RateUs_3_StarCountDay_2", 0); }
 		set { PlayerPrefs.SetInt ("RateUs_3_StarCountDay_2", value); }
 	}
+	public static int RateUs_3_StarCountDay_3 {
+		get { return PlayerPrefs.GetInt ("RateUs_3_StarCountDay_3", 0); }
+		set { PlayerPrefs.SetInt ("RateUs_3_StarCountDay_3", value); }
+	}
 	public static int CurrentControl {
 		get { return PlayerPrefs.GetInt ("CurrentControl", 0); }
 		set { PlayerPrefs.SetInt ("CurrentControl", value); }

@@ -34,7 +34,7 @@ public class SeamlessLevelManager : MonoBehaviour {
 				GameConstants.constants.cameraRot = Camera.main.transform.eulerAngles;
 				GameConstants.constants.playerVelocity = col.transform.parent.parent.GetComponent<Rigidbody>().velocity;
 				
-				Application.LoadLevelAsync("cityday");
+				Application.LoadLevel("cityday");
 				Application.LoadLevelAdditive(140);
 				return;
 			}

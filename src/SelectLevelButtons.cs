@@ -83,6 +83,7 @@ public class SelectLevelButtons : MonoBehaviour {
 	void OnEnable()
 	{
 		_anim = GetComponent<Animator>();
+		myButtonNumber = System.Convert.ToInt16(gameObject.name);
 
 		if(PlayerPrefs.GetInt("Level"+myButtonNumber) == 1)
 		{

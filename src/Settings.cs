@@ -550,6 +550,7 @@ public class Settings : MonoBehaviour
         LeftHandButtonSelect.interactable = true;
         RightHandButtonSelect.interactable = true;
         RHCTilt.interactable = true;
+        PlayerPrefs.SetInt("drive", 2);
         PlayerPrefs.Save();
 
         RALVENIXGameConstants.CurrentControl = 0;
@@ -633,6 +634,7 @@ public class Settings : MonoBehaviour
         RightHandButtonSelect.interactable = true;
         RHCTilt.interactable = true;
         GAHelper.LogEvent("Controls Selected - Buttons - RHD (Settings menu)", "Tapped");
+        PlayerPrefs.SetInt("drive", 1);
         PlayerPrefs.Save();
 
         RALVENIXGameConstants.CurrentControl = 1;
@@ -651,6 +653,7 @@ public class Settings : MonoBehaviour
         LeftHandButtonSelect.interactable = true;
         RightHandButtonSelect.interactable = false;
         RHCTilt.interactable = true;
+        PlayerPrefs.SetInt("drive", 2);
         PlayerPrefs.Save();
 
         RALVENIXGameConstants.CurrentControl = 1;

@@ -26,8 +26,8 @@ public class SpeedLimits : MonoBehaviour
 				msg1 = texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2 = "Careful! You’re down to last life.";
 			}
+			car = GameManager.gameManager.myCar;
 		}
-		car = GameManager.gameManager.myCar;
 
 	}
 	

@@ -30,7 +30,9 @@ public class StarSpawner : MonoBehaviour {
 		// Until a Car-tagged object is found, the frame returns before moving anything.
 		if(target == null)
 		{
-			target = GameObject.FindGameObjectWithTag("Car").transform;
+			GameObject car = GameObject.FindGameObjectWithTag("Car");
+			if(car != null)
+				target = car.transform;
 			return;
 		}
 		// The parent moves, so this object and its trigger follow the car along with it.

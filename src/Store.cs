@@ -341,9 +341,9 @@ public class Store : MonoBehaviour {
 
     public void IAP_Combo() {
         if (Application.internetReachability != NetworkReachability.NotReachable) {
+            GAHelper.LogEvent("Get IAP Must Have", "Tapped");
             IAP.purchaseNonconsumableProduct ("com.ralnovan.da.megapack", (didSucceed, error) => {
                 Debug.Log ("Purchasing: com.ralnovan.da.megapack");
-                GAHelper.LogEvent("Get IAP Must Have", "Tapped");
                 GAHelper.LogEvent("Get IAP Must Have", "Source", "Store", 1);
                 GAHelper.LogRichEvent("Get IAP Must Have");
                 if (!didSucceed && (error != string.Empty || string.IsNullOrEmpty (error))) {
@@ -415,7 +415,7 @@ public class Store : MonoBehaviour {
     {
         Texture2D splashTex = Resources.Load(name) as Texture2D;
 
-        Sprite splash = Sprite.Create(splashTex, new Rect(0, 0, splashTex.width, splashTex.height), new Vector2(splashTex.width / 2, splashTex.height / 2), 100);
+        Sprite splash = Sprite.Create(splashTex, new Rect(0, 0, splashTex.width, splashTex.height), new Vector2(0.5f, 0.5f), 100);
 
         return splash;
     }
@@ -488,9 +488,9 @@ public class Store : MonoBehaviour {
     public void IAP_NoAds() {
 
         if (Application.internetReachability != NetworkReachability.NotReachable) {
+            GAHelper.LogEvent("Get IAP Essential", "Tapped");
             IAP.purchaseNonconsumableProduct ("com.ralnovan.da.noads", (didSucceed, error) => {
                 Debug.Log (("Purchasing: " + RALVENIXGameConstants.NOADS));
-                GAHelper.LogEvent("Get IAP Essential", "Tapped");
                 GAHelper.LogEvent("Get IAP Essential", "Source", "Store", 1);
                 GAHelper.LogRichEvent("Get IAP Essential");
 

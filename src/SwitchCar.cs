@@ -39,8 +39,9 @@ public class SwitchCar : MonoBehaviour {
 	
 	public void Switch()
 	{
-		// Incremented before the loop, so calls one, two and three select cars 1, 2 and 3.
-		counter += 1;
+		// Incremented before the loop, so calls one, two and three select cars 1, 2 and 3; past the
+		// last car it wraps to car 0.
+		counter = (counter + 1) % cars.Length;
 		for(int i =0; i < cars.Length; i++)
 		{
 			GameObject car = cars[i];

@@ -19,9 +19,9 @@ public class Tag : MonoBehaviour
     public IEnumerator LerpToVehicle(Transform to)
     {
         cam.target = transform;
-        LerpHeight(cam.height, 10f);
+        StartCoroutine(LerpHeight(cam.height, 10f));
         float speed = 1.0f;
-        while ((Mathf.Abs(transform.position.magnitude - to.position.magnitude) >= 0.25f))
+        while (Vector3.Distance(transform.position, to.position) >= 0.25f)
         {
            
             transform.position = Vector3.Lerp(transform.position, to.position, speed * Time.deltaTime);

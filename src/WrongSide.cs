@@ -12,7 +12,7 @@ public class WrongSide : MonoBehaviour
         if (obj.tag == "Car" && !isMsgShowed)
         {
             Debug.Log("local angle of the vehicle" + obj.transform.rotation.y);
-            if (obj.transform.rotation.y < 0.0f)
+            if (obj.transform.eulerAngles.y > 180.0f)
             {
                 Debug.Log("right side");
             }

@@ -237,12 +237,15 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
-		public float progress { get { return isDone ? 1 : 0; } }
+		bool disposed;
+		/// <summary>Read after Dispose, a request's progress and bundle throw, as the engine's do.</summary>
+		public float progress { get { Used (); return isDone ? 1 : 0; } }
+		void Used () { if (disposed) throw new ObjectDisposedException ("WWW"); }
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString (bytes); } }
 		public string data { get { return text; } }
 		public Texture2D texture { get { return Texture2D.FromPng (bytes); } }
 		public AssetBundle assetBundle {
-			get { return error == null && bytes != null ? new AssetBundle (Encoding.UTF8.GetString (bytes).Trim ()) : null; }
+			get { Used (); return error == null && bytes != null ? new AssetBundle (Encoding.UTF8.GetString (bytes).Trim ()) : null; }
 		}
 
 		public WWW (string url) : this (url, (WWWForm)null) { }
@@ -285,7 +288,7 @@ namespace UnityEngine
 			return w;
 		}
 
-		public void Dispose () { }
+		public void Dispose () { disposed = true; }
 	}
 }
 
@@ -294,12 +297,14 @@ namespace UnityEngine.AI
 	public class NavMeshAgent : Behaviour
 	{
 		public Vector3 destination, desiredVelocity;
+		/// <summary>The agent's own position: the transform's while it moves it, else only what the script sets.</summary>
+		public Vector3 nextPosition;
 		public bool updatePosition = true, updateRotation = true;
 		public float speed = 3.5f, stoppingDistance, remainingDistance;
 		public bool SetDestination (Vector3 target)
 		{
 			destination = target;
-			Vector3 d = target - transform.position;
+			Vector3 d = target - (updatePosition ? transform.position : nextPosition);
 			remainingDistance = d.magnitude;
 			desiredVelocity = remainingDistance > stoppingDistance ? d.normalized * speed : Vector3.zero;
 			return true;

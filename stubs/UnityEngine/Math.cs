@@ -160,6 +160,7 @@ namespace UnityEngine
 			float d = ((b - a) % 360f + 540f) % 360f - 180f;
 			return a + d * Clamp01 (t);
 		}
+		public static float DeltaAngle (float current, float target) { return ((target - current) % 360f + 540f) % 360f - 180f; }
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 	}

@@ -131,6 +131,7 @@ namespace UnityEngine
 		public static void PressKey (KeyCode key) { Input.down.Add (key); }
 		public static void ReleaseKey (KeyCode key) { Input.up.Add (key); }
 		public static void PressButton (string name) { Input.buttons.Add (name); }
+		public static void PressMouse (int button) { Input.mouse[button] = Input.mouseDown[button] = true; }
 
 		/// <summary>Runs n frames of the player loop.</summary>
 		public static void Tick (int frames = 1)

@@ -76,7 +76,9 @@ namespace UnityEngine.SceneManagement
 		static void Queue (string name, LoadSceneMode mode, AsyncOperation op)
 		{
 			if (!Host.BuildScenes.Contains (name) && !AssetBundle.loaded.Any (b => Host.BundleScenes.ContainsKey (b.name) && Host.BundleScenes[b.name].Contains (name))) { NotInBuild (name); return; }
-			pending.Add (() => { Load (name, mode); if (op != null) op.Complete (); });
+			Action load = () => { Load (name, mode); if (op != null) op.Complete (); };
+			// An asynchronous load is done a frame later than one asked for at once in the same frame.
+			pending.Add (op == null ? load : () => pending.Add (load));
 		}
 
 		/// <summary>Does the loads asked for before this point; a load asked for while a scene loads waits for the next frame.</summary>

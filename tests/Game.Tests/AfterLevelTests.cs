@@ -169,6 +169,12 @@ public class AfterLevelTests : GameTest
 		Press ("pick age 2");
 		Press ("pick gender 1");
 		Assert.True (form.submitButton.interactable);
+		Press ("offline");
+		Press ("FeedbackScript feedback");
+		Assert.Empty (server.Posts);
+		Assert.Equal ("NO INTERNET CONNECTION.", EtceteraAndroid.Alerts.Last ().Split ('|')[0]);
+		Assert.True (Interim.feedbackPanel.activeSelf);
+		Press ("online");
 		Press ("FeedbackScript feedback");
 		string post = server.Posts.Single ();
 		Assert.StartsWith ("feedback/submit?", post);
@@ -177,6 +183,7 @@ public class AfterLevelTests : GameTest
 		Assert.Contains ("gender=F", post);
 		Assert.False (Interim.feedbackPanel.activeSelf);
 		Assert.Equal ("SUCCESS", EtceteraAndroid.Alerts.Last ().Split ('|')[0]);
+		Assert.Equal ("", form.feedbackText.text);
 	}
 
 	[Fact]

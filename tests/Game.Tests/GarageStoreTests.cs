@@ -138,6 +138,7 @@ public class GarageStoreTests : GameTest
 		Assert.True (garage.ColorSliderPurchase.activeSelf);
 		Press ("BaseGarage ColorSliderPurchaseButton");
 		Assert.True (RALVENIXGameConstants.IsColorPickerPurchased);
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("ColorCodeOf5thMat_red_Ford_Mustang"));
 		Assert.Equal (0, ScoreManager.GetCoinBalance ());
 		Assert.Contains (RALVENIXGameConstants.ACH_Color_It, GameServicesHelper.AchievementRequests);
 		garage.ColorSlider.value = 0.5f;
@@ -196,6 +197,18 @@ public class GarageStoreTests : GameTest
 		Assert.Equal (packs.IS_DOWNLOADED, packs.GetPackStatus (pack));
 		packs.ClearCache ();
 		Assert.Equal (packs.NOT_DOWNLOADED, packs.GetPackStatus (pack));
+	}
+
+	[Fact]
+	public void TheGarageOpenedOnAPackedCarDownloadsItAndClosesTheProgress ()
+	{
+		StartServer ();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		BaseGarage garage = Garage ("Kahn_WB_12_Vengeance");
+		Host.Wait (11f);
+		Assert.Equal ("Kahn_WB_12_Vengeance", Shown);
+		Assert.False (garage.DownloadingPanel.activeSelf);
+		Assert.False (garage.NoInternetPopup.activeSelf);
 	}
 
 	[Fact]
@@ -287,6 +300,7 @@ public class GarageStoreTests : GameTest
 		Assert.Equal ("snow", AssetBundleManagerNew.getAssetBundle (AssetBundleManagerNew.snowUrl, 1).name);
 		AssetBundleManagerNew.instance.DownloadCarAssets (AssetBundleManagerNew.carsUrl, 1);
 		Host.Tick (2);
+		NoErrors ();
 		Assert.True (AssetBundleManagerNew.isCarPackDownloaded);
 		AllCarsContainer all = AllCarsContainer.instance;
 		Assert.Equal (all.allCars[0].transform.position.x, all.allCars[2].transform.position.x);

@@ -87,6 +87,8 @@ public class LevelTests : GameTest
 		Press ("heading 10");
 		Press ("MainParker fullParked");
 		Assert.True (GameManager.levelEnd);
+		World.Obj ("SecondSpot").With<MainParker> ();
+		NoErrors ();
 	}
 
 	[Fact]
@@ -183,6 +185,7 @@ public class LevelTests : GameTest
 		Assert.DoesNotContain ("HEADLIGHTS", UIManager.ui.notificationText.text);
 		Host.Wait (4f);
 		Assert.False (night.gameObject.activeSelf);
+		Assert.True (NightTutorial.nightTutorialDone);
 		Press ("UIManager SwitchHeadlights");
 		Press ("enter NoUTurnRoad");
 		Assert.Equal ("SWITCH ON YOUR HEADLIGHTS TO AVOID ACCIDENTS!", UIManager.ui.notificationText.text);
@@ -200,8 +203,12 @@ public class LevelTests : GameTest
 		Assert.Same (relay.cars[0].GetComponent<VehicleControl> (), level.myCar);
 		Host.Wait (2f);
 		int remaining = (int)level.timeRemaining;
+		relay.cam.stopCameraUpdate = true;
 		relay.carchanging (1);
 		Assert.Same (relay.cars[1].GetComponent<VehicleControl> (), level.myCar);
+		Host.Wait (0.5f);
+		Assert.True (relay.cam.height >= 10);
+		relay.cam.stopCameraUpdate = false;
 		Assert.Equal (remaining + 30, level.maxTimeInSeconds);
 		Host.Wait (2.5f);
 		Assert.False (relay.cars[0].activeSelf);
@@ -262,6 +269,15 @@ public class LevelTests : GameTest
 		GameObject beam = World.Obj ("Beam", tag: "Obstacle");
 		Host.Deliver (camera, "OnTriggerEnter", beam.With<BoxCollider> ());
 		Assert.Equal (6f, cam.distance);
+		Host.Wait (2f);
+		Host.Deliver (camera, "OnTriggerExit", beam.GetComponent<Collider> ());
+		cam.height = 0;
+		camera.GetComponent<CameraDuck> ().enabled = false;
+		camera.GetComponent<CameraDuck> ().enabled = true;
+		Host.Tick (3);
+		Host.Deliver (camera, "OnTriggerEnter", beam.GetComponent<Collider> ());
+		Host.Wait (2f);
+		Assert.Equal (2.5f, cam.height, 0);
 		Collider wall = World.Obj ("TunnelWall", tag: "wall").With<BoxCollider> ();
 		Host.Deliver (camera, "OnTriggerEnter", wall);
 		Assert.True (cam.stopCameraUpdate);

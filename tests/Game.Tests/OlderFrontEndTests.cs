@@ -53,6 +53,7 @@ public class OlderFrontEndTests : GameTest
 	public void TappingToContinueAsksForTheInstructorTheFirstTime ()
 	{
 		MainMenu menu = Menu ();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Tap ("MainMenu", "TapToContinue");
 		Assert.True (menu.selectInstructorPopUp.activeSelf);
 		Assert.Equal (1, PlayerPrefs.GetInt ("First Time 1"));
@@ -80,6 +81,26 @@ public class OlderFrontEndTests : GameTest
 	}
 
 	[Fact]
+	public void LevelPagesSwitchOnePageAtATimeAndAgainAfterBeingHidden ()
+	{
+		LevelSelectionAnim pages = null;
+		Host.Build (() => {
+			pages = World.UI ("Pages").With<LevelSelectionAnim> ().Wire (("panels", 3));
+			foreach (GameObject panel in pages.panels) panel.With<Animator> ();
+		});
+		pages.RightBtn ();
+		pages.RightBtn ();
+		Assert.Equal (1, pages.panelNum);
+		Host.Wait (0.5f);
+		pages.RightBtn ();
+		pages.gameObject.SetActive (false);
+		pages.gameObject.SetActive (true);
+		Host.Wait (0.5f);
+		pages.RightBtn ();
+		Assert.True (pages.panels[1].activeSelf);
+	}
+
+	[Fact]
 	public void TheIntroductionLeadsToTheChapters ()
 	{
 		Scenes.Boot ();
@@ -103,6 +124,22 @@ public class OlderFrontEndTests : GameTest
 		Assert.Equal ("Beetle", Shown ());
 		Press ("GarageManager PreviousCar");
 		Assert.Equal ("Zotye_E200", Shown ());
+		Assert.Equal ("10", UnityEngine.Object.FindObjectOfType<StarsRequired> ().GetComponentInChildren<Text> ().text);
+		Assert.Equal (10, CarAndLevelUnlockManager.instance.GetNextHigherStars (5));
+		Assert.Equal (10, CarAndLevelUnlockManager.instance.GetNextLowerStars (15));
+	}
+
+	[Fact]
+	public void DraggingTheOlderGarageCameraKeepsItsPitchNearLevel ()
+	{
+		Scenes.Boot ();
+		Press ("load Car Select Menu");
+		GameConstants.constants.currentScene = GameConstants.Scenes.CAR_SELECT;
+		Transform camera = Camera.main.transform;
+		camera.eulerAngles = new Vector3 (359.5f, 0, 0);
+		Host.PressMouse (0);
+		Host.Tick ();
+		Assert.True (camera.eulerAngles.x > 359 || camera.eulerAngles.x < 1);
 	}
 }
 

@@ -126,6 +126,8 @@ public class PauseSettingsTests : GameTest
 		Assert.False (Live<Pause> ().reallyWantToGoToGaragePanel.activeSelf);
 		Press ("Pause GoToGarageYes");
 		Assert.True (Loaded ("Garage"));
+		Assert.Equal (1, Time.timeScale);
+		Assert.False (Pause.inPause);
 	}
 
 	[Fact]
@@ -170,6 +172,9 @@ public class PauseSettingsTests : GameTest
 		Press ("Settings MaultransmissionBtn");
 		Assert.True (RALVENIXGameConstants.IsManualTransmission);
 		Assert.True (settings.Manual_on.activeSelf);
+		Press ("Settings SelectLHC");
+		Press ("Settings SelectRHC");
+		Assert.Equal (2, PlayerPrefs.GetInt ("drive"));
 	}
 
 	[Fact]

@@ -47,6 +47,7 @@ public class RemoteDataTests : GameTest
 		Host.Wait (1f);
 		Assert.Equal (60, RALVENIXGameConstants.InterstitialTimer);
 		Assert.Contains (Host.Log, l => l.StartsWith ("ERROR: "));
+		Assert.True (RALVENIXGameConstants.isCarsDynamicDataLoaded);
 	}
 
 	[Fact]

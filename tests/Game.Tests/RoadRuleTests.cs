@@ -150,6 +150,9 @@ public class RoadRuleTests : GameTest
 		Assert.Null (GameObject.Find ("RestrictedBarrier"));
 		Press ("enter SignalDodgeZone");
 		Assert.Equal (2, level.currentDamage);
+		Press ("heading 270");
+		Press ("enter WrongSideZone");
+		Assert.NotEqual ("You are driving on the wrong side of the road!", UIManager.ui.notificationText.text);
 		Press ("heading 90");
 		Press ("enter WrongSideZone");
 		Assert.Equal ("You are driving on the wrong side of the road!", UIManager.ui.notificationText.text);
@@ -211,6 +214,16 @@ public class RoadRuleTests : GameTest
 	}
 
 	[Fact]
+	public void ASignAndTheStarSpawnerStartWithNoLevelOrCar ()
+	{
+		Scenes.Boot ();
+		World.Obj ("Sign").With<SpeedLimits> ();
+		World.Obj ("StarSpawner", World.Obj ("StarArea")).With<StarSpawner> ();
+		Host.Tick (2);
+		NoErrors ();
+	}
+
+	[Fact]
 	public void HittingACrossingPedestrianCostsALifeAndFreezesIt ()
 	{
 		GameManager level = Drive ();
@@ -255,5 +268,14 @@ public class RoadRuleTests : GameTest
 		Assert.NotEqual (z, walker.transform.position.z);
 		UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter nav = Live<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonCharacter> ();
 		Assert.True (nav.lastMove.magnitude > 0);
+		nav.transform.position = new Vector3 (10, 0, 0);
+		Host.Tick ();
+		Assert.Equal (0f, nav.GetComponent<UnityEngine.AI.NavMeshAgent> ().desiredVelocity.x, 3);
+		GameObject crossing = GameObject.Find ("CrossingWalker");
+		crossing.transform.rotation = Quaternion.Euler (0, 180, 0);
+		crossing.GetComponent<Rigidbody> ().velocity = new Vector3 (0, 0, -2);
+		float speed;
+		crossing.GetComponent<TSTrafficAI> ().UpdateCarSpeed (out speed);
+		Assert.Equal (2f, speed, 3);
 	}
 }

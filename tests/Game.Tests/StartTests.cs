@@ -16,6 +16,9 @@ public class StartTests : GameTest
 		Assert.Equal (RALVENIXGameConstants.DefaultCoinBalance, ScoreManager.GetCoinBalance ());
 		Assert.False (P31Prefs.getBool ("CarIsUnlock_Zotye_E200"));
 		NoErrors ();
+		PlayerPrefs.SetInt ("gameplaycount", 3);
+		Assert.Equal (3, GameConstants.constants._gamePlayCount);
+		Assert.Equal (3, GameConstants.constants._gamePlayCount);
 	}
 
 	[Fact]

@@ -116,7 +116,7 @@ public class WorldTests : GameTest
 		Assert.False (DeviceSize.isPhone ());
 		Assert.False (GameConstants.isAndroidPhone);
 		Assert.Equal (0, QualitySettings.level);
-		Assert.Equal (DeviceSize.ScreenAspect.ASPECT_427_240, DeviceSize.m_curAspectRatio);
+		Assert.Equal (DeviceSize.ScreenAspect.ASPECT_16_9, DeviceSize.m_curAspectRatio);
 		Press ("key Escape");
 		Assert.True (MoPub.Banners.ContainsKey (RALVENIXGameConstants.mopubExitAdTabID));
 		DisplayMetricsAndroid.WidthPixels = 1280;

@@ -27,7 +27,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             character = GetComponent<ThirdPersonCharacter>();
 
 	        // The agent only plans the path. With both updates off it never moves or turns the
-	        // transform itself, and the character's own movement does.
+	        // transform itself, and the character's own movement does; Update puts the agent where
+	        // the character is.
 	        agent.updateRotation = false;
 	        agent.updatePosition = false;
         }
@@ -42,6 +43,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
             if (target != null)
             {
+                agent.nextPosition = transform.position;
                 agent.SetDestination(target.position);
                 character.Move(agent.desiredVelocity, false, false);
             }
