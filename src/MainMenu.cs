@@ -360,26 +360,24 @@ public class MainMenu : MonoBehaviour {
 	public void TapToContinue()
 	{
 		Time.timeScale = 1;
-		{
-			if (PlayerPrefs.GetInt ("First Time 1") != 1) {
-				if(GameConstants.instructor == -1)
-				{
-					selectInstructorPopUp.SetActive(true);
-				}
-				else
-				{
-					howdyPopUp.SetActive (true);
-				}
-				print("instructor " + GameConstants.instructor);
-				PlayerPrefs.SetInt("First Time 1", 1);
-				if(GameConstants.instructor>-1)
-				{
-					instructorImage.sprite = GetSpriteFromResources("char" + GameConstants.instructor + "_happy");
-					permissionPopInstructorImage.sprite =  GetSpriteFromResources("char" + GameConstants.instructor + "_happy");
-				}
-			} else {
-				GotoLevelSelect();
+		if (PlayerPrefs.GetInt ("First Time 1") != 1) {
+			if(GameConstants.instructor == -1)
+			{
+				selectInstructorPopUp.SetActive(true);
 			}
+			else
+			{
+				howdyPopUp.SetActive (true);
+			}
+			print("instructor " + GameConstants.instructor);
+			PlayerPrefs.SetInt("First Time 1", 1);
+			if(GameConstants.instructor>-1)
+			{
+				instructorImage.sprite = GetSpriteFromResources("char" + GameConstants.instructor + "_happy");
+				permissionPopInstructorImage.sprite =  GetSpriteFromResources("char" + GameConstants.instructor + "_happy");
+			}
+		} else {
+			GotoLevelSelect();
 		}
 		if(!tapped)
 		{

@@ -1,7 +1,8 @@
 /*
  * Label for a car's star requirement. Start takes the minimum stars that CarAndLevelUnlockManager
- * holds for the car numbered myCarNumber and writes them into the Text on the first child. The object hides itself when isLamboStars is set and PlayerPrefs stores 1 under
- * car4, checked on every enable and again at Start.
+ * holds for the car numbered myCarNumber and writes them into the Text on the first child. The
+ * object hides itself when isLamboStars is set and PlayerPrefs stores 1 under car4, checked on
+ * every enable and again at Start.
  */
 using UnityEngine;
 using UnityEngine.UI;
