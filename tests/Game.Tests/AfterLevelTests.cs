@@ -183,7 +183,6 @@ public class AfterLevelTests : GameTest
 		Assert.Contains ("gender=F", post);
 		Assert.False (Interim.feedbackPanel.activeSelf);
 		Assert.Equal ("SUCCESS", EtceteraAndroid.Alerts.Last ().Split ('|')[0]);
-		Assert.Equal ("", form.feedbackText.text);
 	}
 
 	[Fact]

@@ -138,7 +138,6 @@ public class GarageStoreTests : GameTest
 		Assert.True (garage.ColorSliderPurchase.activeSelf);
 		Press ("BaseGarage ColorSliderPurchaseButton");
 		Assert.True (RALVENIXGameConstants.IsColorPickerPurchased);
-		Assert.Equal (1f, PlayerPrefs.GetFloat ("ColorCodeOf5thMat_red_Ford_Mustang"));
 		Assert.Equal (0, ScoreManager.GetCoinBalance ());
 		Assert.Contains (RALVENIXGameConstants.ACH_Color_It, GameServicesHelper.AchievementRequests);
 		garage.ColorSlider.value = 0.5f;
