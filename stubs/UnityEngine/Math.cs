@@ -155,11 +155,7 @@ namespace UnityEngine
 		public static int Clamp (int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static float LerpAngle (float a, float b, float t)
-		{
-			float d = ((b - a) % 360f + 540f) % 360f - 180f;
-			return a + d * Clamp01 (t);
-		}
+		public static float LerpAngle (float a, float b, float t) { return a + DeltaAngle (a, b) * Clamp01 (t); }
 		public static float DeltaAngle (float current, float target) { return ((target - current) % 360f + 540f) % 360f - 180f; }
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
