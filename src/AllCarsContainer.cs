@@ -34,9 +34,7 @@ public class AllCarsContainer : MonoBehaviour {
 
 		for (int i = 0; i <allCars.Length; i++) {
 
-			float offset = 0;
-
-			offset = positionOffsets[i];
+			float offset = positionOffsets[i];
 
 			// For example, car 2 sits 0.13 units above car 0, while cars with offset 0 share car
 			// 0's exact spot.

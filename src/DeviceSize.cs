@@ -40,7 +40,7 @@ public class DeviceSize : MonoBehaviour
         // Compares W/H against the camera aspect, scaled by H, with a 0.02 tolerance. For a 16:9
         // camera (aspect 1.7778), W=5 and H=3 give (5 - 5.333) / 3 = -0.11, so no match; W=16 and
         // H=9 give 0, so it matches.
-        if (Mathf.Abs((float)((W - Camera.main.aspect * H) / (float)H)) <= 0.02f)
+        if (Mathf.Abs((W - Camera.main.aspect * H) / H) <= 0.02f)
             return true;
         return false;
     }

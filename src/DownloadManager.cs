@@ -81,8 +81,6 @@ public class DownloadManager : MonoBehaviour
     {
         if(Application.internetReachability != NetworkReachability.NotReachable)
         {
-          
-            Dictionary<string, string> parameters = new Dictionary<string, string> { { "Property", freeModeName } };
 
             Debug.Log("StartDownload " + assetType);
             downloadingPanelPopup.gameObject.SetActive(true);
@@ -130,8 +128,8 @@ public class DownloadManager : MonoBehaviour
             downloadProgressBar.value = percentAnim;
             downloadPercentText.text = percentAnim.ToString("F2") + "%";
 		} else {
-			downloadProgressBar.value = (percentAnim + (float)(percent) * 30);
-			downloadPercentText.text = ((percentAnim + (float)(percent) * 30)).ToString("F2") + "%";
+			downloadProgressBar.value = (percentAnim + percent * 30);
+			downloadPercentText.text = ((percentAnim + percent * 30)).ToString("F2") + "%";
 		}
        
     }
@@ -155,8 +153,6 @@ public class DownloadManager : MonoBehaviour
 
     public  void CancelDownloadConfirm()
     {
-        Dictionary<string, string> parameters = new Dictionary<string, string> { { "Property", freeModeName } };
-        
         percentAnim = 0;
         downloadCancelConfirmationPopUp.gameObject.SetActive(false);
         CancelInvoke("CheckProgress");

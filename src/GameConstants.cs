@@ -322,7 +322,6 @@ public class GameConstants : MonoBehaviour
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 			return true;
 
-		string[] Buttons = {"OK"};		
 		Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 		return false;
 	}

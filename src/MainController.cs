@@ -24,8 +24,6 @@ public class MainController : MonoBehaviour {
 
 		P31Prefs.setBool ("IsFreeDriveUnlocked", P31Prefs.getBool ("IsFreeDriveUnlocked"));
 
-		int tempCoinBalance = ScoreManager.GetCoinBalance ();
-
 		if (deleteData) {
 			PlayerPrefs.DeleteAll ();
 			PlayerPrefs.Save ();
