@@ -121,7 +121,7 @@ public class BaseGarage : MonoBehaviour
         carSpawnPoint.position = new Vector3(carSpawnPoint.position.x, 1.5f, carSpawnPoint.position.z);
         if (CurrentVisibleCar != null)
         {
-            tempCar = Instantiate(CurrentVisibleCar, carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+            tempCar = Instantiate(CurrentVisibleCar, carSpawnPoint.position, carSpawnPoint.rotation);
 
 
         }
@@ -1277,7 +1277,7 @@ public class BaseGarage : MonoBehaviour
         {
             if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._UnlockByIAP == true)
             {
-                if ((string)LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id != null)
+                if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id != null)
                 {
                     IAP.purchaseNonconsumableProduct(LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id, (bool didSucceed, string error) =>
                     {

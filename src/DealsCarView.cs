@@ -122,10 +122,10 @@ public class DealsCarView : MonoBehaviour
             }
         }
         CarSpeed.text = LocalGarageOrderView[CarNumbertobeViewed]._Speed + "mph";
-        ColorButton_1.GetComponent<Image>().color = (Color)LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[0];
-        ColorButton_2.GetComponent<Image>().color = (Color)LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[1];
-        ColorButton_3.GetComponent<Image>().color = (Color)LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[2];
-        ColorButton_4.GetComponent<Image>().color = (Color)LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[3];
+        ColorButton_1.GetComponent<Image>().color = LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[0];
+        ColorButton_2.GetComponent<Image>().color = LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[1];
+        ColorButton_3.GetComponent<Image>().color = LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[2];
+        ColorButton_4.GetComponent<Image>().color = LocalGarageOrderView[CarNumbertobeViewed]._PalleteColor[3];
 
         if (Deals.CarViewin3D == "Topsy_Turvy_Bus" ||
             Deals.CarViewin3D == "Minibird_Bus" ||

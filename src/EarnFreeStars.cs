@@ -28,7 +28,6 @@ public class EarnFreeStars : MonoBehaviour {
 
 	public void ShowOffers()
 	{
-		string[] buttons = {"OK"};
 		Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.",
 		                                  "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.",
 		                                  "OK");
@@ -77,7 +76,6 @@ public class EarnFreeStars : MonoBehaviour {
 		
 		}
 		else{
-			string[] buttons = {"OK"};
 			Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.",
 			                                  "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.",
 			                                  "OK");

@@ -111,7 +111,6 @@ public Button submitButton;
 			return;
 		}
 		gameObject.SetActive(false);
-		string[] buttons = {"OK"};
 		UIManager.ui.HideFeedbackPanel();
 		age.value = 0;
 		gender.value = 0;

@@ -25,9 +25,6 @@ public class GarageButtons : MonoBehaviour
 		int randomCarIndex = UnityEngine.Random.Range(1, 6);
 		carImage.sprite = GetSpriteFromResources(randomCarIndex.ToString());
 
-		Color newColor;
-		newColor = new Color();
-		newColor = Color.white;
 
         Button pButton = gameObject.GetComponent<Button>();
         ColorBlock myClr = pButton.colors;

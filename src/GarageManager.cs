@@ -35,7 +35,7 @@ public class GarageManager : MonoBehaviour {
 			allCarsScript[a] = allCars[a].GetComponent<Cars>();
 		}
 
-		GameObject tempCar = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+		GameObject tempCar = Instantiate(allCars[counter], transform.position, transform.rotation);
 		currentCar = tempCar.GetComponent<Cars>();
 
 		tempCar.SetActive(true);
@@ -55,7 +55,7 @@ public class GarageManager : MonoBehaviour {
 
 			Destroy(currentCar.gameObject);
 
-			GameObject tempCar = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+			GameObject tempCar = Instantiate(allCars[counter], transform.position, transform.rotation);
 			currentCar = tempCar.GetComponent<Cars>();
 
 			tempCar.SetActive(true);
@@ -70,7 +70,7 @@ public class GarageManager : MonoBehaviour {
 
 			Destroy(currentCar.gameObject);
 
-			GameObject tempCar = (GameObject)Instantiate(allCars[counter], transform.position, transform.rotation);
+			GameObject tempCar = Instantiate(allCars[counter], transform.position, transform.rotation);
 			currentCar = tempCar.GetComponent<Cars>();
 
 			tempCar.SetActive(true);

@@ -100,7 +100,7 @@ public class InterimScreen : MonoBehaviour {
             }
         }
 
-        if ((int)DateMaster.instance.returnDays() >= 30 && !RALVENIXGameConstants.DailyRewardAvailable())
+        if (DateMaster.instance.returnDays() >= 30 && !RALVENIXGameConstants.DailyRewardAvailable())
         {
             dailyRewardButton.SetActive(false);
         }
@@ -168,7 +168,7 @@ public class InterimScreen : MonoBehaviour {
         {
             Debug.Log("ReturnDays " + DateMaster.instance.returnDays());
 
-            switch ((int)DateMaster.instance.returnDays())
+            switch (DateMaster.instance.returnDays())
             {
                 // day 1
                 case 1:
@@ -330,9 +330,7 @@ public class InterimScreen : MonoBehaviour {
     {
         carWithinRangePopup.SetActive(true);
 
-        string carName = string.Empty;
-
-        carName = CarDynamicData.carDynamicData.DynamicCars[nearestCarAvailableNum]._CarName.ToString();
+        string carName = CarDynamicData.carDynamicData.DynamicCars[nearestCarAvailableNum]._CarName.ToString();
 
         GameObject car = Instantiate(Resources.Load("CarsPrefab/" + carName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
         car.transform.FindChild("Interior").gameObject.SetActive(false);

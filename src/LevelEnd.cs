@@ -94,10 +94,6 @@ public class LevelEnd : MonoBehaviour
 			PlayerPrefs.SetInt("DirectToChapter" , 100);
 		}
 		GameConstants.homeFromLevelEnd = true;
-		Dictionary<string, string> props = new Dictionary<string, string>()
-		{
-			{"Property", UIManager.ui.bGameWon ? "level win screen" : "level lose screen"}
-		};
 
 		GameConstants.fromScreen = string.Empty;
 		// Later checks take precedence: build index 45 gives "city", but free mode then overrides
@@ -131,10 +127,6 @@ public class LevelEnd : MonoBehaviour
 
 	public void GotoChapterSelect()
 	{
-		Dictionary<string, string> props = new Dictionary<string, string>()
-			{
-				{"Property", UIManager.ui.bGameWon ? "level win screen" : "level lose screen"}
-			};
 		GameConstants.fromScreen = string.Empty;
 		// Same precedence as in Home, without touching blips, DirectToChapter or homeFromLevelEnd.
 		if (Application.loadedLevel > 40)

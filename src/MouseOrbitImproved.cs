@@ -81,8 +81,7 @@ public class MouseOrbitImproved : MonoBehaviour
                     lastPos = Input.mousePosition;
                 }
             }
-            float deltaX = delta.x;
-            deltaX = Mathf.Clamp(delta.x, -30, 30);
+            float deltaX = Mathf.Clamp(delta.x, -30, 30);
             delta = new Vector3(deltaX, delta.y, delta.z);
             if (Input.touchCount == 0||Input.GetMouseButtonUp(0))
             {
