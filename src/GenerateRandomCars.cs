@@ -13,7 +13,7 @@ public class GenerateRandomCars : MonoBehaviour
 		{
 			Destroy(myCar);
 
-			myCar = (GameObject) Instantiate(ParkedCarsContainer.instance.allCars[Random.Range(0, ParkedCarsContainer.instance.allCars.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
+			myCar = Instantiate(ParkedCarsContainer.instance.allCars[Random.Range(0, ParkedCarsContainer.instance.allCars.Length)], Vector3.zero, Quaternion.Euler(Vector3.zero));
 			myCar.transform.parent = this.transform;
 			myCar.transform.localPosition = Vector3.zero;
 			myCar.transform.localEulerAngles = Vector3.zero;

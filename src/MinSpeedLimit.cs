@@ -49,7 +49,6 @@ public class MinSpeedLimit : MonoBehaviour
 				if (GameManager.gameManager == null) {
 					return;
 				}
-				CustomPlayerController ccp  = GameManager.gameManager.myCar.GetComponent<CustomPlayerController>();
 					Prime31.P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, ScoreManager.GetCoinBalance() - RALVENIXGameConstants.RoadSignsCoinsPenalty);
 					if(Prime31.P31Prefs.getInt(RALVENIXGameConstants.KEY_COINBALANCE, 0) <= 0){
 						Prime31.P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, 0);

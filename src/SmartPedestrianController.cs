@@ -29,7 +29,7 @@ public class SmartPedestrianController : MonoBehaviour {
 		{
 			// The int overload of Random.Range excludes the upper bound, so any index from 0 to
 			// Count-1 can be picked.
-			GameObject ped = (GameObject)Instantiate(pedestrianPrefabs[Random.Range(0, pedestrianPrefabs.Count)]);
+			GameObject ped = Instantiate(pedestrianPrefabs[Random.Range(0, pedestrianPrefabs.Count)]);
 			ped.transform.parent = t;
 			foreach(Transform inTrans in t)
 			{

@@ -48,7 +48,6 @@ public class SpeedLimits : MonoBehaviour
 					return;
 				}
 				print("car speed"	 +(car.speed *2)+ " speed limit " + speedLimit);
-				CustomPlayerController ccp  = GameManager.gameManager.myCar.GetComponent<CustomPlayerController>();
 				if(!GameManager.gameManager.isFreeMode){
 					damageReceived = true;
 					Prime31.P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, ScoreManager.GetCoinBalance() - RALVENIXGameConstants.RoadSignsCoinsPenalty);

@@ -59,15 +59,15 @@ public class StarSpawner : MonoBehaviour {
 			{
 				// The star lands up to range (3) units off the marker on x and z and 1 unit above
 				// it; a marker at (10,0,5) can give (12.1,1,3.4).
-				spawnedStars[0] = (GameObject)Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
+				spawnedStars[0] = Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
 			}
 			else if(spawnedStars[1] == null)
 			{
-				spawnedStars[1] = (GameObject)Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
+				spawnedStars[1] = Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
 			}
 			else if(spawnedStars[2] == null)
 			{
-				spawnedStars[2] = (GameObject)Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
+				spawnedStars[2] = Instantiate(starToSpawn, new Vector3(stars[i].transform.position.x + Random.Range(-range, range), stars[i].transform.position.y +1, stars[i].transform.position.z + Random.Range(-range, range)), Quaternion.identity);
 			}
 		}
 	}

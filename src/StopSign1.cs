@@ -54,7 +54,6 @@ public class StopSign1 : MonoBehaviour
 			if (GameManager.gameManager == null) {
 				return;
 			}
-			CustomPlayerController ccp  = GameManager.gameManager.myCar.GetComponent<CustomPlayerController>();
 				GameManager.gameManager.ignoredRule    = true;
 				GameConstants.signaldemage += 1;
 				GameManager.gameManager.notificationTime = 5;

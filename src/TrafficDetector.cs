@@ -39,7 +39,6 @@ public class TrafficDetector : MonoBehaviour
     {
         if (obj.tag == "Car")
         {
-            Vector3 direction = (obj.gameObject.transform.position - gameObject.transform.position).normalized;
             if (detect)
             {
                 detector.GetComponentInParent<TrafficDetector>().isRed = true;
@@ -48,8 +47,6 @@ public class TrafficDetector : MonoBehaviour
             {
                 if (!detect && !GameConstants.ComboPurchased)
                 {
-                    CustomPlayerController scp = GameManager.gameManager.myCar.GetComponent<CustomPlayerController>();
-
                     Prime31.P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE, ScoreManager.GetCoinBalance() - RALVENIXGameConstants.TrafficSignalsCoinsPenalty);
                     UIManager.ui.ShowRewardPenaltyNotification(-RALVENIXGameConstants.TrafficSignalsCoinsPenalty, reason);
                     print("duducted from traffic collider " + obj.gameObject.name + " this name " + gameObject.name);

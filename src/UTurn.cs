@@ -44,8 +44,6 @@ public class UTurn : MonoBehaviour {
 			if(GameManager.gameManager == null)
 				return;
 			
-			CustomPlayerController customPlayerController = GameManager.gameManager.myCar.GetComponent<CustomPlayerController>();
-
 			GameManager.gameManager.ignoredRule = true;
 			GameConstants.signaldemage++;
 			GameManager.gameManager.notificationTime = 5;
