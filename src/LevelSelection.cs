@@ -192,8 +192,6 @@ public class LevelSelection : MonoBehaviour
     {
         if(LevelSelectionAnim.canSwitch)
         {
-            Dictionary<string, string> parameters = new Dictionary<string, string> { { "Property", "Level Select" } };
-            
             GameConstants.fromScreen = "levels";
             Application.LoadLevelAdditive("Settings");
         }
@@ -203,8 +201,6 @@ public class LevelSelection : MonoBehaviour
     {
         if(Application.internetReachability != NetworkReachability.NotReachable)
         {
-            Dictionary<string, string> parameters = new Dictionary<string, string> { { "Property", MainMenu.chapterName } };
-
             downloadingPanelPopup.gameObject.SetActive(true);
             downloadConfirmationPopUp.gameObject.SetActive(false);
             CancelInvoke("CheckProgress");
@@ -241,8 +237,6 @@ public class LevelSelection : MonoBehaviour
 
     public  void CancelDownloadConfirm()
     {
-        Dictionary<string, string> parameters = new Dictionary<string, string> { { "Property", MainMenu.chapterName } };
-        
         if(!GameConstants.ComboPurchased)
         {
             MainMenu.menu.overrideAds = false;
@@ -266,8 +260,8 @@ public class LevelSelection : MonoBehaviour
             downloadProgressBar.value = percentAnim;
             downloadPercentText.text = percentAnim.ToString("F2") + "%";
 		} else {
-			downloadProgressBar.value = (percentAnim + (float)(percent) * 30);
-			downloadPercentText.text = ((percentAnim + (float)(percent) * 30)).ToString("F2") + "%";
+			downloadProgressBar.value = (percentAnim + percent * 30);
+			downloadPercentText.text = ((percentAnim + percent * 30)).ToString("F2") + "%";
 		}
        
     }

@@ -17,18 +17,17 @@ public class LevelStatus : MonoBehaviour {
 	void Start () {
         Regex regex = new Regex("(?<Alpha>[a-zA-Z_]*)(?<Numeric>[0-9]*)");
         Match match = regex.Match(this.gameObject.name);
-        string value1 = match.Groups["Alpha"].Value;
-        string value2 = match.Groups["Numeric"].Value;
+        string levelNumber = match.Groups["Numeric"].Value;
 
         LockImg = this.transform.FindChild("lock").gameObject;
 
         // STARS
-        stars = ScoreManager.GetStarsFor(System.Convert.ToInt16(value2));
+        stars = ScoreManager.GetStarsFor(System.Convert.ToInt16(levelNumber));
 
-		CurrentLevelNumber = System.Convert.ToInt16(value2);
+		CurrentLevelNumber = System.Convert.ToInt16(levelNumber);
 
         // LOCK
-        if (ScoreManager.IsLevelUnlocked(System.Convert.ToInt16(value2)))
+        if (ScoreManager.IsLevelUnlocked(System.Convert.ToInt16(levelNumber)))
             Unlock();
         else
             Lock();

@@ -581,7 +581,6 @@ public class MainMenu : MonoBehaviour {
 	}
 	public void MoreGames(){
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] yesno = new string[] {"OK"};
 			EtceteraAndroid.showAlert ("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET." +
 				" TRY AGAIN LATER.", "OK");
 		} else {

@@ -81,7 +81,7 @@ public class Pause : MonoBehaviour {
 	Sprite GetSpriteFromResources(string name){
 		Texture2D texture = Resources.Load(name) as Texture2D;
 		Sprite newSprite =  Sprite.Create(texture, new Rect(0,0,texture.width,texture.height),
-			new Vector2(0.5f,0.5f),100.0f) as Sprite;
+			new Vector2(0.5f,0.5f),100.0f);
 		return newSprite;
 	}
 

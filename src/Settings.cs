@@ -567,7 +567,6 @@ public class Settings : MonoBehaviour
     public void MoreGames()
     {
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
                 "NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
@@ -592,7 +591,6 @@ public class Settings : MonoBehaviour
 				GameServicesHelper.showAchievements ();
 			}
 		} else {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
 				"NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
@@ -693,7 +691,6 @@ public class Settings : MonoBehaviour
     public void OnFacebook()
     {
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
 				"NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
@@ -711,7 +708,6 @@ public class Settings : MonoBehaviour
     {
 
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
 				"NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
@@ -729,7 +725,6 @@ public class Settings : MonoBehaviour
     public void ShowEmailComposer()
     {
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
 				"NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
@@ -756,7 +751,6 @@ public class Settings : MonoBehaviour
 	public void WhatsappShare() {
 
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
-			string[] buttons = { "OK" };
 			EtceteraAndroid.showAlert(
 				"NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			return;
