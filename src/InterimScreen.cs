@@ -430,9 +430,9 @@ public class InterimScreen : MonoBehaviour {
                         comboBtnText.text = "Purchased";
                         storePurchaseBtn.enabled = false;
 
-                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
+                        if (FindObjectOfType<GameOver>() != null)
                         {
-                            UnityEngine.Object.FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
+                            FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
                         }
                     }
                     else
@@ -494,13 +494,13 @@ public class InterimScreen : MonoBehaviour {
 
                         RALVENIXGameConstants.NoAdsPurchased = true;
 
-                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
+                        if (FindObjectOfType<GameOver>() != null)
                         {
-                            UnityEngine.Object.FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
+                            FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
                         }
-                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
+                        if (FindObjectOfType<GameOver>() != null)
                         {
-                            UnityEngine.Object.FindObjectOfType<GameOver>().ComboButton.SetActive(false);
+                            FindObjectOfType<GameOver>().ComboButton.SetActive(false);
                         }
                     }
                     else
@@ -889,7 +889,7 @@ public class InterimScreen : MonoBehaviour {
     public void IAPPurchaseButton()
     {
         GAHelper.LogEvent("Get Car " + (RALVENIXGameConstants.Last_Current_Index + 1).ToString(), "GamePlayCount", RALVENIXGameConstants.GetGameplays().ToString());
-        GAHelper.LogEvent("Get Car" + (RALVENIXGameConstants.Last_Current_Index + 1).ToString(), "Car Name", UnityEngine.Object.FindObjectOfType<Cars>().carName);
+        GAHelper.LogEvent("Get Car" + (RALVENIXGameConstants.Last_Current_Index + 1).ToString(), "Car Name", FindObjectOfType<Cars>().carName);
         GAHelper.LogEvent("Get Car " + (RALVENIXGameConstants.Last_Current_Index + 1).ToString(), "AID", PlayerPrefs.GetString("adid", string.Empty));
         GAHelper.LogRichEvent("Get Car " + (RALVENIXGameConstants.Last_Current_Index + 1).ToString());
         GAHelper.LogEvent("Get Car " + (RALVENIXGameConstants.Last_Current_Index + 1).ToString(), "Source", "Upsell Popup");
@@ -1130,7 +1130,7 @@ public class InterimScreen : MonoBehaviour {
         MoPub.showBanner(DeviceSize.isPhone() ? RALVENIXGameConstants.mopubBannerPhoneID : RALVENIXGameConstants.mopubBannerTabID, false);
         RALVENIXGameConstants.isRewardedScreenOpen = true;
         RALVENIXGameConstants.DailyRewardOpen = true;
-        if (UnityEngine.Object.FindObjectOfType<DailyRewardsInterface>() == null)
+        if (FindObjectOfType<DailyRewardsInterface>() == null)
         {
             RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift = true;
             SceneManager.LoadScene("DailyReward", LoadSceneMode.Additive);
@@ -1138,7 +1138,7 @@ public class InterimScreen : MonoBehaviour {
         else
         {
 
-            UnityEngine.Object.FindObjectOfType<DailyRewardsInterface>().canvas.gameObject.SetActive(true);
+            FindObjectOfType<DailyRewardsInterface>().canvas.gameObject.SetActive(true);
             RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift = true;
         }
     }
