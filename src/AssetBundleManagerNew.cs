@@ -279,7 +279,7 @@ public class AssetBundleManagerNew : MonoBehaviour {
 	public static bool  isCarPackDownloaded{
 		get
 		{
-			return PlayerPrefs.GetInt("carPack",0) ==1 ? true : false;
+			return PlayerPrefs.GetInt("carPack",0) ==1;
 
 
 		}

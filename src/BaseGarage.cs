@@ -1277,7 +1277,7 @@ public class BaseGarage : MonoBehaviour
         {
             if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._UnlockByIAP == true)
             {
-                if (LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id != null)
+                if ((string)LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id != null)
                 {
                     IAP.purchaseNonconsumableProduct(LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._IAP_id, (bool didSucceed, string error) =>
                     {

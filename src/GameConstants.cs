@@ -330,10 +330,10 @@ public class GameConstants : MonoBehaviour
 	public static int gameplayCount = 0;
 	public static bool dynamic_rateus{
 		get{
-			return PlayerPrefs.GetInt("dynamic_rateus",1)==1?true:false;
+			return PlayerPrefs.GetInt("dynamic_rateus",1)==1;
 		}
 		set{
-			PlayerPrefs.SetInt("dynamic_rateus",value==true?1:0);
+			PlayerPrefs.SetInt("dynamic_rateus",value?1:0);
 			PlayerPrefs.Save();
 		}
 	}
@@ -346,29 +346,29 @@ public class GameConstants : MonoBehaviour
 	public static int dynamicRateUs = 0;
 	public static bool isBannerOnFromBack{
 		get{
-			return PlayerPrefs.GetInt("BannerOnBack",1)==1?true:false;
+			return PlayerPrefs.GetInt("BannerOnBack",1)==1;
 		}
 		set{
-			PlayerPrefs.SetInt("BannerOnBack",value==true?1:0);
+			PlayerPrefs.SetInt("BannerOnBack",value?1:0);
 			PlayerPrefs.Save();
 		}
 	}
 
 	public static bool ShowNewxCarBlip{
 		get{
-			return PlayerPrefs.GetInt("ShowNewxCarBlip",0)==1?true:false;
+			return PlayerPrefs.GetInt("ShowNewxCarBlip",0)==1;
 		}
 		set{
-			PlayerPrefs.SetInt("ShowNewxCarBlip",value==true?1:0);
+			PlayerPrefs.SetInt("ShowNewxCarBlip",value?1:0);
 			PlayerPrefs.Save();
 		}
 	}
 	public static bool ShowNewChapterBlip{
 		get{
-			return PlayerPrefs.GetInt("ShowNewChapterBlip",1)==1?true:false;
+			return PlayerPrefs.GetInt("ShowNewChapterBlip",1)==1;
 		}
 		set{
-			PlayerPrefs.SetInt("ShowNewChapterBlip",value==true?1:0);
+			PlayerPrefs.SetInt("ShowNewChapterBlip",value?1:0);
 			PlayerPrefs.Save();
 		}
 	}

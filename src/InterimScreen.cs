@@ -430,9 +430,9 @@ public class InterimScreen : MonoBehaviour {
                         comboBtnText.text = "Purchased";
                         storePurchaseBtn.enabled = false;
 
-                        if (FindObjectOfType<GameOver>() != null)
+                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
                         {
-                            FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
+                            UnityEngine.Object.FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
                         }
                     }
                     else
@@ -494,13 +494,13 @@ public class InterimScreen : MonoBehaviour {
 
                         RALVENIXGameConstants.NoAdsPurchased = true;
 
-                        if (FindObjectOfType<GameOver>() != null)
+                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
                         {
-                            FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
+                            UnityEngine.Object.FindObjectOfType<GameOver>().noAdsButton.SetActive(false);
                         }
-                        if (FindObjectOfType<GameOver>() != null)
+                        if (UnityEngine.Object.FindObjectOfType<GameOver>() != null)
                         {
-                            FindObjectOfType<GameOver>().ComboButton.SetActive(false);
+                            UnityEngine.Object.FindObjectOfType<GameOver>().ComboButton.SetActive(false);
                         }
                     }
                     else
