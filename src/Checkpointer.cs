@@ -11,13 +11,13 @@ public class Checkpointer : MonoBehaviour {
 			Debug.LogWarning("No Checkpoint Arrow found.");
 		}
 		int i = 0;
-		Transform[] temp = GetComponentsInChildren<Transform>();
-		foreach (Transform t in temp) {
+		Transform[] children = GetComponentsInChildren<Transform>();
+		foreach (Transform t in children) {
 			i++;
 		}
 		cp = new Transform[i];
 		i = 0;
-		foreach (Transform t in temp) {
+		foreach (Transform t in children) {
 			cp[i] = t;
 			i++;
 		}

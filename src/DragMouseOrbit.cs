@@ -54,12 +54,12 @@ public class DragMouseOrbit : MonoBehaviour {
 			Vector3 currentRotation = transform.eulerAngles;
 			// A pitch just below zero reads as nearly 360; as a negative angle it clamps to 0.
 			if (currentRotation.x > 180) currentRotation.x -= 360;
-			Vector3 restultNewRotation = currentRotation;
-			restultNewRotation += _rotation;
-			restultNewRotation.x = Mathf.Clamp(restultNewRotation.x, 0,30);
+			Vector3 newRotation = currentRotation;
+			newRotation += _rotation;
+			newRotation.x = Mathf.Clamp(newRotation.x, 0,30);
 			
 			
-			transform.eulerAngles = Vector3.Lerp(currentRotation, restultNewRotation, smoothing * Time.deltaTime);
+			transform.eulerAngles = Vector3.Lerp(currentRotation, newRotation, smoothing * Time.deltaTime);
 			
 			_mouseReference = Input.mousePosition;
 			

@@ -23,22 +23,22 @@ public class GarageColors : MonoBehaviour
 	{
 		// The index is drawn from garage1Colors only, so the other three arrays must be at least
 		// as long or the lookups below throw.
-		int temp = Random.Range(0, garage1Colors.Length);
+		int colorIndex = Random.Range(0, garage1Colors.Length);
 
 		Material[] garage1Materials = garage1.GetComponent<Renderer>().materials;
-		garage1Materials[0] = garage1Colors[temp];
+		garage1Materials[0] = garage1Colors[colorIndex];
 		garage1.GetComponent<Renderer>().materials = garage1Materials;
 
 		Material[] garage2Materials = garage2.GetComponent<Renderer>().materials;
-		garage2Materials[0] = garage2Colors[temp];
+		garage2Materials[0] = garage2Colors[colorIndex];
 		garage2.GetComponent<Renderer>().materials = garage2Materials;
 
 		Material[] garage3Materials = garage3.GetComponent<Renderer>().materials;
-		garage3Materials[0] = garage3Colors[temp];
+		garage3Materials[0] = garage3Colors[colorIndex];
 		garage3.GetComponent<Renderer>().materials = garage3Materials;
 
 		Material[] garage4Materials = garage4.GetComponent<Renderer>().materials;
-		garage4Materials[0] = garage4Colors[temp];
+		garage4Materials[0] = garage4Colors[colorIndex];
 		garage4.GetComponent<Renderer>().materials = garage4Materials;
 	}
 

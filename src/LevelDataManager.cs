@@ -167,7 +167,7 @@ public class LevelDataManager : MonoBehaviour
 	}
 	public void StartNextLevel(int level)
 	{
-		bool workaround = false;
+		bool redirectToChapterSelect = false;
 
 		// With the list { 5, 10 }, a level of 5 or 10 returns to scene 0 set to MODE_SELECT
 		// instead of loading that level.
@@ -175,10 +175,10 @@ public class LevelDataManager : MonoBehaviour
 		{
 			if (level == levelsToRedirectToChapterSelect[i])
 			{
-				workaround = true;
+				redirectToChapterSelect = true;
 			}
 		}
-		if (workaround)
+		if (redirectToChapterSelect)
 		{
 			GameConstants.constants.currentScene = GameConstants.Scenes.MODE_SELECT;
 			SceneManager.LoadScene(0);
