@@ -94,21 +94,21 @@ public class LevelSelect : MonoBehaviour {
 		}
 	}
 
-	public void StartLevel(string levelNo)
+	public void StartLevel(string levelName)
 	{
 		string levelno = string.Empty;
 
 		if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.CAREER) {
-			levelno =  levelNo.Replace ("Level_1_",  string.Empty).Trim();
+			levelno =  levelName.Replace ("Level_1_",  string.Empty).Trim();
 		} 
 		else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.CHALLENGES) {
-			levelno =  levelNo.Replace ("Mission_1_",  string.Empty).Trim();
+			levelno =  levelName.Replace ("Mission_1_",  string.Empty).Trim();
 		} 
 		else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.NIGHT) {
-			levelno =  levelNo.Replace ("Night_1_",  string.Empty).Trim();
+			levelno =  levelName.Replace ("Night_1_",  string.Empty).Trim();
 		}
 		else if (RALVENIXGameConstants.curMode == RALVENIXGameConstants.ChapterMode.SEASONS) {
-			levelno =  levelNo.Replace ("Fog_1_",  string.Empty).Replace ("Snow_1_",  string.Empty).Trim();
+			levelno =  levelName.Replace ("Fog_1_",  string.Empty).Replace ("Snow_1_",  string.Empty).Trim();
 		}
 
 		print ("String replace " + levelno);
@@ -129,9 +129,9 @@ public class LevelSelect : MonoBehaviour {
 
 			Application.LoadLevelAdditive ("Loading");
 
-			RALVENIXGameConstants.DirectLevel_FromCarUnlock = levelNo;
+			RALVENIXGameConstants.DirectLevel_FromCarUnlock = levelName;
 			RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
-			StartCoroutine ("StartSceneCo", levelNo);
+			StartCoroutine ("StartSceneCo", levelName);
 		} 
 		else if(int.Parse (levelno) <= RALVENIXGameConstants.Grace_plays)
 		{
@@ -142,13 +142,13 @@ public class LevelSelect : MonoBehaviour {
 
 			Application.LoadLevelAdditive ("Loading");
 
-			RALVENIXGameConstants.DirectLevel_FromCarUnlock = levelNo;
+			RALVENIXGameConstants.DirectLevel_FromCarUnlock = levelName;
 			RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
-			StartCoroutine ("StartSceneCo", levelNo);
+			StartCoroutine ("StartSceneCo", levelName);
 		}
 	} 
 
-	IEnumerator StartSceneCo(string levelno)
+	IEnumerator StartSceneCo(string levelName)
 	{
 		int tempRandomLevel = UnityEngine.Random.Range(0,2); 
 
@@ -171,7 +171,7 @@ public class LevelSelect : MonoBehaviour {
 			}
 		}
 
-		SceneManager.LoadScene (levelno ,LoadSceneMode.Additive);
+		SceneManager.LoadScene (levelName ,LoadSceneMode.Additive);
 	}
 
 	public void OpenStore()
