@@ -188,16 +188,16 @@ public class NewCarUnlocked : MonoBehaviour
         levelEndInstance.Home();
     }
 
-    public void StartLevel(string levelNo)
+    public void StartLevel(string levelName)
     {
         Application.LoadLevelAdditive("Loading");
         print("added loading scene");
         RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
-        StartCoroutine("StartSceneCo", levelNo);
+        StartCoroutine("StartSceneCo", levelName);
 
     }
 
-    IEnumerator StartSceneCo(string levelno)
+    IEnumerator StartSceneCo(string levelName)
     {
         int tempRandomLevel = Random.Range(0, 1);
         yield return new WaitForSeconds(0.1f);
@@ -217,6 +217,6 @@ public class NewCarUnlocked : MonoBehaviour
             SceneManager.LoadScene("roadsigns_night");
            
         }
-        SceneManager.LoadScene(levelno, LoadSceneMode.Additive);
+        SceneManager.LoadScene(levelName, LoadSceneMode.Additive);
     }
 }
