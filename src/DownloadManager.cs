@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 public class DownloadManager : MonoBehaviour
 {
@@ -81,7 +80,6 @@ public class DownloadManager : MonoBehaviour
     {
         if(Application.internetReachability != NetworkReachability.NotReachable)
         {
-
             Debug.Log("StartDownload " + assetType);
             downloadingPanelPopup.gameObject.SetActive(true);
             downloadConfirmationPopUp.gameObject.SetActive(false);

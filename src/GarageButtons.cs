@@ -25,7 +25,6 @@ public class GarageButtons : MonoBehaviour
 		int randomCarIndex = UnityEngine.Random.Range(1, 6);
 		carImage.sprite = GetSpriteFromResources(randomCarIndex.ToString());
 
-
         Button pButton = gameObject.GetComponent<Button>();
         ColorBlock myClr = pButton.colors;
         myClr.pressedColor = Color.white;

@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 
 public class LevelEnd : MonoBehaviour
